@@ -1,0 +1,12 @@
+using Lanmefen.Data.DataAccessLayer;
+using Lanmefen.Entities.General;
+
+namespace Lanmefen.Business
+{
+    /// <summary>
+    /// Has no members; only the class exists here.
+    /// </summary>
+    class Feriaados
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Lanmefen.Data.DataAccessLayer;
+using Lanmefen.Entities;
+using Lanmefen.Entities.InformePlanilla;
+using System.Collections.Generic;
+
+namespace Lanmefen.Business
+{
+    /// <summary>
+    /// Document-type catalogue as Item pairs.
+    /// </summary>
+    public class TipoDocumento
+    {
+        public static List<Item> Consultar()
+        {
+            return DataAccessHelper.GetDataAccess().Consultar_TipoDocumento();
+        }
+    }
+}
