@@ -1,4 +1,3 @@
-using Lanmefen.Entities.Administracion;
 
 namespace Exports.Word
 {

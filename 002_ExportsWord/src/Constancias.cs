@@ -1,6 +1,5 @@
 using System.IO;
 using Word = Microsoft.Office.Interop.Word;
-using Lanmefen.Entities.Administracion;
 using Lanmefen.Utils;
 
 

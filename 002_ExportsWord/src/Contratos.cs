@@ -1,8 +1,6 @@
-using Lanmefen.Entities.Administracion;
 using Lanmefen.Utils;
 
 using Word = Microsoft.Office.Interop.Word;
-using Lanmefen.Business.Configuracion;
 using Lanmefen.Entities.Configuracion;
 
 namespace Exports.Word

@@ -1,4 +1,3 @@
-using Lanmefen.Data.SQLServer;
 
 
 namespace Lanmefen.Data.DataAccessLayer

@@ -4,15 +4,10 @@ using System.Data;
 using System.Data.SqlClient;
 using Lanmefen.Entities;
 using Lanmefen.Entities.Contabilidad;
-using Lanmefen.Entities.Maintenance;
 using Lanmefen.Entities.Planilla;
-using Lanmefen.Entities.PR;
-using Lanmefen.Entities.PR.Configuracion;
 using Lanmefen.Entities.Seguridad;
-using Lanmefen.Entities.Utilitarios;
 using Lanmefen.Entities.Configuracion;
 using Lanmefen.Constantes;
-using Attachment = Lanmefen.Entities.Attachment;
 
 namespace Lanmefen.Data.DataAccessLayer
 {

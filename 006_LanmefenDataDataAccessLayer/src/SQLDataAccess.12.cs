@@ -13,22 +13,7 @@ namespace Lanmefen.Data.DataAccessLayer
     {
         #region "constantes"
 
-        const string pw_Percibo_Inactivar = "Planilla.pw_Percibo_Inactivar";
-       const string pw_Percibo_Activar = "Planilla.pw_Percibo_Activar";
-        const string PR_Consultar_Percibo_ALL = "Planilla.PR_Consultar_Percibo_ALL";
-        const string PWR_Consultar_ConceptoComision = "Planilla.PWR_Consultar_ConceptoComision";
-        const string PR_Consultar_RegimenPensionario = "Planilla.PR_Consultar_RegimenPensionario";
-        const string Sp_Consultar_Sede = "Planilla.Sp_Consultar_Sede";
-        const string Sede_Filtrar = "Planilla.Sede_Filtrar";
-        const string Insertar_Sedes = "Planilla.Insertar_Sede";
-        const string ACtualizar_Sedes = "Planilla.ACtualizar_Sede";
-        const string Eliminar_Sedes = "Planilla.Eliminar_Sede";
-        const string PWR_Consultar_Precibo = "planilla.PWR_Consultar_Precibo";
-        const string PWR_InsertarPerciboTrabajador = "Planilla.PWR_InsertarPerciboTrabajador";
-        const string PWR_EliminarPerciboTrabajador = "Planilla.PWR_EliminarPerciboTrabajador";
-        const string PWR_Consultar_Concepto_Trabajador = "Planilla.PWR_Consultar_Concepto_Trabajador";
 
-        const string PWR_Consultar_Concepto_ALL = "Planilla.PWR_Consultar_Concepto_ALL";
 
         #endregion
 
@@ -235,17 +220,17 @@ namespace Lanmefen.Data.DataAccessLayer
             while (returnData.Read())
             {
                 item = new Lanmefen.Entities.Configuracion.RegimenPensionario();
-                item.ID = Lanmefen.Data.DataAccess.ToNullInt32(returnData["ID"]);
+                item.ID = DataAccess.ToNullInt32(returnData["ID"]);
                 item.Descripcion = System.Convert.ToString(returnData["Reg_Des"]);
                 item.DesCorto = System.Convert.ToString(returnData["Reg_DesCorto"]);
                 item.Codigo = System.Convert.ToString(returnData["Reg_Cod"]);
                 // This writes into TipoRegimen without creating it, so a new RegimenPensionario
                 // must already hold a TipoRegimen instance.
-                item.TipoRegimen.Codigo = Lanmefen.Data.DataAccess.ToNullInt32(returnData["Id_TipoRegimen"]);
+                item.TipoRegimen.Codigo = DataAccess.ToNullInt32(returnData["Id_TipoRegimen"]);
                 item.TipoRegimen.Nombre = System.Convert.ToString(returnData["TipAfp_Des"]);
                 // Only a stored state of exactly 1 counts as active. Any other number, including 0
                 // or a NULL converted by ToNullInt32, is read as inactive.
-                item.Estado = Lanmefen.Data.DataAccess.ToNullInt32(returnData["Reg_Estado"]) == 1 ? true : false;
+                item.Estado = DataAccess.ToNullInt32(returnData["Reg_Estado"]) == 1 ? true : false;
                 vClass.Add(item);
             }
             item = null;
@@ -449,7 +434,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 if (item == null)
                 {
                     item = new Lanmefen.Entities.General.Sucursal();
-                    item.ID = Lanmefen.Data.DataAccess.ToNullInt32(returnData["ID"]);
+                    item.ID = DataAccess.ToNullInt32(returnData["ID"]);
                     item.Nombre = System.Convert.ToString(returnData["Sed_Descripcion"]);
                     item.Direccion = System.Convert.ToString(returnData["Sed_Direccion"]);
                     // Ubigeo and Empresa are filled in place, so a new Sucursal must already hold

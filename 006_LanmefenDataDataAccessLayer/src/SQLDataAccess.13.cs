@@ -5,7 +5,6 @@ using Lanmefen.Entities;
 using Lanmefen.Entities.Configuracion;
 using Lanmefen.Entities.Planilla;
 using Lanmefen.Entities.InformePlanilla;
-using Lanmefen.Entities.ConstanciaTrabajo;
 
 namespace Lanmefen.Data.DataAccessLayer
 {

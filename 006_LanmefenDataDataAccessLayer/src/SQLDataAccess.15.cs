@@ -17,7 +17,6 @@ namespace Lanmefen.Data.DataAccessLayer
 
         #region Planilla
 
-        private const string PWR_Envia_Historico_Planilla = "Planilla.PWR_Envia_Historico_Planilla";
 
         /// <summary>
         /// Maps each row of a payroll result set to a RegistroPlanilla; the type parameter T is not
@@ -130,7 +129,6 @@ namespace Lanmefen.Data.DataAccessLayer
             return s_Mensaje;
         }
 
-        private const string PWR_Recalcula_Planilla = "Planilla.PWR_Recalcula_Planilla";
         /// <summary>
         /// Recalculates a payroll period, optionally narrowed by calculation type, site and
         /// employee; the meaning of each filter value is decided by the stored procedure. Error
@@ -167,7 +165,6 @@ namespace Lanmefen.Data.DataAccessLayer
             return s_Mensaje;
         }
 
-        private const string PWR_Consultar_Reporte_Planilla = "Planilla.PWR_Consultar_Reporte_Planilla";
 
         /// <summary>
         /// Returns the report rows as a DataTable; on failure an empty table is returned and the
@@ -202,7 +199,6 @@ namespace Lanmefen.Data.DataAccessLayer
         /// The bracketed name and the one without brackets resolve the same way in SQL Server; this
         /// procedure differs from PWR_Generar_Boleta_Trabajador only in the name called.
         /// </summary>
-        private const string PWR_Generar_Boleta_Trabajador_II = "[Planilla].[PWR_Generar_Boleta_Trabajador_II]";
         public override DataTable Boleta_Trabajador_II(string s_tabla, string s_Empleado, int i_Tipo, int i_Periodo)
         {
             DataTable dTable = new DataTable();
@@ -230,7 +226,6 @@ namespace Lanmefen.Data.DataAccessLayer
             return dTable;
         }
 
-        private const string PWR_Generar_Boleta_Trabajador = "Planilla.PWR_Generar_Boleta_Trabajador";
         public override DataTable Boleta_Trabajador(string s_tabla, string s_Empleado, int i_Tipo, int i_Periodo)
         {
             DataTable dTable = new DataTable();
@@ -257,7 +252,6 @@ namespace Lanmefen.Data.DataAccessLayer
 
         #region Quinta_Categoria
 
-        private const string PWR_Consultar_Contratos_Vencidos = "Planilla.PWR_Consultar_Contratos_Vencidos";
 
         /// <summary>
         /// Lists contracts relevant to the given date. Returns null on failure rather than an empty
@@ -332,7 +326,6 @@ namespace Lanmefen.Data.DataAccessLayer
             }
         }
 
-        private const string PWR_Calcular_Quinta_Categoria = "Planilla.PWR_Calcular_Quinta_Categoria";
         /// <summary>
         /// Returns one projection row per employee for the year, or null on failure with the reason
         /// in Error.
@@ -421,7 +414,6 @@ namespace Lanmefen.Data.DataAccessLayer
 
         #region Verificacion
 
-        private const string PWR_Verificar_Tabla = "Planilla.PWR_Verificar_Tabla";
 
         /// <summary>
         /// Returns one Item per row from the "name" column; an empty list means the procedure found
@@ -460,7 +452,6 @@ namespace Lanmefen.Data.DataAccessLayer
 
         #region Retenciones
 
-        private const string PWR_Consultar_Retenciones = "Planilla.PWR_Consultar_Retenciones";
         public override List<Retenciones> Consultar_Retenciones(int i_Tipo_Empleado, int i_Anio)
         {
             try
@@ -499,7 +490,6 @@ namespace Lanmefen.Data.DataAccessLayer
             }
         }
 
-        public const string PWR_Actualizar_Retenciones = "Planilla.PWR_Actualizar_Retenciones";
         public override int Actualizar_Retenciones(Retenciones oRetenciones)
         {
             int i_Codigo = 0;
@@ -531,7 +521,6 @@ namespace Lanmefen.Data.DataAccessLayer
 
         #region Contratos
 
-        private const string PWR_Actualizar_Estado_Contrato = "Planilla.PWR_Actualizar_Estado_Contrato";
         public override int Actualizar_Contratos(int Id_Empleado)
         {
             int i_Codigo = 0;

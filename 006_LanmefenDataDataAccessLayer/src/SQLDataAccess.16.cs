@@ -70,6 +70,44 @@ namespace Lanmefen.Data.DataAccessLayer
         }
 
         /// <summary>
+        /// Updates the loan with the caller's values; its state and discount flag stay as stored.
+        /// </summary>
+        public override int Actualizar_Prestamo(Prestamo oPrestamo)
+        {
+            int iReturnValue = 0;
+            try
+            {
+                SqlCommand cmd = new SqlCommand();
+                // Opcion 2 selects the update branch of the same procedure used for inserting.
+                this.AddParamToSQLCmd(cmd, "@Opcion", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, 2);
+                this.AddParamToSQLCmd(cmd, "@ID", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oPrestamo.ID);
+                this.AddParamToSQLCmd(cmd, "@Pres_Importe", System.Data.SqlDbType.Float, 0, System.Data.ParameterDirection.Input, oPrestamo.Importe);
+                this.AddParamToSQLCmd(cmd, "@Pres_NCuota", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oPrestamo.Nro_Cuotas);
+                this.AddParamToSQLCmd(cmd, "@Pres_SaldoImporte", System.Data.SqlDbType.Float, 0, System.Data.ParameterDirection.Input, oPrestamo.Saldo_Importe);
+                this.AddParamToSQLCmd(cmd, "@Pres_SaldoCuota", System.Data.SqlDbType.Float, 0, System.Data.ParameterDirection.Input, oPrestamo.Nro_Cuotas_Fatantes);
+                this.AddParamToSQLCmd(cmd, "@Pres_ImporteCuota", System.Data.SqlDbType.Float, 0, System.Data.ParameterDirection.Input, oPrestamo.Importe_Cuota);
+                this.AddParamToSQLCmd(cmd, "@Pres_Obs", System.Data.SqlDbType.VarChar, 500, System.Data.ParameterDirection.Input, oPrestamo.Observaciones);
+                this.AddParamToSQLCmd(cmd, "@Pres_FecIngreso", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, ReverseFecha(oPrestamo.Fecha_Registro));
+                this.AddParamToSQLCmd(cmd, "@Pres_FecInicioCobranza", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, ReverseFecha(oPrestamo.Fecha_Cobranza));
+                this.AddParamToSQLCmd(cmd, "@Pres_FecEntrega", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, ReverseFecha(oPrestamo.Fecha_Entrega));
+                this.AddParamToSQLCmd(cmd, "@Pres_AfectaGrati", System.Data.SqlDbType.Bit, 0, System.Data.ParameterDirection.Input, oPrestamo.Afecta_Grati);
+                this.AddParamToSQLCmd(cmd, "@Id_Empleado", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oPrestamo.Trabajador.ID);
+                this.AddParamToSQLCmd(cmd, "@Id_Moneda", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oPrestamo.Moneda.ID);
+                this.AddParamToSQLCmd(cmd, "@Id_TipoPago", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oPrestamo.Forma_Entrega.Codigo);
+                this.AddParamToSQLCmd(cmd, "@Anio", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oPrestamo.Anio);
+                this.AddParamToSQLCmd(cmd, "@ReturnValue", System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.Output, 0);
+                this.SetCommandType(cmd, System.Data.CommandType.StoredProcedure, PWR_Prestamo_Mant);
+                this.ExecuteNonQuery(cmd);
+                iReturnValue = ToNullInt32(cmd.Parameters["@ReturnValue"].Value);
+            }
+            catch (Exception ex)
+            {
+                Error = "Configuracion.DSucursal.Actualizar_Prestamo:" + ex.Message;
+            }
+            return iReturnValue;
+        }
+
+        /// <summary>
         /// Deletes by ID alone. Only Opcion, ID and the output parameter are sent, so the other
         /// loan fields are ignored.
         /// </summary>
@@ -358,7 +396,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 this.AddParamToSQLCmd(cmd, "@ReturnValue", System.Data.SqlDbType.Int, 4, ParameterDirection.Output, 0);
                 this.SetCommandType(cmd, CommandType.StoredProcedure, PWR_Generar_Planilla_Gratificaciones);
                 this.ExecuteNonQuery(cmd);
-                intOutput = this.ToNullInt32(cmd.Parameters["@ReturnValue"].Value);
+                intOutput = ToNullInt32(cmd.Parameters["@ReturnValue"].Value);
             }
             catch (Exception ex)
             {

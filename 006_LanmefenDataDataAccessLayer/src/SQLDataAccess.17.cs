@@ -9,17 +9,6 @@ namespace Lanmefen.Data.DataAccessLayer
 {
     internal partial class SQLDataAccess : DataAccess
     {
-        private const string PWR_Verificar_CTS = "Planilla.PWR_Verificar_CTS";
-        private const string PWR_Insertar_CTS = "Planilla.PWR_Insertar_CTS";
-        private const string PWR_Anular_CTS = "Planilla.PWR_Anular_CTS";
-        private const string PWR_Verifica_Fecha_Liquidacion = "Planilla.PWR_Verifica_Fecha_Liquidacion";
-        private const string PWR_Calcular_Liquidacion = "Planilla.PWR_Calcular_Liquidacion";
-        private const string PWR_Consultar_AFP_Mensual = "Planilla.PWR_Consultar_AFP_Mensual";
-        private const string PWR_Consultar_AFP_Mensual_Resumen = "Planilla.PWR_Consultar_AFP_Mensual_Resumen";
-        private const string PWR_Consultar_AFP_Anual = "Planilla.PWR_Consultar_AFP_Anual";
-        private const string PWR_Consultar_EsSalud_Anual = "Planilla.PWR_Consultar_EsSalud_Anual";
-        private const string PWR_Reporte_Tardanza = "Asistencia.PWR_Reporte_Tardanza";
-        private const string PWR_Vacaciones_Mant = "Planilla.PWR_Vacaciones_Mant";
         /// <summary>
         /// This maps one CTS per row. Convert.ToString turns a DBNull text column into an empty
         /// string, while Convert.ToDecimal throws on DBNull. The monetary columns must therefore

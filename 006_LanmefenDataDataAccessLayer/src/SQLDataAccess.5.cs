@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using Lanmefen.Entities;
 using Lanmefen.Entities.General;
-using Lanmefen.Entities.Personal;
 using Lanmefen.Entities.Asistencia;
 using Lanmefen.Entities.Planilla;
 using Lanmefen.Entities.Sistema;

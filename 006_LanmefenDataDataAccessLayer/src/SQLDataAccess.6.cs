@@ -9,7 +9,6 @@ using Lanmefen.Constantes;
 using SysConfig= System.Configuration;
 
 using Lanmefen.Entities;
-using Lanmefen.Entities.Administracion;
 using Lanmefen.Entities.Configuracion;
 using Lanmefen.Entities.General;
 

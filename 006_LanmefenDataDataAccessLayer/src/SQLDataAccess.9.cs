@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Data;
 using Lanmefen.Entities.Configuracion;
-using Lanmefen.Base.Constantes;
 
 namespace Lanmefen.Data.DataAccessLayer
 {

@@ -10,10 +10,6 @@ namespace Lanmefen.Data.DataAccessLayer
     
     internal partial class SQLDataAccess : DataAccess
     {
-        private const string PWR_Empleado_Mat = "Planilla.PWR_Empleado_Mat";
-        private const string PRW_ValidarEmpleado = "Planilla.PRW_ValidarEmpleado";
-        private const string PRW_Consultar_Empleado_Cesado = "Planilla.PRW_Consultar_Empleado_Cesado";
-        private const string PRW_Consultar_Empleado = "Planilla.PRW_Consultar_Empleado";
 
         ///<summary>Método Actualizar_Empleado.SQL</summary>
         ///<remarks>Descripción de Métodos. SQL

@@ -1,9 +1,7 @@
 using Lanmefen.Constantes;
 using Lanmefen.Entities;
-using Lanmefen.Entities.Almacen;
 using Lanmefen.Entities.Asistencia;
 using Lanmefen.Entities.Sistema;
-using Lanmefen.Entities.Tesoreria;
 using System;
 using System.Collections.Generic;
 using System.Data;

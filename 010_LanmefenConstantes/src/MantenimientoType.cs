@@ -1,0 +1,12 @@
+namespace Lanmefen.Constantes
+{
+    /// <summary>
+    /// @Opcion of Planilla.PWR_Empleado_Mat (1 inserts and 3 activates, as SQLDataAccess.9 sends them).
+    /// </summary>
+    public enum MantenimientoType
+    {
+        Editar = 2,
+        Eliminar = 4,
+        Fotografia = 5
+    }
+}
