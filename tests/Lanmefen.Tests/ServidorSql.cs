@@ -1,0 +1,47 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace Lanmefen.Tests
+{
+    /// <summary>
+    /// Starts the SQL Server stand-in (stubs/SqlServer) once for the whole run, on the port that
+    /// App.config names, with the product's scripts.
+    /// </summary>
+    public class ServidorSql : IDisposable
+    {
+        private readonly Process proceso;
+
+        public ServidorSql()
+        {
+            DirectoryInfo salida = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            string configuracion = salida.Parent.Name;
+            DirectoryInfo raiz = salida;
+            while (!File.Exists(Path.Combine(raiz.FullName, "Lanmefen.sln"))) raiz = raiz.Parent;
+
+            proceso = Process.Start(new ProcessStartInfo
+            {
+                FileName = "dotnet",
+                Arguments = string.Format("\"{0}\" 14330 \"{1}\"",
+                    Path.Combine(raiz.FullName, "stubs", "SqlServer", "bin", configuracion, "net8.0", "SqlServer.dll"),
+                    Path.Combine(raiz.FullName, "012_LanmefenQueryDBSQL", "Script")),
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            string linea = proceso.StandardOutput.ReadLine();
+            if (linea == null || !linea.StartsWith("LISTO")) throw new InvalidOperationException("El servidor SQL no arrancó.");
+        }
+
+        public void Dispose()
+        {
+            proceso.Kill();
+            proceso.Dispose();
+        }
+    }
+
+    [CollectionDefinition("BaseDatos")]
+    public class BaseDatos : ICollectionFixture<ServidorSql>
+    {
+    }
+}
