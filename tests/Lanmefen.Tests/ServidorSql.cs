@@ -1,13 +1,15 @@
 using System;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
+using Lanmefen.Constantes;
 using Xunit;
 
 namespace Lanmefen.Tests
 {
     /// <summary>
-    /// Starts the SQL Server stand-in (stubs/SqlServer) once for the whole run, on the port that
-    /// App.config names, with the product's scripts.
+    /// Starts the SQL Server stand-in (stubs/SqlServer) once for the whole run, on the port of the
+    /// "CORPORATE" connection string in App.config, with the product's scripts.
     /// </summary>
     public class ServidorSql : IDisposable
     {
@@ -20,11 +22,13 @@ namespace Lanmefen.Tests
             DirectoryInfo raiz = salida;
             while (!File.Exists(Path.Combine(raiz.FullName, "Lanmefen.sln"))) raiz = raiz.Parent;
 
+            string puerto = new SqlConnectionStringBuilder(SqlHelper.Get_ConnectionString()).DataSource.Split(',')[1];
             proceso = Process.Start(new ProcessStartInfo
             {
                 FileName = "dotnet",
-                Arguments = string.Format("\"{0}\" 14330 \"{1}\"",
+                Arguments = string.Format("\"{0}\" {1} \"{2}\"",
                     Path.Combine(raiz.FullName, "stubs", "SqlServer", "bin", configuracion, "net8.0", "SqlServer.dll"),
+                    puerto,
                     Path.Combine(raiz.FullName, "012_LanmefenQueryDBSQL", "Script")),
                 UseShellExecute = false,
                 RedirectStandardOutput = true
