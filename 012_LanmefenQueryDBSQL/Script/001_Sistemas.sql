@@ -1,13 +1,4 @@
--- Schema Sistemas: applied upgrade scripts, states and roles.
-CREATE SCHEMA Sistemas;
-GO
-
-CREATE TABLE Sistemas.Upgrade (
-    Id INT IDENTITY(1,1) PRIMARY KEY,
-    ScriptName VARCHAR(200) NOT NULL
-);
-GO
-
+-- Schema Sistemas: states and roles.
 CREATE TABLE Sistemas.Estado (
     Id INT NOT NULL PRIMARY KEY,
     Descripcion VARCHAR(20) NOT NULL
