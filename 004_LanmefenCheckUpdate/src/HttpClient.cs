@@ -134,6 +134,14 @@ namespace Lanmefen.CheckUpdate
             HttpWebRequest _HttpWebRequest = (HttpWebRequest)WebRequest.Create(_url);
             _HttpWebRequest.Method = _method.ToUpper();
 
+            // Configura la petición antes de escribir los datos del POST.
+            _HttpWebRequest.Credentials = CredentialCache.DefaultCredentials;
+            _HttpWebRequest.ContentType = "application/x-any";
+
+            //set de timeout on the request
+            _HttpWebRequest.Timeout = 3000;
+            _HttpWebRequest.ReadWriteTimeout = 3000;
+
             //Si el metodo es POST Necesita enviar datos adicionales.
             if (_HttpWebRequest.Method == "POST")
             {
@@ -161,13 +169,8 @@ namespace Lanmefen.CheckUpdate
             try
             {
                 //obtiene el Stream.
-                _HttpWebRequest.Credentials = CredentialCache.DefaultCredentials;
-                _HttpWebRequest.ContentType = "application/x-any";
                 HttpWebResponse GetHttpWebResponse = null;
 
-                //set de timeout on the request              
-                _HttpWebRequest.Timeout = 3000;
-                _HttpWebRequest.ReadWriteTimeout = 3000;                        
                 try
                 {
                     //get response stream

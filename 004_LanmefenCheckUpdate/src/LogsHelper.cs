@@ -114,7 +114,9 @@ namespace Lanmefen.CheckUpdate
                 // Valida Instancia.
                 if (LogWriter != null)
                 {
-                    // Arma la línea de resultado :)
+                    // Arma la línea de resultado, en su propia línea del buffer :)
+                    if (sBuilderBuff.Length > 0)
+                        sBuilderBuff.AppendLine();
                     sBuilderBuff.Append(string.Format("{0}\t{1}",
                         DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fffffff"),
                         Msg));
