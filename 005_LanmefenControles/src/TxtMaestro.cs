@@ -401,14 +401,14 @@ namespace Lanmefen.Controles
 
         private void ColocarFecha(KeyPressEventArgs e, DevExpress.XtraEditors.TextEdit Texto)
         {
-            // Carro counts keystrokes, not characters, and is reset only when the box is
-            // validated. On the second and fourth key the digit is appended together with a "/"
-            // and the key is swallowed, so "1","2","0","5" builds "12/05/". Backspace and rejected
-            // keys also advance the count.
+            // Carro counts the digits typed, not characters, and is reset only when the box is
+            // validated. On the second and fourth digit the digit is appended together with a "/"
+            // and the key is swallowed, so "1","2","0","5" builds "12/05/". Backspace, "/" and
+            // rejected keys do not advance the count, so they are never appended here.
             e.Handled = !(char.IsDigit(e.KeyChar) | e.KeyChar==8 | e.KeyChar == Convert.ToChar("/"));
             // The length guard uses the text before this key, so a date can still grow past ten
             // characters when it is typed through this path.
-            if (this.Text.Length <= 10) {
+            if (char.IsDigit(e.KeyChar) && this.Text.Length <= 10) {
                 Carro = Carro + 1;
                 if (Carro == 2) {
                     this.Text = this.Text + e.KeyChar.ToString() + (Convert.ToChar("/")).ToString();
