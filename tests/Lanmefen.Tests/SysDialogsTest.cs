@@ -1,0 +1,53 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Lanmefen.Notificaciones;
+using Lanmefen.Utils;
+using Xunit;
+
+namespace Lanmefen.Tests
+{
+    /// <summary>
+    /// Message boxes and alert notices of 009 SysDialogs, over 011 Notificaciones.
+    /// </summary>
+    [Collection("Pantalla")]
+    public class SysDialogsTest
+    {
+        [Fact]
+        public void Mensajes_MuestranCadaTipoConSuTitulo()
+        {
+            Assert.Equal("Error", Dialogos.Responder(DialogResult.OK, () => SysDialogs.ShowErrorMessage("No se pudo grabar")));
+            Assert.Equal("Información", Dialogos.Responder(DialogResult.OK, () => SysDialogs.ShowInfoMessage("Grabado")));
+            // ShowWarningMessage calls Information, as written.
+            Assert.Equal("Información", Dialogos.Responder(DialogResult.OK, () => SysDialogs.ShowWarningMessage("Revise los datos")));
+        }
+
+        [Fact]
+        public void ShowQueseMessage_TrueSoloConSi()
+        {
+            bool si = false, no = true;
+            Assert.Equal("Pregunta", Dialogos.Responder(DialogResult.Yes, () => si = SysDialogs.ShowQueseMessage("¿Eliminar?")));
+            Dialogos.Responder(DialogResult.No, () => no = SysDialogs.ShowQueseMessage("¿Eliminar?"));
+
+            Assert.True(si);
+            Assert.False(no);
+        }
+
+        [Fact]
+        public void Alert_MuestraElAvisoDeSuTipoYSeCierraSolo()
+        {
+            SysDialogs.Alert("Planilla cerrada", Enumerador.enmType.Error);
+
+            Form aviso = Application.OpenForms.OfType<Form_Alert>().Single();
+            Assert.True(aviso.Visible);
+            Assert.Equal(Color.DarkRed, aviso.BackColor);
+            Assert.Equal("Planilla cerrada", aviso.Controls[0].Text);
+            for (int i = 0; i < 60 && !aviso.IsDisposed; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(100);
+            }
+            Assert.True(aviso.IsDisposed);
+        }
+    }
+}
