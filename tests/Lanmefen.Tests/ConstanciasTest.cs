@@ -1,0 +1,78 @@
+using System.IO;
+using System.Windows.Forms;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Exports.Word;
+using Xunit;
+
+namespace Lanmefen.Tests
+{
+    /// <summary>
+    /// Work certificates of 002 ExportsWord, filled from a Word template.
+    /// </summary>
+    [Collection("Pantalla")]
+    public class ConstanciasTest
+    {
+        private static string Texto(string archivo)
+        {
+            using (WordprocessingDocument documento = WordprocessingDocument.Open(archivo, false))
+            {
+                return documento.MainDocumentPart.Document.Body.InnerText;
+            }
+        }
+
+        private static Paragraph Parrafo(params string[] partes)
+        {
+            Paragraph parrafo = new Paragraph();
+            foreach (string parte in partes)
+            {
+                parrafo.AppendChild(new Run(new Text(parte) { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }));
+            }
+            return parrafo;
+        }
+
+        [Fact]
+        public void Constancia_LlenaLaCopiaYDejaLaPlantilla()
+        {
+            string carpeta = Path.Combine(Path.GetTempPath(), "lanmefen-constancias");
+            Directory.CreateDirectory(carpeta);
+            string plantilla = Path.Combine(carpeta, "plantilla.docx");
+            string destino = Path.Combine(carpeta, "constancia.docx");
+            using (WordprocessingDocument documento = WordprocessingDocument.Create(plantilla, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                documento.AddMainDocumentPart().Document = new Document(new Body(
+                    Parrafo("Se certifica que ", "Traba", "jador, con documento DNI, laboró en el área area como cargo."),
+                    Parrafo("Desde el inicio hasta el fin."),
+                    Parrafo("Trabajadores, DNIs, cargos, final y Cargo no cambian.")));
+            }
+            string original = Texto(plantilla);
+
+            Constancias constancia = new Constancias(plantilla, destino);
+            constancia.FindAndReplace("Trabajador", "ANA TORRES");
+            constancia.FindAndReplace("DNI", "41234567");
+            constancia.FindAndReplace("area", "Contabilidad");
+            constancia.FindAndReplace("cargo", "Asistente");
+            constancia.FindAndReplace("inicio", "01/03/2020");
+            constancia.FindAndReplace("fin", "31/12/2023");
+            constancia.SaveDocument();
+            constancia.CloseDocument();
+
+            Assert.Equal("Se certifica que ANA TORRES, con documento 41234567, laboró en el área Contabilidad como Asistente."
+                + "Desde el 01/03/2020 hasta el 31/12/2023."
+                + "Trabajadores, DNIs, cargos, final y Cargo no cambian.", Texto(destino));
+            Assert.Equal(original, Texto(plantilla));
+        }
+
+        [Fact]
+        public void Constancia_SinPlantilla_AvisaConUnMensaje()
+        {
+            string destino = Path.Combine(Path.GetTempPath(), "lanmefen-sin-plantilla.docx");
+            File.Delete(destino);
+
+            string titulo = Dialogos.Responder(DialogResult.OK, () => new Constancias(Path.Combine(Path.GetTempPath(), "no-existe.docx"), destino));
+
+            Assert.Equal("Información", titulo);
+            Assert.False(File.Exists(destino));
+        }
+    }
+}
