@@ -379,7 +379,7 @@ namespace SqlServerStandIn
         {
             var proc = new Procedimiento();
             var nombre = new StringBuilder();
-            while (Actual.Clase == Clase.Palabra || EsSigno(".")) { nombre.Append(Actual.Texto); p++; }
+            while ((Actual.Clase == Clase.Palabra && !Es("AS")) || EsSigno(".")) { nombre.Append(Actual.Texto); p++; }
             proc.Nombre = NombreObjeto(nombre.ToString());
             var cabecera = new List<Token>();
             int nivel = 0;
@@ -700,12 +700,13 @@ namespace SqlServerStandIn
             return variables;
         }
 
-        /// <summary>IDENTITY columns become SQLite's AUTOINCREMENT keys; text columns compare without case.</summary>
+        /// <summary>IDENTITY columns become SQLite's AUTOINCREMENT keys; text columns compare without case; (MAX) sizes go.</summary>
         static List<Token> TraducirTabla(List<Token> tokens)
         {
             string sql = string.Join(" ", tokens.Select(x => x.Texto));
             sql = Regex.Replace(sql, @"\b(INT|BIGINT)\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\b((?:N?VAR)?N?CHAR)\s*\(\s*(\d+|MAX)\s*\)", "$1($2) COLLATE NOCASE", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\(\s*MAX\s*\)", "", RegexOptions.IgnoreCase);
             return Lexico.Separar(sql);
         }
 
