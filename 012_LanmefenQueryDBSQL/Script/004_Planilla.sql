@@ -1,7 +1,7 @@
 -- Schema Planilla: payroll master data. Cost centres, positions and departments of each company;
 -- pay item types and pay items (percibo); pension schemes and their monthly commissions; the pay
 -- items assigned to workers; benefits and the bonuses paid on them.
--- Workers live in Planilla.Empleado (a later script): here a worker is only its id (Id_Empleado).
+-- Workers are those of Planilla.Empleado (005_Empleado.sql), by their id (Id_Empleado).
 
 -- Cost centres of a company. The procedures switch on @Opcion: 1 insert, 2 update, 3 delete;
 -- @ReturnValue gives the row's id, or 0 when no row of the company had that id.
@@ -433,10 +433,10 @@ BEGIN
 END
 GO
 
--- Pension schemes for each company type (Id_TipoEmpresa, Globales.gTipoEmpresa). Seeds: SUNAT's
--- T-Registro table 11 codes, for company type 1. Id_TipoRegimen is the scheme's kind from the
--- shared catalogue (Empresa.sp_ConsultarTablas option 25); TipAfp_Des holds that kind's name on
--- the seeded rows until the catalogue is joined here.
+-- Pension schemes for each company type (Id_TipoEmpresa, Globales.gTipoEmpresa: the Codigo of
+-- catalogue 19 in Empresa.Catalogo). Seeds: SUNAT's T-Registro table 11 codes, for company type 1
+-- (REGIMEN GENERAL). Id_TipoRegimen is the scheme's kind, the Codigo of catalogue 25
+-- (Empresa.sp_ConsultarTablas option 25): 1 SISTEMA NACIONAL DE PENSIONES, 2 SISTEMA PRIVADO DE PENSIONES.
 CREATE TABLE Planilla.RegimenPensionario (
     ID INT IDENTITY(1,1) PRIMARY KEY,
     Reg_Cod VARCHAR(5) NOT NULL,
@@ -444,19 +444,18 @@ CREATE TABLE Planilla.RegimenPensionario (
     Reg_DesCorto VARCHAR(50) NOT NULL,
     Reg_Estado TINYINT NOT NULL,
     Id_TipoRegimen INT NOT NULL,
-    Id_TipoEmpresa INT NOT NULL,
-    TipAfp_Des VARCHAR(50) NULL
+    Id_TipoEmpresa INT NOT NULL
 );
-INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa, TipAfp_Des)
-    VALUES ('02', 'DECRETO LEY 19990 - SISTEMA NACIONAL DE PENSIONES - ONP', 'ONP', 1, 1, 1, 'SNP');
-INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa, TipAfp_Des)
-    VALUES ('21', 'SPP INTEGRA', 'INTEGRA', 1, 2, 1, 'SPP');
-INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa, TipAfp_Des)
-    VALUES ('23', 'SPP PROFUTURO', 'PROFUTURO', 1, 2, 1, 'SPP');
-INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa, TipAfp_Des)
-    VALUES ('24', 'SPP PRIMA', 'PRIMA', 1, 2, 1, 'SPP');
-INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa, TipAfp_Des)
-    VALUES ('25', 'SPP HABITAT', 'HABITAT', 1, 2, 1, 'SPP');
+INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa)
+    VALUES ('02', 'DECRETO LEY 19990 - SISTEMA NACIONAL DE PENSIONES - ONP', 'ONP', 1, 1, 1);
+INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa)
+    VALUES ('21', 'SPP INTEGRA', 'INTEGRA', 1, 2, 1);
+INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa)
+    VALUES ('23', 'SPP PROFUTURO', 'PROFUTURO', 1, 2, 1);
+INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa)
+    VALUES ('24', 'SPP PRIMA', 'PRIMA', 1, 2, 1);
+INSERT INTO Planilla.RegimenPensionario (Reg_Cod, Reg_Des, Reg_DesCorto, Reg_Estado, Id_TipoRegimen, Id_TipoEmpresa)
+    VALUES ('25', 'SPP HABITAT', 'HABITAT', 1, 2, 1);
 GO
 
 -- @Opcion 1 insert, 2 update; @ReturnValue as for the other records.
@@ -489,16 +488,17 @@ BEGIN
 END
 GO
 
--- The schemes of a company type, or only scheme @All when it is given.
+-- The schemes of a company type, or only scheme @All when it is given, with the name of their kind.
 CREATE PROCEDURE Planilla.PR_Consultar_RegimenPensionario
     @All INT = 0,
     @Id_EmpresaId INT
 AS
 BEGIN
-    SELECT ID, Reg_Des, Reg_DesCorto, Reg_Cod, Id_TipoRegimen, TipAfp_Des, Reg_Estado
-    FROM Planilla.RegimenPensionario
-    WHERE Id_TipoEmpresa = @Id_EmpresaId AND (@All = 0 OR ID = @All)
-    ORDER BY ID;
+    SELECT r.ID, r.Reg_Des, r.Reg_DesCorto, r.Reg_Cod, r.Id_TipoRegimen, c.Nombre AS TipAfp_Des, r.Reg_Estado
+    FROM Planilla.RegimenPensionario r
+        LEFT JOIN Empresa.Catalogo c ON c.Opcion = 25 AND c.Codigo = r.Id_TipoRegimen
+    WHERE r.Id_TipoEmpresa = @Id_EmpresaId AND (@All = 0 OR r.ID = @All)
+    ORDER BY r.ID;
 END
 GO
 
@@ -633,37 +633,40 @@ BEGIN
 END
 GO
 
--- The workers' names and codes (Nombres, Emple_Cod) and their branch (@Id_Sede) are on
--- Planilla.Empleado, which a later script adds: until it is joined here they come back empty and
--- the branch does not filter.
+-- The workers of the branch @Id_Sede that hold the item, with their names and codes.
 CREATE PROCEDURE Planilla.PWR_Consultar_Concepto_Trabajador
     @Id_Sede INT,
     @Id_Empresa INT,
     @Id_Percibo INT
 AS
 BEGIN
-    SELECT t.Id_Empleado, NULL AS Nombres, NULL AS Emple_Cod, t.Perci_Monto, t.ID
-    FROM Planilla.PerciboTrabajador t INNER JOIN Planilla.Percibo p ON p.ID = t.Id_Percibo
-    WHERE p.Id_Empresa = @Id_Empresa AND t.Id_Percibo = @Id_Percibo
+    SELECT t.Id_Empleado, CONCAT(e.Emple_ApePat, ' ', e.Emple_ApeMat, ', ', e.Emple_Nombres) AS Nombres, e.Emple_Cod, t.Perci_Monto, t.ID
+    FROM Planilla.PerciboTrabajador t
+        INNER JOIN Planilla.Percibo p ON p.ID = t.Id_Percibo
+        INNER JOIN Planilla.Empleado e ON e.ID = t.Id_Empleado
+    WHERE p.Id_Empresa = @Id_Empresa AND t.Id_Percibo = @Id_Percibo AND e.Id_Sede = @Id_Sede
     ORDER BY t.ID;
 END
 GO
 
+-- The same for the workers of every branch.
 CREATE PROCEDURE Planilla.PWR_Consultar_Concepto_ALL
     @Id_Empresa INT,
     @Id_Percibo INT
 AS
 BEGIN
-    SELECT t.Id_Empleado, NULL AS Nombres, NULL AS Emple_Cod, t.Perci_Monto, t.ID
-    FROM Planilla.PerciboTrabajador t INNER JOIN Planilla.Percibo p ON p.ID = t.Id_Percibo
+    SELECT t.Id_Empleado, CONCAT(e.Emple_ApePat, ' ', e.Emple_ApeMat, ', ', e.Emple_Nombres) AS Nombres, e.Emple_Cod, t.Perci_Monto, t.ID
+    FROM Planilla.PerciboTrabajador t
+        INNER JOIN Planilla.Percibo p ON p.ID = t.Id_Percibo
+        INNER JOIN Planilla.Empleado e ON e.ID = t.Id_Empleado
     WHERE p.Id_Empresa = @Id_Empresa AND t.Id_Percibo = @Id_Percibo
     ORDER BY t.ID;
 END
 GO
 
--- A worker's items in one month: those of that month and those with no month. The worker's
--- pension scheme (Id_RegPensionario, Reg_Des) and its commission (Comi_Monto) come from
--- Planilla.Empleado, which a later script adds: until it is joined here they come back empty and 0.
+-- A worker's items in one month: those of that month and those with no month, each with the
+-- worker's pension scheme (Id_RegPensionario, Reg_Des) and the fund's commission for that year and
+-- month (Comi_Monto, 0 when there is none).
 CREATE PROCEDURE Planilla.PWR_Consultar_Precibo
     @Id_empleado INT,
     @Anio INT,
@@ -671,8 +674,12 @@ CREATE PROCEDURE Planilla.PWR_Consultar_Precibo
     @Id_Empresa INT
 AS
 BEGIN
-    SELECT t.ID, t.Id_Percibo, p.Per_Descrip, t.Id_Empleado, NULL AS Id_RegPensionario, NULL AS Reg_Des, 0 AS Comi_Monto, t.Perci_Monto
-    FROM Planilla.PerciboTrabajador t INNER JOIN Planilla.Percibo p ON p.ID = t.Id_Percibo
+    SELECT t.ID, t.Id_Percibo, p.Per_Descrip, t.Id_Empleado, e.Id_RegPensionario, r.Reg_Des, ISNULL(c.Comi_Monto, 0) AS Comi_Monto, t.Perci_Monto
+    FROM Planilla.PerciboTrabajador t
+        INNER JOIN Planilla.Percibo p ON p.ID = t.Id_Percibo
+        INNER JOIN Planilla.Empleado e ON e.ID = t.Id_Empleado
+        LEFT JOIN Planilla.RegimenPensionario r ON r.ID = e.Id_RegPensionario
+        LEFT JOIN Planilla.Comision c ON c.Id_RegPensionario = e.Id_RegPensionario AND c.Comi_Anio = @Anio AND c.Id_Periodo = @Id_Periodo
     WHERE t.Id_Empleado = @Id_empleado AND p.Id_Empresa = @Id_Empresa
       AND (t.Id_Periodo IS NULL OR (t.Id_Periodo = @Id_Periodo AND t.Anio = @Anio))
     ORDER BY t.ID;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Transactions;
@@ -15,8 +16,9 @@ namespace Lanmefen.Tests
 {
     /// <summary>
     /// Payroll master data (schema Planilla): cost centres, positions, departments, pay items, pension
-    /// schemes and their commissions, the workers' pay items, benefits and bonuses. Workers are ids
-    /// of our own choosing (900001...).
+    /// schemes and their commissions, the workers' pay items, benefits and bonuses. The workers of pay
+    /// items are employees of company 6 (branches 1 and 2); those of bonuses are ids of our own choosing
+    /// (900002).
     /// </summary>
     [Collection("BaseDatos")]
     public class MaestrosTest
@@ -31,6 +33,20 @@ namespace Lanmefen.Tests
         private static E.Percibo NuevoPercibo(string codigo, string tipo, bool afp = false)
         {
             return new E.Percibo { Codigo = codigo, Descripcion = "CONCEPTO " + codigo, TipoPercibo = tipo, Afp = afp, Estado = new Item { Codigo = 1 } };
+        }
+
+        // Mono's System.Transactions throws after the server has committed the employee (see README),
+        // so it is found by its document.
+        private static int NuevoEmpleado(string codigo, string nombre, int sede, int regimen = 0)
+        {
+            var empleado = new E.Empleado
+            {
+                Codigo = codigo, Paterno = "RIOS", Materno = "PAZ", Nombre = nombre, DNI = "4100" + codigo.Substring(1),
+                Sede = new Sucursal { ID = sede }, Regimen = new E.RegimenPensionario { ID = regimen },
+                Contrato = new List<E.ContratoPersonal>(), Sueldo = new List<E.SueldoEmpleado>()
+            };
+            Assert.Throws<TransactionAbortedException>(() => B.Empleado.Insertar(empleado, null));
+            return B.Empleado.Consultar_Id_Empleado(empleado.DNI, 6);
         }
 
         [Fact]
@@ -179,10 +195,11 @@ namespace Lanmefen.Tests
 
             Assert.Equal(id, B.RegimenPensionario.Actualizar(regimen));
             var todos = B.RegimenPensionario.Consultar_RegimenPensionario();
-            Assert.Contains(todos, r => r.DesCorto == "PRIMA" && r.Codigo == "24" && r.TipoRegimen.Nombre == "SPP" && r.Estado);
+            Assert.Contains(todos, r => r.DesCorto == "ONP" && r.Codigo == "02" && r.TipoRegimen.Nombre == "SISTEMA NACIONAL DE PENSIONES" && r.Estado);
             E.RegimenPensionario leido = Assert.Single(B.RegimenPensionario.Consultar_RegimenPensionario(new E.RegimenPensionario { ID = id }));
             Assert.Equal("SPP PRUEBA", leido.Descripcion);
             Assert.Equal(2, leido.TipoRegimen.Codigo);
+            Assert.Equal("SISTEMA PRIVADO DE PENSIONES", leido.TipoRegimen.Nombre);
             Assert.False(leido.Estado);
         }
 
@@ -208,23 +225,39 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
-        public void Concepto_SinMesValeParaTodosLosMesesYElTemporalSoloParaElSuyo()
+        public void Concepto_GuardaCambiaYEliminaYListaLosTrabajadoresDeLaSedeODeTodas()
         {
             int percibo = B.Percibo.Insertar(NuevoPercibo("P501", "2"));
-            var fijo = new E.Concepto { Trabajador = new Item { Codigo = 900001 }, Percibos = new Item { Codigo = percibo }, Monto = 100m };
-            var temporal = new E.Concepto { Trabajador = new Item { Codigo = 900001 }, Percibos = new Item { Codigo = percibo }, Monto = 50m, Temporal = 1, Id_Periodo = 3 };
-            int idFijo = B.Concepto.Insertar(fijo);
-            temporal.ID = B.Concepto.Insertar(temporal);
-            temporal.Monto = 60m;
+            int ana = NuevoEmpleado("E6001", "ANA", 1);
+            int beto = NuevoEmpleado("E6002", "BETO", 2);
+            var deAna = new E.Concepto { Trabajador = new Item { Codigo = ana }, Percibos = new Item { Codigo = percibo }, Monto = 100m };
+            deAna.ID = B.Concepto.Insertar(deAna);
+            B.Concepto.Insertar(new E.Concepto { Trabajador = new Item { Codigo = beto }, Percibos = new Item { Codigo = percibo }, Monto = 80m });
+            deAna.Monto = 120m;
 
-            Assert.Equal(temporal.ID, B.Concepto.Insertar(temporal));
-            Assert.Equal(new[] { 100m, 60m }, B.Concepto.Consultar_Periodo(900001, 3).Select(c => c.Monto));
-            E.Concepto abril = Assert.Single(B.Concepto.Consultar_Periodo(900001, 4));
-            Assert.Equal(idFijo, abril.ID);
-            Assert.Equal("CONCEPTO P501", abril.Percibos.Descripcion);
-            Assert.Equal(new[] { idFijo, temporal.ID }, B.Concepto.Consultar(0, percibo).Select(c => c.ID));
-            Assert.Equal(temporal.ID, B.Concepto.Eliminar(temporal));
-            Assert.Equal(900001, Assert.Single(B.Concepto.Consultar_All(percibo)).Trabajador.Codigo);
+            Assert.Equal(deAna.ID, B.Concepto.Insertar(deAna));
+            E.Concepto enSede = Assert.Single(B.Concepto.Consultar(1, percibo));
+            Assert.Equal(new object[] { ana, "RIOS PAZ, ANA", "E6001", 120m }, new object[] { enSede.Trabajador.Codigo, enSede.Trabajador.Nombre, enSede.Trabajador.Descripcion, enSede.Monto });
+            Assert.Equal(new[] { ana, beto }, B.Concepto.Consultar_All(percibo).Select(c => c.Trabajador.Codigo));
+            Assert.Equal(deAna.ID, B.Concepto.Eliminar(deAna));
+            Assert.Equal("RIOS PAZ, BETO", Assert.Single(B.Concepto.Consultar_All(percibo)).Trabajador.Nombre);
+        }
+
+        [Fact]
+        public void Concepto_Periodo_SinMesValeParaTodosLosMesesYTraeElRegimenYSuComisionDelMes()
+        {
+            int percibo = B.Percibo.Insertar(NuevoPercibo("P502", "2"));
+            int regimen = B.RegimenPensionario.Insertar(new E.RegimenPensionario { Codigo = "98", Descripcion = "SPP CONCEPTOS", DesCorto = "CONCEPTOS", Estado = true, TipoRegimen = new Item { Codigo = 2 } });
+            B.Comision.Insertar(new E.Comision { Monto = 1.69m, Tope = 10542.07m, Regimen = new E.RegimenPensionario { ID = regimen }, Periodo = new Item { Codigo = 3 }, Anio = 2024 });
+            int eva = NuevoEmpleado("E6003", "EVA", 1, regimen);
+            int idFijo = B.Concepto.Insertar(new E.Concepto { Trabajador = new Item { Codigo = eva }, Percibos = new Item { Codigo = percibo }, Monto = 100m });
+            B.Concepto.Insertar(new E.Concepto { Trabajador = new Item { Codigo = eva }, Percibos = new Item { Codigo = percibo }, Monto = 60m, Temporal = 1, Id_Periodo = 3 });
+
+            List<E.Concepto> marzo = B.Concepto.Consultar_Periodo(eva, 3);
+            Assert.Equal(new[] { 100m, 60m }, marzo.Select(c => c.Monto));
+            Assert.Equal(new object[] { regimen, "SPP CONCEPTOS", 1.69m }, new object[] { marzo[1].Regimen.Codigo, marzo[1].Regimen.Descripcion, marzo[1].Regimen.Valor });
+            E.Concepto abril = Assert.Single(B.Concepto.Consultar_Periodo(eva, 4));
+            Assert.Equal(new object[] { idFijo, "CONCEPTO P502", regimen, 0m }, new object[] { abril.ID, abril.Percibos.Descripcion, abril.Regimen.Codigo, abril.Regimen.Valor });
         }
 
         [Fact]
