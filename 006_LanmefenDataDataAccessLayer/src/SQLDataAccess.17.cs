@@ -234,16 +234,15 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(oSql, "@Dias_Falta", SqlDbType.Int, 0, ParameterDirection.Input, Falta);
                 AddParamToSQLCmd(oSql, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, EmpresaId);
                 // @Promedio_Sueldo is declared VarChar and Output, so its value is converted to
-                // decimal when read.
+                // decimal when read, once the command has run.
                 AddParamToSQLCmd(oSql, "@Promedio_Sueldo", SqlDbType.VarChar, 80, ParameterDirection.Output, 0);
-                
-                Sueldo_Promedio = Convert.ToDecimal(oSql.Parameters["@Promedio_Sueldo"].Value);
 
                 SetCommandType(oSql, CommandType.StoredProcedure, PWR_Calcular_Liquidacion);
 
                 List<Liquidacion> vClass = new List<Liquidacion>();
                 TExecuteReaderCmd<Liquidacion>(oSql, new TGenerateListFromReader<Liquidacion>(
                     TGenerate_Liquidacion_FromReader<Liquidacion>), ref vClass);
+                Sueldo_Promedio = Convert.ToDecimal(oSql.Parameters["@Promedio_Sueldo"].Value);
                 return vClass;
             }
             catch (Exception ex)
