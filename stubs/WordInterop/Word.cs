@@ -1,5 +1,6 @@
 // Stand-in for Microsoft.Office.Interop.Word (Word through COM, which this machine cannot have): only
 // the members that 002 Exports.Word calls, doing the work on .docx files with DocumentFormat.OpenXml.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -114,8 +115,8 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Replaces the text in every paragraph of the active document's body. A match that spans
-        /// several runs leaves the paragraph's text in its first run.
+        /// Replaces the text in every paragraph of the active document's body. Where a match spans
+        /// several runs, the paragraph's text is left in its first run.
         /// </summary>
         public bool Execute(ref object FindText, ref object MatchCase, ref object MatchWholeWord, ref object MatchWildcards,
             ref object MatchSoundsLike, ref object MatchAllWordForms, ref object Forward, ref object Wrap, ref object Format,
@@ -137,9 +138,26 @@ namespace Microsoft.Office.Interop.Word
                 if (textos.Count == 0 || !regex.IsMatch(texto)) continue;
 
                 encontrado = true;
-                textos[0].Text = todos ? regex.Replace(texto, nuevo.Replace("$", "$$")) : regex.Replace(texto, nuevo.Replace("$", "$$"), 1);
-                textos[0].Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve;
-                foreach (OpenXmlText t in textos.Skip(1)) t.Text = string.Empty;
+                var inicios = new int[textos.Count];
+                for (int i = 1; i < textos.Count; i++) inicios[i] = inicios[i - 1] + textos[i - 1].Text.Length;
+                Func<int, int> run = pos => Enumerable.Range(0, textos.Count).First(i => pos < inicios[i] + textos[i].Text.Length);
+                List<Match> coincidencias = regex.Matches(texto).Cast<Match>().Take(todos ? int.MaxValue : 1).ToList();
+                if (coincidencias.All(m => run(m.Index) == run(m.Index + m.Length - 1)))
+                {
+                    // Each match lies in one run: it is replaced there, keeping the run's format.
+                    foreach (Match m in Enumerable.Reverse(coincidencias))
+                    {
+                        int i = run(m.Index);
+                        textos[i].Text = textos[i].Text.Remove(m.Index - inicios[i], m.Length).Insert(m.Index - inicios[i], nuevo);
+                        textos[i].Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve;
+                    }
+                }
+                else
+                {
+                    textos[0].Text = todos ? regex.Replace(texto, nuevo.Replace("$", "$$")) : regex.Replace(texto, nuevo.Replace("$", "$$"), 1);
+                    textos[0].Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve;
+                    foreach (OpenXmlText t in textos.Skip(1)) t.Text = string.Empty;
+                }
                 if (!todos) break;
             }
             return encontrado;
