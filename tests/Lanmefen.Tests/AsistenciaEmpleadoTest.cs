@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using Lanmefen.Constantes;
 using Lanmefen.Data.DataAccessLayer;
@@ -26,13 +25,7 @@ namespace Lanmefen.Tests
 
         private static int Ejecutar(string sql, params object[] valores)
         {
-            using (var cn = new SqlConnection(SqlHelper.Get_ConnectionString()))
-            using (var cmd = new SqlCommand(sql, cn))
-            {
-                for (int i = 0; i < valores.Length; i++) cmd.Parameters.AddWithValue("@p" + i, valores[i]);
-                cn.Open();
-                return Convert.ToInt32(cmd.ExecuteScalar());
-            }
+            return Convert.ToInt32(ServidorSql.Ejecutar(sql, valores));
         }
 
         private static int NuevoTrabajador(string paterno, string dni, int categoria, decimal sueldo, int sede = 0, int tipoHorario = 0)

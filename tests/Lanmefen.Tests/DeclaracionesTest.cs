@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using Lanmefen.Constantes;
 using Lanmefen.Data.DataAccessLayer;
@@ -25,21 +24,15 @@ namespace Lanmefen.Tests
         /// <summary>Inserts a row of the columns and values given in pairs; returns its ID.</summary>
         private static int Insertar(string tabla, params object[] columnasYValores)
         {
-            using (var cn = new SqlConnection(SqlHelper.Get_ConnectionString()))
-            using (var cmd = new SqlCommand())
+            var columnas = new List<string>();
+            var valores = new List<object>();
+            for (int i = 0; i < columnasYValores.Length; i += 2)
             {
-                var columnas = new List<string>();
-                for (int i = 0; i < columnasYValores.Length; i += 2)
-                {
-                    columnas.Add((string)columnasYValores[i]);
-                    cmd.Parameters.AddWithValue("@p" + i, columnasYValores[i + 1]);
-                }
-                cmd.CommandText = string.Format("INSERT INTO {0} ({1}) VALUES ({2}); SELECT SCOPE_IDENTITY();", tabla,
-                    string.Join(", ", columnas), string.Join(", ", columnas.Select((c, i) => "@p" + (i * 2))));
-                cmd.Connection = cn;
-                cn.Open();
-                return Convert.ToInt32(cmd.ExecuteScalar());
+                columnas.Add((string)columnasYValores[i]);
+                valores.Add(columnasYValores[i + 1]);
             }
+            return Convert.ToInt32(ServidorSql.Ejecutar(string.Format("INSERT INTO {0} ({1}) VALUES ({2}); SELECT SCOPE_IDENTITY();", tabla,
+                string.Join(", ", columnas), string.Join(", ", columnas.Select((c, i) => "@p" + i))), valores.ToArray()));
         }
 
         /// <summary>A worker of the test's company with a DNI (company + surname); the columns given replace or add to these.</summary>
@@ -57,13 +50,7 @@ namespace Lanmefen.Tests
 
         private static int Regimen(string desCorto)
         {
-            using (var cn = new SqlConnection(SqlHelper.Get_ConnectionString()))
-            using (var cmd = new SqlCommand("SELECT MIN(ID) FROM Planilla.RegimenPensionario WHERE Reg_DesCorto = @p0", cn))
-            {
-                cmd.Parameters.AddWithValue("@p0", desCorto);
-                cn.Open();
-                return Convert.ToInt32(cmd.ExecuteScalar());
-            }
+            return Convert.ToInt32(ServidorSql.Ejecutar("SELECT MIN(ID) FROM Planilla.RegimenPensionario WHERE Reg_DesCorto = @p0", desCorto));
         }
 
         /// <summary>A worker in a pension scheme with a contract (its CUSPP) and a salary from the day it came in.</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Transactions;
 using Lanmefen.Constantes;
@@ -66,13 +65,7 @@ namespace Lanmefen.Tests
 
         private static decimal HaberBasico(int id)
         {
-            using (SqlConnection conexion = new SqlConnection(SqlHelper.Get_ConnectionString()))
-            using (SqlCommand comando = new SqlCommand("SELECT Emple_HaberBasico FROM Planilla.Empleado WHERE ID = @id", conexion))
-            {
-                comando.Parameters.AddWithValue("@id", id);
-                conexion.Open();
-                return Convert.ToDecimal(comando.ExecuteScalar());
-            }
+            return Convert.ToDecimal(ServidorSql.Ejecutar("SELECT Emple_HaberBasico FROM Planilla.Empleado WHERE ID = @p0", id));
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Transactions;
 using Lanmefen.Constantes;
@@ -311,13 +310,7 @@ namespace Lanmefen.Tests
             // The scope is left without Complete: the server rolls back and Mono throws (see README).
             Assert.Throws<ObjectDisposedException>(() => B.Bonificacion.Insertar(Cabecera("SIN DETALLE"), detalle));
 
-            using (SqlConnection conexion = new SqlConnection(SqlHelper.Get_ConnectionString()))
-            using (SqlCommand comando = new SqlCommand("SELECT COUNT(*) FROM Planilla.Bonificacion WHERE Boni_Observacines = @texto", conexion))
-            {
-                comando.Parameters.AddWithValue("@texto", "SIN DETALLE");
-                conexion.Open();
-                Assert.Equal(0, Convert.ToInt32(comando.ExecuteScalar()));
-            }
+            Assert.Equal(0, Convert.ToInt32(ServidorSql.Ejecutar("SELECT COUNT(*) FROM Planilla.Bonificacion WHERE Boni_Observacines = @p0", "SIN DETALLE")));
         }
 
         [Fact]

@@ -37,6 +37,21 @@ namespace Lanmefen.Tests
             if (linea == null || !linea.StartsWith("LISTO")) throw new InvalidOperationException("El servidor SQL no arrancó.");
         }
 
+        /// <summary>
+        /// Runs SQL on the stand-in with the values bound as @p0, @p1...; returns the first column of
+        /// the first row, or null.
+        /// </summary>
+        public static object Ejecutar(string sql, params object[] valores)
+        {
+            using (SqlConnection conexion = new SqlConnection(SqlHelper.Get_ConnectionString()))
+            using (SqlCommand comando = new SqlCommand(sql, conexion))
+            {
+                for (int i = 0; i < valores.Length; i++) comando.Parameters.AddWithValue("@p" + i, valores[i]);
+                conexion.Open();
+                return comando.ExecuteScalar();
+            }
+        }
+
         public void Dispose()
         {
             proceso.Kill();

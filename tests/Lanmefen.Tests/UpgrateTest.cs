@@ -1,4 +1,3 @@
-using System.Data.SqlClient;
 using System.IO;
 using Lanmefen.Constantes;
 using Lanmefen.Utils;
@@ -15,17 +14,6 @@ namespace Lanmefen.Tests
             Assert.Contains(Lanmefen.Business.Upgrate.Consultar(), u => u.ScriptName == "001_Sistemas.sql" && u.Id > 0);
         }
 
-        private static void Ejecutar(string sql)
-        {
-            using (SqlConnection conexion = new SqlConnection(SqlHelper.Get_ConnectionString()))
-            using (SqlCommand comando = new SqlCommand(sql, conexion))
-            {
-                comando.Parameters.AddWithValue("@nombre", "001_Sistemas.sql");
-                conexion.Open();
-                comando.ExecuteNonQuery();
-            }
-        }
-
         [Fact]
         public void CreateScritps_EscribeSoloLosPendientesEnUnaCarpetaLimpia()
         {
@@ -33,14 +21,14 @@ namespace Lanmefen.Tests
             Directory.CreateDirectory(carpeta);
             File.WriteAllText(Path.Combine(carpeta, "anterior.sql"), "--");
             Globales.DIR_SCRIPTS_UPGRADE = carpeta;
-            Ejecutar("DELETE FROM Sistemas.Upgrade WHERE ScriptName = @nombre");
+            ServidorSql.Ejecutar("DELETE FROM Sistemas.Upgrade WHERE ScriptName = @p0", "001_Sistemas.sql");
             try
             {
                 Helper.CreateScritps();
             }
             finally
             {
-                Ejecutar("INSERT INTO Sistemas.Upgrade (ScriptName) VALUES (@nombre)");
+                ServidorSql.Ejecutar("INSERT INTO Sistemas.Upgrade (ScriptName) VALUES (@p0)", "001_Sistemas.sql");
             }
 
             string escrito = Assert.Single(Directory.GetFiles(carpeta));

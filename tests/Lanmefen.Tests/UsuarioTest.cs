@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using Lanmefen.Constantes;
 using Lanmefen.Data.DataAccessLayer;
@@ -190,14 +189,8 @@ namespace Lanmefen.Tests
         public void Consultar_Usuario_Sucursal_ListaSusSucursalesDeLaEmpresa()
         {
             int id = Insertar("julio");
-            using (SqlConnection conexion = new SqlConnection(SqlHelper.Get_ConnectionString()))
-            using (SqlCommand comando = new SqlCommand("INSERT INTO Sistemas.Usuario_Sucursal (Id_Usuario, Id_Empresa, Suc_Codigo, Suc_Nombre) " +
-                "VALUES (@id, 1, 2, 'AREQUIPA'), (@id, 1, 1, 'LIMA'), (@id, 2, 3, 'CUSCO')", conexion))
-            {
-                comando.Parameters.AddWithValue("@id", id);
-                conexion.Open();
-                comando.ExecuteNonQuery();
-            }
+            ServidorSql.Ejecutar("INSERT INTO Sistemas.Usuario_Sucursal (Id_Usuario, Id_Empresa, Suc_Codigo, Suc_Nombre) " +
+                "VALUES (@p0, 1, 2, 'AREQUIPA'), (@p0, 1, 1, 'LIMA'), (@p0, 2, 3, 'CUSCO')", id);
 
             List<Lanmefen.Entities.Item> sucursales = DataAccessHelper.GetDataAccess().Consultar_Usuario_Sucursal("1", "julio");
 
