@@ -5,7 +5,9 @@
 -- Reads the workers, their contracts and salaries (Planilla.Empleado, ContratoPersonal,
 -- SueldoEmpleado), branches and catalogues (Planilla.Sede, Empresa.Catalogo), positions, pay items,
 -- pension schemes and their commissions (Planilla.Cargo, Percibo, TipoPercibo, PerciboTrabajador,
--- RegimenPensionario, Comision). Dates are INT yyyymmdd.
+-- RegimenPensionario, Comision), the attendance summaries and advances (Planilla.InformePlanilla,
+-- AdelantoQuincena), the company's configuration (Planilla.Configuracion) and the fifth-category
+-- projection (Planilla.QuintaCategoria). Dates are INT yyyymmdd.
 
 -- The months of the year, as payroll periods.
 CREATE TABLE Planilla.Periodo (
@@ -216,7 +218,18 @@ CREATE TABLE Planilla.Planilla (
     Plani_AporteEsSalud DECIMAL(12,2) NOT NULL,
     Plani_EgreLey26272 DECIMAL(12,2) NOT NULL,
     Plani_TotalAporte DECIMAL(12,2) NOT NULL,
-    Plani_NetoPagar DECIMAL(12,2) NOT NULL
+    Plani_NetoPagar DECIMAL(12,2) NOT NULL,
+    Plani_Refrigerio DECIMAL(12,2) NOT NULL DEFAULT 0,
+    Plani_EgreAdelantosQuincenas DECIMAL(12,2) NOT NULL DEFAULT 0,
+    Plani_HorasTot DECIMAL(8,2) NULL,
+    Plani_HorasDia DECIMAL(8,2) NULL,
+    Plani_BasicoHoraNormal DECIMAL(12,2) NULL,
+    Plani_HoraExtra1 DECIMAL(8,2) NULL,
+    Plani_HoraExtra2 DECIMAL(8,2) NULL,
+    Plani_HoraExtra3 DECIMAL(8,2) NULL,
+    Plani_IngTotHoraMontoEx1 DECIMAL(12,2) NULL,
+    Plani_IngTotHoraMontoEx2 DECIMAL(12,2) NULL,
+    Plani_IngTotHoraMontoEx3 DECIMAL(12,2) NULL
 );
 GO
 
@@ -224,7 +237,12 @@ GO
 -- replaced by one line for each worker of the company still on the payroll (of branch @Id_Sede,
 -- worker @Id_Empleado and worker type @Id_TipoTrabajador of its last contract: 0 gives all) that has
 -- a salary by @FAl:
--- - the basic pay is that salary for @Dias days of 30 a month;
+-- - the basic pay is that salary for @Dias days of 30 a month; where the worker has an attendance
+--   summary of the month (and week @Semana: Planilla.InformePlanilla), for the days it worked
+--   (Info_diasTra: the days absent are not paid), less its minutes late at the summary's hourly rate
+--   (Info_ImporteHoraTra); its overtime is paid at that rate with the surcharges of Peru's law
+--   (D.S. 007-2002-TR): HoraExtra1 +25% (the first two hours of a day), HoraExtra2 +35% (the hours after
+--   them), HoraExtra3 +100% (on a rest day or holiday), and is income subject to the pension and EsSalud;
 -- - the worker's active pay items of the month (those of the month and those with no month) add up by
 --   their group: income (class 1; group 2, the allowances, also apart), deductions (group 7), the
 --   worker's contributions and taxes (group 6) and the employer's other contributions (group 8);
@@ -232,7 +250,12 @@ GO
 --   Per_Afp), at the rates of the worker's scheme for the month (Planilla.Comision): a scheme of the
 --   SNP (Id_TipoRegimen 1) takes Comi_Monto percent; an AFP takes the contribution (Comi_Aporte), the
 --   insurance premium (Comi_Seguro, on no more than Comi_Tope) and its commission (Comi_Monto);
--- - the loan instalments of the month of the worker's loans in force with the discount on;
+-- - the loan instalments of the month of the worker's loans in force with the discount on, and the
+--   worker's advances of the month (Planilla.AdelantoQuincena);
+-- - the fifth-category tax: the month's retention of the year's projection (PWR_Proyectar_Quinta_Categoria,
+--   unless the company's configuration turns Confi_Calcular5Ta off) plus the tax items (group 6);
+-- - the refreshment: the worker's amount of the item the configuration names Id_Refrigerio (already
+--   counted in the income);
 -- - EsSalud, the employer's health contribution: 9% (Ley 26790) of the basic pay and the income items
 --   subject to it (Per_EsSaludSegReg).
 -- @ReturnValue is the number of lines.
@@ -256,20 +279,29 @@ CREATE PROCEDURE Planilla.PWR_Calcular_Lineas_Planilla
 AS
 BEGIN
     DECLARE @Periodo INT = @Anio;
+    DECLARE @Refrigerio INT, @Calcular5Ta BIT = 1;
+    SELECT @Refrigerio = Id_Refrigerio, @Calcular5Ta = Confi_Calcular5Ta FROM Planilla.Configuracion WHERE Id_Empresa = @Id_Empresa;
+    IF @Calcular5Ta = 1
+        EXEC Planilla.PWR_Proyectar_Quinta_Categoria @Anio = @Periodo, @Id_Empresa = @Id_Empresa, @Todos = 1, @Id_TipoTrabajador = 0,
+            @Id_Sede = 0;
     DELETE FROM Planilla.Planilla WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina;
     INSERT INTO Planilla.Planilla (Plani_Tipo, Plani_Maquina, Id_Empresa, Plani_Anio, Plani_Mes, Plani_Semana, Plani_FechaProceso,
         Plani_FechaPago, Plani_FDel, Plani_FAl, Plani_TipoCalculo, Id_Empleado, Id_Sede, Id_TipoTrabajador, Plani_CodEmple,
         Plani_NombresApellidos, Plani_Cargo, Plani_Categoria, Plani_sede, Plani_Regimen, Plani_EmpBasico, Plani_Dias, Plani_Basico,
         Plani_IngFamiliar, Plani_TotalNetoIngreso, Plani_EgreQuinta, Plani_EgreSnp, Plani_EgreAporteAfpMonto,
         Plani_EgreSeguroAfpMonto, Plani_EgreComisionAfpMonto, Plani_EgreAfpTotal, Plani_EgrePrestamo, Plani_DescuentoNoDeducible,
-        Plani_TotalEgreso, Plani_AporteEsSalud, Plani_EgreLey26272, Plani_TotalAporte, Plani_NetoPagar)
+        Plani_TotalEgreso, Plani_AporteEsSalud, Plani_EgreLey26272, Plani_TotalAporte, Plani_NetoPagar, Plani_Refrigerio,
+        Plani_EgreAdelantosQuincenas, Plani_HorasTot, Plani_HorasDia, Plani_BasicoHoraNormal, Plani_HoraExtra1, Plani_HoraExtra2,
+        Plani_HoraExtra3, Plani_IngTotHoraMontoEx1, Plani_IngTotHoraMontoEx2, Plani_IngTotHoraMontoEx3)
     SELECT @Tipo, @Maquina, @Id_Empresa, @Periodo, @Mes, @Semana, @FechaProceso, @Fechapago, @FDel, @FAl, @TipoCalculo,
         y.ID, y.Id_Sede, y.Id_TipoTrabajador, y.Emple_Cod, y.Nombres, y.Car_Descrip, y.Categoria, y.Sed_Descripcion,
-        y.Reg_DesCorto, y.Sueldo, @Dias, y.Basico, y.Asignaciones, y.Basico + y.Ingresos, y.Tributos, y.Snp, y.Aporte, y.Seguro,
+        y.Reg_DesCorto, y.Sueldo, y.Dias, y.Basico, y.Asignaciones, y.Basico + y.Ingresos, y.Tributos + y.Quinta, y.Snp, y.Aporte, y.Seguro,
         y.Comision, y.Aporte + y.Seguro + y.Comision, y.Prestamo, y.Descuentos,
-        y.Tributos + y.Snp + y.Aporte + y.Seguro + y.Comision + y.Prestamo + y.Descuentos,
+        y.Tributos + y.Quinta + y.Snp + y.Aporte + y.Seguro + y.Comision + y.Prestamo + y.Descuentos + y.Adelantos,
         y.EsSalud, y.Aportes, y.EsSalud + y.Aportes,
-        y.Basico + y.Ingresos - (y.Tributos + y.Snp + y.Aporte + y.Seguro + y.Comision + y.Prestamo + y.Descuentos)
+        y.Basico + y.Ingresos - (y.Tributos + y.Quinta + y.Snp + y.Aporte + y.Seguro + y.Comision + y.Prestamo + y.Descuentos + y.Adelantos),
+        y.Refrigerio, y.Adelantos, y.Infor_NroHoraTra, ROUND(y.Infor_NroHoraTra / NULLIF(y.Dias, 0), 2), y.Info_ImporteHoraTra, y.HoraExtra1,
+        y.HoraExtra2, y.HoraExtra3, y.Extra1, y.Extra2, y.Extra3
     FROM (SELECT x.*,
             CASE WHEN x.Id_TipoRegimen = 1 THEN ROUND((x.Basico + x.AfectoSnp) * x.Comi_Monto / 100, 2) ELSE 0 END AS Snp,
             CASE WHEN x.Id_TipoRegimen = 2 THEN ROUND((x.Basico + x.AfectoAfp) * x.Comi_Aporte / 100, 2) ELSE 0 END AS Aporte,
@@ -280,13 +312,18 @@ BEGIN
         FROM (SELECT e.ID, e.Id_Sede, k.Id_TipoTrabajador, e.Emple_Cod,
                 CONCAT(e.Emple_ApePat, ' ', e.Emple_ApeMat, ', ', e.Emple_Nombres) AS Nombres, g.Car_Descrip,
                 ca.Nombre AS Categoria, d.Sed_Descripcion, r.Reg_DesCorto, r.Id_TipoRegimen, s.Suel_Monto AS Sueldo,
-                ROUND(s.Suel_Monto * @Dias / 30.0, 2) AS Basico,
+                CASE WHEN i.ID IS NULL THEN @Dias ELSE i.Info_diasTra END AS Dias,
+                ROUND(s.Suel_Monto * CASE WHEN i.ID IS NULL THEN @Dias ELSE i.Info_diasTra END / 30.0, 2)
+                    - ISNULL(ROUND(i.Info_MinuTar * i.Info_ImporteHoraTra / 60.0, 2), 0) AS Basico,
+                i.Infor_NroHoraTra, i.Info_ImporteHoraTra, i.HoraExtra1, i.HoraExtra2, i.HoraExtra3, i.Extra1, i.Extra2, i.Extra3,
                 ISNULL(c.Comi_Monto, 0) AS Comi_Monto, ISNULL(c.Comi_Aporte, 0) AS Comi_Aporte,
                 ISNULL(c.Comi_Seguro, 0) AS Comi_Seguro, ISNULL(c.Comi_Tope, 0) AS Comi_Tope,
-                ISNULL(t.Ingresos, 0) AS Ingresos, ISNULL(t.Asignaciones, 0) AS Asignaciones,
-                ISNULL(t.AfectoAfp, 0) AS AfectoAfp, ISNULL(t.AfectoSnp, 0) AS AfectoSnp,
-                ISNULL(t.AfectoEsSalud, 0) AS AfectoEsSalud, ISNULL(t.Descuentos, 0) AS Descuentos,
-                ISNULL(t.Tributos, 0) AS Tributos, ISNULL(t.Aportes, 0) AS Aportes, ISNULL(pr.Cuotas, 0) AS Prestamo
+                ISNULL(t.Ingresos, 0) + ISNULL(i.Extras, 0) AS Ingresos, ISNULL(t.Asignaciones, 0) AS Asignaciones,
+                ISNULL(t.AfectoAfp, 0) + ISNULL(i.Extras, 0) AS AfectoAfp, ISNULL(t.AfectoSnp, 0) + ISNULL(i.Extras, 0) AS AfectoSnp,
+                ISNULL(t.AfectoEsSalud, 0) + ISNULL(i.Extras, 0) AS AfectoEsSalud, ISNULL(t.Descuentos, 0) AS Descuentos,
+                ISNULL(t.Tributos, 0) AS Tributos, ISNULL(t.Aportes, 0) AS Aportes, ISNULL(pr.Cuotas, 0) AS Prestamo,
+                ISNULL(t.Refrigerio, 0) AS Refrigerio, ISNULL(a.Adelantos, 0) AS Adelantos,
+                CASE WHEN @Calcular5Ta = 1 AND q.Desde <= @Mes THEN q.Cuota ELSE 0 END AS Quinta
             FROM Planilla.Empleado e
             INNER JOIN Planilla.SueldoEmpleado s ON s.ID = (SELECT MAX(s1.ID) FROM Planilla.SueldoEmpleado s1
                 WHERE s1.Id_Empleado = e.ID AND s1.Suel_FechaAumento = (SELECT MAX(s2.Suel_FechaAumento)
@@ -306,7 +343,8 @@ BEGIN
                     SUM(CASE WHEN tp.TipPer_Clase = 1 AND p.Per_EsSaludSegReg = 1 THEN pt.Perci_Monto ELSE 0 END) AS AfectoEsSalud,
                     SUM(CASE WHEN p.Id_TipoPercibo = 7 THEN pt.Perci_Monto ELSE 0 END) AS Descuentos,
                     SUM(CASE WHEN p.Id_TipoPercibo = 6 THEN pt.Perci_Monto ELSE 0 END) AS Tributos,
-                    SUM(CASE WHEN p.Id_TipoPercibo = 8 THEN pt.Perci_Monto ELSE 0 END) AS Aportes
+                    SUM(CASE WHEN p.Id_TipoPercibo = 8 THEN pt.Perci_Monto ELSE 0 END) AS Aportes,
+                    SUM(CASE WHEN p.ID = @Refrigerio THEN pt.Perci_Monto ELSE 0 END) AS Refrigerio
                 FROM Planilla.PerciboTrabajador pt
                 INNER JOIN Planilla.Percibo p ON p.ID = pt.Id_Percibo
                 INNER JOIN Planilla.TipoPercibo tp ON tp.ID = p.Id_TipoPercibo
@@ -318,6 +356,17 @@ BEGIN
                 INNER JOIN Planilla.PrestamoDetalle dd ON dd.Id_Prestamo = pp.ID
                 WHERE pp.Pres_Estado = 1 AND pp.Pres_ActivarDscto = 1 AND dd.Det_Anio = @Periodo AND dd.Id_Periodo = @Mes
                 GROUP BY pp.Id_Empleado) pr ON pr.Id_Empleado = e.ID
+            LEFT JOIN (SELECT ad.Id_Empleado, SUM(ad.Adel_Monto) AS Adelantos FROM Planilla.AdelantoQuincena ad
+                WHERE ad.Id_Periodo = @Mes AND ad.Adel_Anio = @Periodo GROUP BY ad.Id_Empleado) a ON a.Id_Empleado = e.ID
+            LEFT JOIN (SELECT j.*, j.Extra1 + j.Extra2 + j.Extra3 AS Extras
+                FROM (SELECT i1.ID, i1.Info_diasTra, i1.Info_MinuTar, i1.Infor_NroHoraTra, i1.Info_ImporteHoraTra, i1.HoraExtra1,
+                        i1.HoraExtra2, i1.HoraExtra3, ROUND(i1.HoraExtra1 * i1.Info_ImporteHoraTra * 1.25, 2) AS Extra1,
+                        ROUND(i1.HoraExtra2 * i1.Info_ImporteHoraTra * 1.35, 2) AS Extra2,
+                        ROUND(i1.HoraExtra3 * i1.Info_ImporteHoraTra * 2, 2) AS Extra3
+                    FROM Planilla.InformePlanilla i1) j) i
+                ON i.ID = (SELECT MAX(i2.ID) FROM Planilla.InformePlanilla i2 WHERE i2.Id_Empleado = e.ID AND i2.Id_Empresa = @Id_Empresa
+                    AND i2.Id_Periodo = @Mes AND i2.Info_Anio = @Periodo AND i2.Info_NroSemana = @Semana)
+            LEFT JOIN Planilla.QuintaCategoria q ON q.Id_Empresa = @Id_Empresa AND q.Anio = @Periodo AND q.Id_Empleado = e.ID
             WHERE e.Id_Empresa = @Id_Empresa AND e.Emple_Cesado = 0
                 AND (@Id_Sede = 0 OR e.Id_Sede = @Id_Sede)
                 AND (@Id_Empleado = 0 OR e.ID = @Id_Empleado)
@@ -379,22 +428,29 @@ BEGIN
 END
 GO
 
--- The workstation's last calculation. ID is the worker's ID. Hours and overtime are not calculated;
--- advances and refreshment are no pay item of the calculation: they come back 0.
+-- The workstation's last calculation. ID is the worker's ID. The hours come from the attendance summary
+-- (NULL without one): Plani_THoras the overtime hours of the three bands, whole; each band its hours
+-- and minutes, surcharge percent and amount.
 CREATE PROCEDURE Planilla.PWR_Consultar_Proceso_Planilla
     @Maquina VARCHAR(120)
 AS
 BEGIN
     SELECT Id_Empleado AS ID, Plani_CodEmple, Plani_NombresApellidos, Plani_Cargo, Plani_Categoria, Plani_sede, Plani_EmpBasico,
-        Plani_Basico, Plani_Dias, Plani_IngFamiliar, 0 AS Plani_Refrigerio, Plani_TotalNetoIngreso, 0 AS Plani_EgreAdelantosQuincenas,
+        Plani_Basico, Plani_Dias, Plani_IngFamiliar, Plani_Refrigerio, Plani_TotalNetoIngreso, Plani_EgreAdelantosQuincenas,
         Plani_EgreQuinta, Plani_EgreSnp, Plani_EgreComisionAfpMonto, Plani_DescuentoNoDeducible, Plani_TotalAporte, Plani_NetoPagar,
         Plani_TotalEgreso, Plani_EgreSeguroAfpMonto, Plani_EgreAporteAfpMonto, Plani_EgreAfpTotal, Plani_Regimen,
-        Plani_AporteEsSalud, Plani_EgrePrestamo, Plani_EgreLey26272, NULL AS Plani_HorasTot, NULL AS Plani_HorasDia,
-        ROUND(Plani_EmpBasico / 30.0, 2) AS Plani_BasicoDia, NULL AS Plani_THoras, CAST(Plani_Dias AS INT) AS Plani_DiasLaborales,
-        NULL AS Plani_BasicoHoraNormal, NULL AS Plani_HoraTiempo, NULL AS Plani_MinutoTiempo, NULL AS Plani_HePorc1,
-        NULL AS Plani_IngTotHoraMontoEx1, NULL AS Plani_BasicoHoraNormal2, NULL AS Plani_HoraTiempo2, NULL AS Plani_MinutoTiempo2,
-        NULL AS Plani_HePorc2, NULL AS Plani_IngTotHoraMontoEx2, NULL AS Plani_BasicoHoraNormal3, NULL AS Plani_HoraTiempo3,
-        NULL AS Plani_MinutoTiempo3, NULL AS Plani_HePorc3, NULL AS Plani_IngTotHoraMontoEx3
+        Plani_AporteEsSalud, Plani_EgrePrestamo, Plani_EgreLey26272, Plani_HorasTot, Plani_HorasDia,
+        ROUND(Plani_EmpBasico / 30.0, 2) AS Plani_BasicoDia, CAST(Plani_HoraExtra1 + Plani_HoraExtra2 + Plani_HoraExtra3 AS INT) AS Plani_THoras,
+        CAST(Plani_Dias AS INT) AS Plani_DiasLaborales,
+        Plani_BasicoHoraNormal, CAST(Plani_HoraExtra1 AS INT) AS Plani_HoraTiempo,
+        ROUND((Plani_HoraExtra1 - CAST(Plani_HoraExtra1 AS INT)) * 60, 0) AS Plani_MinutoTiempo,
+        CASE WHEN Plani_HoraExtra1 IS NULL THEN NULL ELSE 25 END AS Plani_HePorc1, Plani_IngTotHoraMontoEx1,
+        Plani_BasicoHoraNormal AS Plani_BasicoHoraNormal2, CAST(Plani_HoraExtra2 AS INT) AS Plani_HoraTiempo2,
+        ROUND((Plani_HoraExtra2 - CAST(Plani_HoraExtra2 AS INT)) * 60, 0) AS Plani_MinutoTiempo2,
+        CASE WHEN Plani_HoraExtra2 IS NULL THEN NULL ELSE 35 END AS Plani_HePorc2, Plani_IngTotHoraMontoEx2,
+        Plani_BasicoHoraNormal AS Plani_BasicoHoraNormal3, CAST(Plani_HoraExtra3 AS INT) AS Plani_HoraTiempo3,
+        ROUND((Plani_HoraExtra3 - CAST(Plani_HoraExtra3 AS INT)) * 60, 0) AS Plani_MinutoTiempo3,
+        CASE WHEN Plani_HoraExtra3 IS NULL THEN NULL ELSE 100 END AS Plani_HePorc3, Plani_IngTotHoraMontoEx3
     FROM Planilla.Planilla
     WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina
     ORDER BY Plani_NombresApellidos, Id_Empleado;

@@ -90,19 +90,39 @@ GO
 -- - "14" the taxable income, "33" less 7 UIT of the year (the last UIT given for an earlier year when
 --   the year has none); "15" to "19" the tax of each band: 8% up to 5 UIT, 14% up to 20, 17% up to
 --   35, 20% up to 45 and 30% above; "20" the year's tax;
--- - "21" to "32": what each month withholds, the year's tax less what was withheld elsewhere, shared
---   out equally among the months from the month of entry on.
-CREATE PROCEDURE Planilla.PWR_Calcular_Quinta_Categoria
+-- - "21" to "32": what each month withholds (Cuota from the month of entry, Desde, on), the year's tax
+--   less what was withheld elsewhere, shared out equally among the months from the month of entry on.
+-- PWR_Proyectar_Quinta_Categoria works the projection out into Planilla.QuintaCategoria (the company's
+-- rows of the year made anew), where this report and the payroll's monthly retention
+-- (PWR_Calcular_Lineas_Planilla) read it.
+CREATE TABLE Planilla.QuintaCategoria (
+    Id_Empresa INT NOT NULL,
+    Anio INT NOT NULL,
+    Id_Empleado INT NOT NULL,
+    Emple_Cod VARCHAR(10) NULL,
+    Empleado VARCHAR(150) NULL,
+    Car_Descrip VARCHAR(100) NULL,
+    Basico DECIMAL(12,2) NOT NULL, Asig_Familiar DECIMAL(12,2) NOT NULL, OtrosAfectos DECIMAL(12,2) NOT NULL,
+    M1 DECIMAL(12,2) NOT NULL, M2 DECIMAL(12,2) NOT NULL, M3 DECIMAL(12,2) NOT NULL, M4 DECIMAL(12,2) NOT NULL,
+    M5 DECIMAL(12,2) NOT NULL, M6 DECIMAL(12,2) NOT NULL, M7 DECIMAL(12,2) NOT NULL, M8 DECIMAL(12,2) NOT NULL,
+    M9 DECIMAL(12,2) NOT NULL, M10 DECIMAL(12,2) NOT NULL, M11 DECIMAL(12,2) NOT NULL, M12 DECIMAL(12,2) NOT NULL,
+    Total DECIMAL(12,2) NOT NULL, Afecto DECIMAL(12,2) NOT NULL, T5 DECIMAL(12,2) NOT NULL, T20 DECIMAL(12,2) NOT NULL,
+    T35 DECIMAL(12,2) NOT NULL, T45 DECIMAL(12,2) NOT NULL, T50 DECIMAL(12,2) NOT NULL, Renta DECIMAL(12,2) NOT NULL,
+    Desde INT NOT NULL, Cuota DECIMAL(12,2) NOT NULL, Remuneracion DECIMAL(12,2) NOT NULL
+);
+GO
+
+CREATE PROCEDURE Planilla.PWR_Proyectar_Quinta_Categoria
     @Anio INT,
     @Id_Empresa INT,
     @Todos INT,
     @Id_TipoTrabajador INT,
-    @Id_Sede INT,
-    @Tipo INT
+    @Id_Sede INT
 AS
 BEGIN
     DECLARE @UIT DECIMAL(12,2) = 0;
     SELECT @UIT = UIT_Monto FROM Planilla.UIT WHERE Anio = (SELECT MAX(u.Anio) FROM Planilla.UIT u WHERE u.Anio <= @Anio);
+    DELETE FROM Planilla.QuintaCategoria WHERE Id_Empresa = @Id_Empresa AND Anio = @Anio;
     WITH t AS (
         SELECT e.ID, e.Emple_Cod, CONCAT(e.Emple_ApePat, ' ', e.Emple_ApeMat, ', ', e.Emple_Nombres) AS Empleado,
             ISNULL(g.Car_Descrip, '') AS Car_Descrip, ISNULL(e.Emple_FIngreso, 0) AS Ingreso,
@@ -172,6 +192,27 @@ BEGIN
             CASE WHEN c.T5 + c.T20 + c.T35 + c.T45 + c.T50 > c.MontoRete
                 THEN ROUND((c.T5 + c.T20 + c.T35 + c.T45 + c.T50 - c.MontoRete) / (13 - c.Desde), 2) ELSE 0 END AS Cuota
         FROM c)
+    INSERT INTO Planilla.QuintaCategoria (Id_Empresa, Anio, Id_Empleado, Emple_Cod, Empleado, Car_Descrip, Basico, Asig_Familiar,
+        OtrosAfectos, M1, M2, M3, M4, M5, M6, M7, M8, M9, M10, M11, M12, Total, Afecto, T5, T20, T35, T45, T50, Renta, Desde, Cuota,
+        Remuneracion)
+    SELECT @Id_Empresa, @Anio, d.ID, d.Emple_Cod, d.Empleado, d.Car_Descrip, d.Basico, d.Asig_Familiar, d.OtrosAfectos,
+        d.M1, d.M2, d.M3, d.M4, d.M5, d.M6, d.M7, d.M8, d.M9, d.M10, d.M11, d.M12, d.Total, d.Afecto, d.T5, d.T20, d.T35, d.T45,
+        d.T50, d.Renta, d.Desde, d.Cuota, d.Remuneracion
+    FROM d;
+END
+GO
+
+CREATE PROCEDURE Planilla.PWR_Calcular_Quinta_Categoria
+    @Anio INT,
+    @Id_Empresa INT,
+    @Todos INT,
+    @Id_TipoTrabajador INT,
+    @Id_Sede INT,
+    @Tipo INT
+AS
+BEGIN
+    EXEC Planilla.PWR_Proyectar_Quinta_Categoria @Anio = @Anio, @Id_Empresa = @Id_Empresa, @Todos = @Todos,
+        @Id_TipoTrabajador = @Id_TipoTrabajador, @Id_Sede = @Id_Sede;
     SELECT d.Emple_Cod, d.Empleado, d.Car_Descrip, d.Basico, d.Asig_Familiar, d.OtrosAfectos,
         d.M1 AS [1], d.M2 AS [2], d.M3 AS [3], d.M4 AS [4], d.M5 AS [5], d.M6 AS [6], d.M7 AS [7], d.M8 AS [8], d.M9 AS [9],
         d.M10 AS [10], d.M11 AS [11], d.M12 AS [12], d.Total AS [13], d.Afecto AS [14], d.T5 AS [15], d.T20 AS [16], d.T35 AS [17],
@@ -182,8 +223,9 @@ BEGIN
         CASE WHEN d.Desde <= 7 THEN d.Cuota ELSE 0 END AS [27], CASE WHEN d.Desde <= 8 THEN d.Cuota ELSE 0 END AS [28],
         CASE WHEN d.Desde <= 9 THEN d.Cuota ELSE 0 END AS [29], CASE WHEN d.Desde <= 10 THEN d.Cuota ELSE 0 END AS [30],
         CASE WHEN d.Desde <= 11 THEN d.Cuota ELSE 0 END AS [31], d.Cuota AS [32], d.Remuneracion AS [33]
-    FROM d
-    ORDER BY d.Empleado, d.ID;
+    FROM Planilla.QuintaCategoria d
+    WHERE d.Id_Empresa = @Id_Empresa AND d.Anio = @Anio
+    ORDER BY d.Empleado, d.Id_Empleado;
 END
 GO
 

@@ -624,7 +624,7 @@ namespace SqlServerStandIn
         void EjecutarSimple(List<Token> tokens, Contexto ctx, Salida salida)
         {
             string primera = tokens[0].Mayus;
-            if (primera == "SELECT" || primera == "WITH")
+            if (primera == "SELECT" || (primera == "WITH" && !tokens.Any(x => x.Es("INSERT"))))
             {
                 var asignadas = QuitarAsignaciones(tokens, out var consulta);
                 using var cmd = Comando(consulta, ctx);

@@ -11,6 +11,7 @@ using Lanmefen.Entities.General;
 using Lanmefen.Entities.Planilla;
 using Xunit;
 using B = Lanmefen.Business;
+using E = Lanmefen.Entities.InformePlanilla;
 
 namespace Lanmefen.Tests
 {
@@ -157,8 +158,9 @@ namespace Lanmefen.Tests
             Assert.Equal(2, Calcular(901, 6));
             var lineas = Calculada().ToDictionary(l => l.ID);
             RegistroPlanilla a = lineas[afp], s = lineas[snp];
-            Assert.Equal(new[] { 3000m, 3500m, 350m, 54.40m, 54.25m, 458.65m, 0m, 200m, 100m, 758.65m, 2741.35m, 315m },
-                new[] { a.Basico, a.TotalNetoIngresos, a.Aporte, a.Seguro, a.Comision, a.TotalAfp, a.SNP, a.Prestamo, a.Descuentos, a.TotalEgreso, a.TotalNeto, a.AporteEsSalud });
+            // The fifth-category retention of 3000 a month: (14 pays of 3000 - 7 UIT of 5350) x 8% / 12 = 30.33.
+            Assert.Equal(new[] { 3000m, 3500m, 350m, 54.40m, 54.25m, 458.65m, 0m, 200m, 100m, 30.33m, 788.98m, 2711.02m, 315m },
+                new[] { a.Basico, a.TotalNetoIngresos, a.Aporte, a.Seguro, a.Comision, a.TotalAfp, a.SNP, a.Prestamo, a.Descuentos, a.QuintaCategoria, a.TotalEgreso, a.TotalNeto, a.AporteEsSalud });
             Assert.Equal(new[] { 260m, 0m, 180m, 1740m }, new[] { s.SNP, s.TotalAfp, s.AporteEsSalud, s.TotalNeto });
             Assert.Equal(new[] { "INTEGRA", "ONP" }, new[] { a.Regimen, s.Regimen });
         }
@@ -249,6 +251,49 @@ namespace Lanmefen.Tests
             DataTable lineas = datos.Boleta_Trabajador_II("PLA_BOLETA", primero.ToString(), 0, 10);
             Assert.Equal(new[] { "REMUNERACION BASICA 1800", "SISTEMA NACIONAL DE PENSIONES 234", "ESSALUD 162" },
                 lineas.Rows.Cast<DataRow>().Select(r => r["Concepto"] + " " + Convert.ToDecimal(r["Monto"])));
+        }
+
+        [Fact]
+        public void Calcular_Planilla_ConAsistenciaAdelantoYRefrigerio()
+        {
+            int trabajador = Trabajador("P9071", 907, 2400m);
+            Concepto refrigerio = Concepto(trabajador, "1", 150m);
+            B.Configuracion.Actualizar(new Lanmefen.Entities.Sistema.Configuracion { Refrigerio = refrigerio.Percibos.Codigo, CalcularCategoria5 = true });
+            B.ControlAsistencia.Insertar(new E.ControlAsistencia
+            {
+                Trabajador = new Item { ID = trabajador }, Periodo = new Item { Codigo = 5 }, Periodicidad = new Item { Codigo = 1 }, Anio = 2030,
+                Fecha_Registro = "31/05/2030", Fecha_Inicio = "01/05/2030", Fecha_Fin = "31/05/2030", Dias_laborales = 30, Dias_Trabajador = 28,
+                Dias_Falta = 2, Minutos_Tardanza = 45, Importe_Hora = 10m, Nro_Horas_Trabajadas = 224, Hora_Extra_1 = 2, Hora_Extra_2 = 1.5m, Hora_Extra_3 = 8
+            });
+            B.Adelantos.Insertar(new E.Adelantos { ID = trabajador, Anio = "2030", Fecha = "15/05/2030", Monto = 500m, TipoAdelanto = new Item { Codigo = 1 }, Periodo = new Item { Codigo = 5 } });
+
+            Calcular(907, 5);
+            RegistroPlanilla l = Assert.Single(Calculada());
+            // 28 days of 2400/30 = 2240, less 45 minutes late at 10.00 an hour = 7.50: 2232.50. Overtime at 10.00:
+            // 2 h x 1.25 = 25.00, 1.5 h x 1.35 = 20.25, 8 h x 2 = 160.00. Income 2232.50 + 150 + 205.25 = 2587.75;
+            // EsSalud 9% = 232.90; the advance of 500 is the only deduction (2400 a month owes no fifth-category tax).
+            Assert.Equal(new[] { 28m, 2232.50m, 150m, 2587.75m, 500m, 0m, 500m, 2087.75m, 232.90m },
+                new[] { l.Dias, l.Basico, l.Refrigerio, l.TotalNetoIngresos, l.AdelantoQuincena, l.QuintaCategoria, l.TotalEgreso, l.TotalNeto, l.AporteEsSalud });
+            Assert.Equal(new[] { 224m, 8m, 10m, 2m, 0m, 25m, 25m, 1m, 30m, 35m, 20.25m, 8m, 0m, 100m, 160m },
+                new[] { l.HorasTotal, l.HorasDias, l.Basico_Hora_Normal_1, l.Hora_Tiempo_1, l.Minuto_Tiempo_1, l.Basico_Porcentaje_Hora_1, l.Total_HE_1,
+                    l.Hora_Tiempo_2, l.Minuto_Tiempo_2, l.Basico_Porcentaje_Hora_2, l.Total_HE_2, l.Hora_Tiempo_3, l.Minuto_Tiempo_3, l.Basico_Porcentaje_Hora_3, l.Total_HE_3 });
+            Assert.Equal(11, l.TotalHoras);
+            Enviar("PLA_ASISTENCIA", 5);
+            Assert.Equal(2087.75m, Convert.ToDecimal(datos.Boleta_Trabajador("PLA_ASISTENCIA", trabajador.ToString(), 0, 5).Rows[0]["Plani_NetoPagar"]));
+        }
+
+        [Fact]
+        public void Calcular_Planilla_RetieneLaQuintaCategoriaDelMesSegunLaProyeccion()
+        {
+            int trabajador = Trabajador("P9081", 908, 12000m);
+            Concepto(trabajador, "6", 50m);
+
+            Calcular(908, 11);
+            RegistroPlanilla linea = Assert.Single(Calculada());
+            // 14 pays of 12000 less 7 UIT of 5350: 130550, taxed 8% (2140), 14% (11235) and 17% (4003.50): 17378.50 / 12 = 1448.21,
+            // with the tax item of 50.
+            Assert.Equal(new[] { 1498.21m, 1498.21m, 10501.79m }, new[] { linea.QuintaCategoria, linea.TotalEgreso, linea.TotalNeto });
+            Assert.Equal(1448.21m, B.Calcular_Quinta_Categoria.Proyeccion(2030, 0, 0, 908, 1).Single(q => q.Empleado.Defecto == "P9081").P_Mes_11);
         }
     }
 }
