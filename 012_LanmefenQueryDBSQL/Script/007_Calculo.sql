@@ -651,9 +651,10 @@ BEGIN
         UNION ALL SELECT 7, 'DESCUENTOS', 'AFP COMISION'
         UNION ALL SELECT 8, 'DESCUENTOS', 'RENTA DE QUINTA CATEGORIA Y OTROS APORTES'
         UNION ALL SELECT 9, 'DESCUENTOS', 'PRESTAMOS'
-        UNION ALL SELECT 10, 'DESCUENTOS', 'OTROS DESCUENTOS'
-        UNION ALL SELECT 11, 'APORTES DEL EMPLEADOR', 'ESSALUD'
-        UNION ALL SELECT 12, 'APORTES DEL EMPLEADOR', 'OTROS APORTES DEL EMPLEADOR')
+        UNION ALL SELECT 10, 'DESCUENTOS', 'ADELANTOS'
+        UNION ALL SELECT 11, 'DESCUENTOS', 'OTROS DESCUENTOS'
+        UNION ALL SELECT 12, 'APORTES DEL EMPLEADOR', 'ESSALUD'
+        UNION ALL SELECT 13, 'APORTES DEL EMPLEADOR', 'OTROS APORTES DEL EMPLEADOR')
     SELECT b.Id_Empleado, b.Plani_CodEmple, b.Plani_NombresApellidos, b.Plani_Anio, b.Perio_Descrip, b.Orden, b.Grupo, b.Concepto,
         b.Monto, b.Plani_NetoPagar
     FROM (SELECT h.Id_Empleado, h.Plani_CodEmple, h.Plani_NombresApellidos, h.Plani_Anio, o.Perio_Descrip, l.Orden, l.Grupo,
@@ -661,8 +662,8 @@ BEGIN
             CASE l.Orden WHEN 1 THEN h.Plani_Basico WHEN 2 THEN h.Plani_IngFamiliar
                 WHEN 3 THEN h.Plani_TotalNetoIngreso - h.Plani_Basico - h.Plani_IngFamiliar WHEN 4 THEN h.Plani_EgreSnp
                 WHEN 5 THEN h.Plani_EgreAporteAfpMonto WHEN 6 THEN h.Plani_EgreSeguroAfpMonto WHEN 7 THEN h.Plani_EgreComisionAfpMonto
-                WHEN 8 THEN h.Plani_EgreQuinta WHEN 9 THEN h.Plani_EgrePrestamo WHEN 10 THEN h.Plani_DescuentoNoDeducible
-                WHEN 11 THEN h.Plani_AporteEsSalud ELSE h.Plani_EgreLey26272 END AS Monto
+                WHEN 8 THEN h.Plani_EgreQuinta WHEN 9 THEN h.Plani_EgrePrestamo WHEN 10 THEN h.Plani_EgreAdelantosQuincenas
+                WHEN 11 THEN h.Plani_DescuentoNoDeducible WHEN 12 THEN h.Plani_AporteEsSalud ELSE h.Plani_EgreLey26272 END AS Monto
         FROM Planilla.Planilla h
         CROSS JOIN Linea l
         LEFT JOIN Planilla.Periodo o ON o.ID = h.Plani_Mes

@@ -279,7 +279,9 @@ namespace Lanmefen.Tests
                     l.Hora_Tiempo_2, l.Minuto_Tiempo_2, l.Basico_Porcentaje_Hora_2, l.Total_HE_2, l.Hora_Tiempo_3, l.Minuto_Tiempo_3, l.Basico_Porcentaje_Hora_3, l.Total_HE_3 });
             Assert.Equal(11, l.TotalHoras);
             Enviar("PLA_ASISTENCIA", 5);
-            Assert.Equal(2087.75m, Convert.ToDecimal(datos.Boleta_Trabajador("PLA_ASISTENCIA", trabajador.ToString(), 0, 5).Rows[0]["Plani_NetoPagar"]));
+            DataTable boleta = datos.Boleta_Trabajador_II("PLA_ASISTENCIA", trabajador.ToString(), 0, 5);
+            Assert.Equal(500m, Convert.ToDecimal(boleta.Select("Concepto = 'ADELANTOS'").Single()["Monto"]));
+            Assert.Equal(2087.75m, boleta.Rows.Cast<DataRow>().Sum(r => (r["Grupo"].Equals("INGRESOS") ? 1 : r["Grupo"].Equals("DESCUENTOS") ? -1 : 0) * Convert.ToDecimal(r["Monto"])));
         }
 
         [Fact]
