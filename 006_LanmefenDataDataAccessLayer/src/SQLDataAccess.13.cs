@@ -312,10 +312,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 obj.Sexo.Codigo = ToNullInt32(returnData["Id_Sexo"]);
                 obj.DocumentoVinculo = returnData["Dh_DocVinculo"].ToString();
                 obj.NroTelefono = returnData["Dh_NroTelefono"].ToString();
-                // The long-distance value is read into Codigos.Codigo as text, while insert and
-                // update write Codigos.ID. A loaded record carries no ID there unless it is set
-                // elsewhere.
-                obj.Codigos.Codigo = returnData["Id_LargaDistancia"].ToString();
+                obj.Codigos.ID = ToNullInt32(returnData["Id_LargaDistancia"]);
                 obj.Email = returnData["Dh_Email"].ToString();
                 // Status is read back as an integer through ToNullInt32, although it is written as
                 // VarChar(2).
@@ -389,13 +386,21 @@ namespace Lanmefen.Data.DataAccessLayer
 
         #region Control Asistencia
         /// <summary>
-        /// This overload adds no parameters, so the argument's fields do not reach the procedure.
+        /// Lists attendance for the period, year, periodicity, dates and week of the argument, in the
+        /// current company.
         /// </summary>
         public override List<ControlAsistencia> Consultar_Asistencia(ControlAsistencia oControlAsistencia)
         {
             try
             {
                 SqlCommand unComando = new SqlCommand();
+                AddParamToSQLCmd(unComando, "@Id_Empresa", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, EmpresaId);
+                AddParamToSQLCmd(unComando, "@Id_Periodo", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oControlAsistencia.Periodo.Codigo);
+                AddParamToSQLCmd(unComando, "@Anio", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oControlAsistencia.Anio);
+                AddParamToSQLCmd(unComando, "@Id_Periodicidad", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oControlAsistencia.Periodicidad.Codigo);
+                AddParamToSQLCmd(unComando, "@FechaInicio", System.Data.SqlDbType.VarChar, 8, System.Data.ParameterDirection.Input, ReverseFecha(oControlAsistencia.Fecha_Inicio));
+                AddParamToSQLCmd(unComando, "@FechaFin", System.Data.SqlDbType.VarChar, 8, System.Data.ParameterDirection.Input, ReverseFecha(oControlAsistencia.Fecha_Fin));
+                AddParamToSQLCmd(unComando, "@NroSemana", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oControlAsistencia.Nro_Semana);
                 SetCommandType(unComando, System.Data.CommandType.StoredProcedure, PWR_ConstrolAsistencia);
                 List<ControlAsistencia> lista = new List<ControlAsistencia>();
                 TExecuteReaderCmd<ControlAsistencia>(unComando, TGenerate_Consultar_Asistencia_FromReader<ControlAsistencia>, ref lista);

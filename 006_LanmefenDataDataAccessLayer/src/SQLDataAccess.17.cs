@@ -108,7 +108,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(oSql, "@CTS_RemuSemestral", SqlDbType.Float, 0, ParameterDirection.Input, oCTS.Remuneracion_Semestral);
                 AddParamToSQLCmd(oSql, "@CTS_PromeRemune", SqlDbType.Float, 0, ParameterDirection.Input, oCTS.Promedio_Remuneracion);
                 AddParamToSQLCmd(oSql, "@CTS_PromeGrati", SqlDbType.Float, 0, ParameterDirection.Input, oCTS.Promedio_Gratificacion);
-                AddParamToSQLCmd(oSql, "@CTS_TotalProme", SqlDbType.Int, 0, ParameterDirection.Input, oCTS.Total_Promedio);
+                AddParamToSQLCmd(oSql, "@CTS_TotalProme", SqlDbType.Float, 0, ParameterDirection.Input, oCTS.Total_Promedio);
 
                 AddParamToSQLCmd(oSql, "@CTS_TotalMeses", SqlDbType.Int, 0, ParameterDirection.Input, oCTS.Total_Meses);
                 AddParamToSQLCmd(oSql, "@CTS_TotalDias", SqlDbType.Int, 0, ParameterDirection.Input, oCTS.Total_Dias);

@@ -82,12 +82,11 @@ namespace Lanmefen.Data.DataAccessLayer
                     oConfiguracion.Ley29351 = ToNullInt32(returnData["Id_Ley29351"]);
                     oConfiguracion.MesEscolaridad = ToNullInt32(returnData["Id_MesEscolatidad"]);
                     oConfiguracion.MesLaborable = ToNullInt32(returnData["Confi_DiaMesLaborable"]);
-                    oConfiguracion.MontoBasico = ToNullInt32(returnData["Confi_MontoBasico"]);
+                    oConfiguracion.MontoBasico = ToNullDecimal(returnData["Confi_MontoBasico"]);
                     oConfiguracion.Movilidad = ToNullInt32(returnData["Id_Movilidad"]);
                     oConfiguracion.MovilidadSupeditada = ToNullInt32(returnData["Id_MovilidadSupeditada"]);
                     oConfiguracion.OtrosDescuentos = ToNullInt32(returnData["Id_OtrosDescuentos"]);
-                    // This is the only percentage kept as a double. The other Confi_ amounts and
-                    // percentages go through ToNullInt32.
+                    // This is the only percentage kept as a double.
                     oConfiguracion.PorcentajeEPS = ToNullDouble(returnData["Confi_PorcEPS"]);
                     oConfiguracion.Quiebre = ToNullInt32(returnData["Id_QuiebreCaja"]);
                     oConfiguracion.Refrigerio = ToNullInt32(returnData["Id_Refrigerio"]);
@@ -104,7 +103,7 @@ namespace Lanmefen.Data.DataAccessLayer
                     oConfiguracion.Vacaciones = ToNullInt32(returnData["Id_Vacaciones"]);
                     oConfiguracion.AFPComision = ToNullInt32(returnData["Id_AfpComision"]);
                     oConfiguracion.AFPSeguro = ToNullInt32(returnData["Id_AfpSeguro"]);
-                    oConfiguracion.PorcetajeQuincena = ToNullInt32(returnData["Confi_MontoQuincena"]);
+                    oConfiguracion.PorcetajeQuincena = ToNullDecimal(returnData["Confi_MontoQuincena"]);
                     oConfiguracion.Moneda_Nacional = ToNullInt32(returnData["Id_MonedaN"]);
                     oConfiguracion.Moneda_Extranjera = ToNullInt32(returnData["Id_MonedaE"]);
                     oConfiguracion.Feriados = ToNullInt32(returnData["Id_FeriDes"]);

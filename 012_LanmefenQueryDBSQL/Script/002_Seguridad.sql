@@ -31,15 +31,6 @@ CREATE TABLE Sistemas.Usuario (
 );
 GO
 
--- The branches of each company that a user may open.
-CREATE TABLE Sistemas.Usuario_Sucursal (
-    Id_Usuario INT NOT NULL,
-    Id_Empresa INT NOT NULL,
-    Suc_Codigo INT NOT NULL,
-    Suc_Nombre VARCHAR(100) NOT NULL
-);
-GO
-
 -- The menu of each system: Id_Parent 0 is a top node.
 CREATE TABLE Sistemas.Pagina (
     Id INT IDENTITY(1,1) PRIMARY KEY,
@@ -205,16 +196,18 @@ BEGIN
 END
 GO
 
--- The branches of a company that the user (by name) may open; ID is the company.
+-- The branches (Planilla.Sede) of a company that the user (by name) of that company may open:
+-- Codigo is the branch's id, ID the company.
 CREATE PROCEDURE Sistemas.PR_SISTEMAS_USUARIO_EMPRESAS
     @user VARCHAR(15),
     @empresa VARCHAR(15)
 AS
 BEGIN
-    SELECT s.Suc_Codigo AS Codigo, s.Suc_Nombre AS Nombre, s.Id_Empresa AS ID
-    FROM Sistemas.Usuario_Sucursal s INNER JOIN Sistemas.Usuario u ON u.Id = s.Id_Usuario
-    WHERE u.Usr_Nombre = @user AND s.Id_Empresa = CAST(@empresa AS INT)
-    ORDER BY s.Suc_Codigo;
+    SELECT s.ID AS Codigo, s.Sed_Descripcion AS Nombre, s.ID_Empresa AS ID
+    FROM Planilla.Sede s
+    WHERE s.ID_Empresa = CAST(@empresa AS INT)
+        AND EXISTS (SELECT 1 FROM Sistemas.Usuario u WHERE u.Usr_Nombre = @user AND u.Id_Empresa = s.ID_Empresa)
+    ORDER BY s.ID;
 END
 GO
 

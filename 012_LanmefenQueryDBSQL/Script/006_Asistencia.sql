@@ -501,8 +501,7 @@ GO
 
 -- The company's workers of a category (0: all) and periodicity (0: all) employed at some time
 -- between the dates, each with its attendance of the period: ID 0 and Estado 0 when it has none
--- yet, else the row's ID and Estado 1. With no parameters (the overload that sends none) there is
--- no company, so no rows.
+-- yet, else the row's ID and Estado 1.
 CREATE PROCEDURE Planilla.PWR_ConstrolAsistencia
     @Id_Empresa INT = 0,
     @Id_Periodo INT = 0,
@@ -527,7 +526,7 @@ BEGIN
     FROM Planilla.Empleado e
     LEFT JOIN Planilla.SueldoEmpleado s ON s.ID = (SELECT MAX(x.ID) FROM Planilla.SueldoEmpleado x WHERE x.Id_Empleado = e.ID)
     LEFT JOIN Planilla.InformePlanilla i ON i.Id_Empleado = e.ID AND i.Id_Empresa = e.Id_Empresa AND i.Id_Periodo = @Id_Periodo
-        AND i.Info_Anio = @Anio AND i.Id_Periodicidad = @Id_Periodicidad AND i.Info_NroSemana = @NroSemana
+        AND i.Info_Anio = @Anio AND (@Id_Periodicidad = 0 OR i.Id_Periodicidad = @Id_Periodicidad) AND i.Info_NroSemana = @NroSemana
     WHERE e.Id_Empresa = @Id_Empresa
       AND (@Id_Categoria = 0 OR e.Id_Categoria = @Id_Categoria)
       AND (@Id_Periodicidad = 0 OR e.Id_Periodicidad = @Id_Periodicidad)

@@ -435,7 +435,7 @@ CREATE PROCEDURE Planilla.PWR_Insertar_CTS
     @CTS_RemuSemestral FLOAT,
     @CTS_PromeRemune FLOAT,
     @CTS_PromeGrati FLOAT,
-    @CTS_TotalProme INT,
+    @CTS_TotalProme FLOAT,
     @CTS_TotalMeses INT,
     @CTS_TotalDias INT,
     @CTS_TotMesLab INT,

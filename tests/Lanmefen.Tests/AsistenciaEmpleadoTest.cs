@@ -80,9 +80,26 @@ namespace Lanmefen.Tests
             Assert.Equal((0, 0), (vacio.ID, vacio.Estado));
             Assert.DoesNotContain(lista, c => c.Trabajador.ID == sinSueldo);
 
-            DataAccess oDatos = DataAccessHelper.GetDataAccess();
-            Assert.Empty(oDatos.Consultar_Asistencia(new E.ControlAsistencia()));
-            Assert.Null(oDatos.Error);
+            var porFiltro = DataAccessHelper.GetDataAccess().Consultar_Asistencia(new E.ControlAsistencia
+            {
+                Anio = 2025, Periodo = new Item { Codigo = 7 }, Periodicidad = new Item { Codigo = 1 }, Fecha_Inicio = "01/07/2025", Fecha_Fin = "31/07/2025"
+            });
+            E.ControlAsistencia leido = Assert.Single(porFiltro, c => c.Trabajador.ID == conFila);
+            Assert.Equal((fila, 1), (leido.ID, leido.Estado));
+        }
+
+        [Fact]
+        public void ControlAsistencia_Consultar_TodaPeriodicidad_DaLaFilaDelTrabajador()
+        {
+            int trabajador = NuevoTrabajador("GOMEZ", "42000004", 3, 2000m);
+            int fila = B.ControlAsistencia.Insertar(new E.ControlAsistencia
+            {
+                Trabajador = new Item { ID = trabajador }, Anio = 2025, Periodo = new Item { Codigo = 8 }, Periodicidad = new Item { Codigo = 1 },
+                Fecha_Registro = "31/08/2025", Fecha_Inicio = "01/08/2025", Fecha_Fin = "31/08/2025"
+            });
+
+            E.ControlAsistencia uno = Assert.Single(B.ControlAsistencia.Consultar(8, 2025, 3, 0, "01/08/2025", "31/08/2025", 0), c => c.Trabajador.ID == trabajador);
+            Assert.Equal((fila, 1), (uno.ID, uno.Estado));
         }
 
         [Fact]

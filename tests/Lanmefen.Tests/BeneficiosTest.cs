@@ -152,6 +152,14 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
+        public void Insertar_CTS_GuardaElTotalPromedioConDecimales()
+        {
+            datos.Insertar_CTS(new CTS { Id_Empleado = 1, Periodo = "2030-11", Fecha = "15/11/2030", Tipo_Trabajador = 119, Total_Promedio = 8519.58m, Categoria = "EMPLEADO" });
+
+            Assert.Equal(8519.58m, Assert.Single(datos.Consultar_Periodo_CTS("2030-11", "15/11/2030", 119)).Total_Promedio);
+        }
+
+        [Fact]
         public void Consultar_Liquidacion_TiemposPendientesAlSueldoPromedioYAportes()
         {
             int trabajador = Trabajador("B1071", 7, "10/03/2029", 3000m, "10/03/2029", 3600m, "01/08/2031");

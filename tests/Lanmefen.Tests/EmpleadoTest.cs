@@ -274,6 +274,20 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
+        public void Derechohabiente_Actualizar_ConservaSuCodigoDeLargaDistancia()
+        {
+            Derechohabiente hijo = Dependiente(Insertar(Nuevo("E7019", "SALAS", "ROSA")), "PEDRO", 1);
+            hijo.Codigos.ID = 2;
+            Assert.Throws<TransactionAbortedException>(() => Lanmefen.Business.Derechohabiente.Insertar(hijo));
+            int id = Assert.Single(Lanmefen.Business.Derechohabiente.Consultar(hijo.Id_Empleado)).ID;
+
+            Derechohabiente leido = Lanmefen.Business.Derechohabiente.Consultar_Derechohabiente(id)[0];
+            leido.Nombres = "PEDRO LUIS";
+            Assert.Throws<TransactionAbortedException>(() => Lanmefen.Business.Derechohabiente.Actualizar(leido));
+            Assert.Equal(2, Lanmefen.Business.Derechohabiente.Consultar_Derechohabiente(id)[0].Codigos.ID);
+        }
+
+        [Fact]
         public void Insertar_Empleado_SinEmpleado_DevuelveCeroYDejaElError()
         {
             DataAccess oDatos = DataAccessHelper.GetDataAccess();

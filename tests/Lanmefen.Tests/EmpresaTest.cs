@@ -140,6 +140,16 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
+        public void Configuracion_Consultar_DevuelveLosMontosConDecimales()
+        {
+            Globales.gEmpresaId = 78;
+            Lanmefen.Business.Configuracion.Actualizar(new Lanmefen.Entities.Sistema.Configuracion { MontoBasico = 102.50m, PorcetajeQuincena = 33.33m });
+
+            Lanmefen.Entities.Sistema.Configuracion leida = Assert.Single(Lanmefen.Business.Configuracion.Consultar());
+            Assert.Equal((102.50m, 33.33m), (leida.MontoBasico, leida.PorcetajeQuincena));
+        }
+
+        [Fact]
         public void CrearYEliminarTablas_CopianYQuitanLasTablasDeLaEmpresa()
         {
             DataAccess oDatos = DataAccessHelper.GetDataAccess();

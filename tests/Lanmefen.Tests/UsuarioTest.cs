@@ -188,15 +188,17 @@ namespace Lanmefen.Tests
         [Fact]
         public void Consultar_Usuario_Sucursal_ListaSusSucursalesDeLaEmpresa()
         {
-            int id = Insertar("julio");
-            ServidorSql.Ejecutar("INSERT INTO Sistemas.Usuario_Sucursal (Id_Usuario, Id_Empresa, Suc_Codigo, Suc_Nombre) " +
-                "VALUES (@p0, 1, 2, 'AREQUIPA'), (@p0, 1, 1, 'LIMA'), (@p0, 2, 3, 'CUSCO')", id);
+            Globales.gEmpresaId = 19;
+            Insertar("julio");
+            int lima = Lanmefen.Business.Sede.Insertar(new Lanmefen.Entities.General.Sucursal { Nombre = "LIMA" });
+            int arequipa = Lanmefen.Business.Sede.Insertar(new Lanmefen.Entities.General.Sucursal { Nombre = "AREQUIPA" });
 
-            List<Lanmefen.Entities.Item> sucursales = DataAccessHelper.GetDataAccess().Consultar_Usuario_Sucursal("1", "julio");
+            List<Lanmefen.Entities.Item> sucursales = DataAccessHelper.GetDataAccess().Consultar_Usuario_Sucursal("19", "julio");
 
             Assert.Equal(new[] { "LIMA", "AREQUIPA" }, sucursales.Select(s => s.Nombre));
-            Assert.Equal(new[] { 1, 2 }, sucursales.Select(s => s.Codigo));
-            Assert.Equal("1", sucursales[0].Tipo);
+            Assert.Equal(new[] { lima, arequipa }, sucursales.Select(s => s.Codigo));
+            Assert.Equal("19", sucursales[0].Tipo);
+            Assert.Empty(DataAccessHelper.GetDataAccess().Consultar_Usuario_Sucursal("1", "julio"));
         }
 
         [Fact]
