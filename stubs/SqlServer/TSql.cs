@@ -34,6 +34,8 @@ namespace SqlServerStandIn
             bool b => b ? 1 : 0,
             string s => s.Trim().Length == 0 ? 0 : long.TryParse(s.Trim(), NumberStyles.Integer, Inv, out long l) ? l : (long)decimal.Parse(s, NumberStyles.Float, Inv),
             DateTime d => (long)(d - new DateTime(1900, 1, 1)).TotalDays,
+            double d => (long)d,
+            decimal m => (long)m,
             _ => Convert.ToInt64(v, Inv)
         };
 
@@ -51,6 +53,13 @@ namespace SqlServerStandIn
             double d => (decimal)d,
             _ => Convert.ToDecimal(v, Inv)
         };
+
+        /// <summary>Rounds half away from zero in decimal arithmetic, as SQL Server's ROUND and DECIMAL(p,s) do (a double
+        /// counts by its 15 significant digits: 414.22499999999997 is 414.225).</summary>
+        public static decimal Redondear(object v, int lugares) => Math.Round(ToDecimal(v), lugares, MidpointRounding.AwayFromZero);
+
+        /// <summary>Whether a value is a DATETIME as SQLite keeps it (see GETDATE).</summary>
+        public static bool EsFecha(object v) => v is string s && DateTime.TryParseExact(s, FormatoFecha, Inv, DateTimeStyles.None, out _);
 
         public static DateTime ToDateTime(object v) => v switch
         {
@@ -95,8 +104,9 @@ namespace SqlServerStandIn
             {
                 if (t.StartsWith("BIT")) return ToLong(v) != 0 ? 1L : 0L;
                 if (t.Contains("INT")) return ToLong(v);
-                if (t.StartsWith("DECIMAL") || t.StartsWith("NUMERIC") || t.Contains("MONEY") || t.StartsWith("FLOAT") || t.StartsWith("REAL"))
-                    return ToDouble(v);
+                if (t.StartsWith("DECIMAL") || t.StartsWith("NUMERIC") || t.Contains("MONEY"))
+                    return (double)Redondear(v, t.Contains("MONEY") ? 4 : int.Parse("0" + Regex.Match(t, @",(\d+)\)").Groups[1].Value));
+                if (t.StartsWith("FLOAT") || t.StartsWith("REAL")) return ToDouble(v);
                 if (t.Contains("DATE")) return ToDateTime(v).ToString(FormatoFecha, Inv);
                 if (t.Contains("CHAR") || t.Contains("TEXT"))
                 {
@@ -437,6 +447,7 @@ namespace SqlServerStandIn
     {
         readonly SqliteConnection db;
         readonly Dictionary<string, Procedimiento> procedimientos = new Dictionary<string, Procedimiento>(StringComparer.OrdinalIgnoreCase);
+        readonly HashSet<string> decimales = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         int nivelTransaccion;
 
         public Motor()
@@ -444,6 +455,7 @@ namespace SqlServerStandIn
             db = new SqliteConnection("Data Source=:memory:");
             db.Open();
             db.CreateFunction("GETDATE", () => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
+            db.CreateFunction("ROUND", (object v, long n) => v is long || v is DBNull ? v : (double)Valores.Redondear(v, (int)n), true);
             db.CreateFunction("CONCAT", (object[] a) => string.Concat(a.Select(x => x is DBNull || x == null ? "" : Valores.ToText(x))), true);
             db.CreateFunction("YEAR", (object d) => d is DBNull ? (object)DBNull.Value : (long)Valores.ToDateTime(d).Year, true);
             db.CreateFunction("MONTH", (object d) => d is DBNull ? (object)DBNull.Value : (long)Valores.ToDateTime(d).Month, true);
@@ -644,7 +656,7 @@ namespace SqlServerStandIn
                     ctx.FilasAfectadas = n;
                     return;
                 }
-                LeerResultado(lector, salida, ctx);
+                LeerResultado(lector, salida, ctx, consulta);
                 return;
             }
             if (primera == "CREATE" && tokens.Count > 1 && tokens[1].Es("TABLE")) tokens = TraducirTabla(tokens);
@@ -700,13 +712,22 @@ namespace SqlServerStandIn
             return variables;
         }
 
-        /// <summary>IDENTITY columns become SQLite's AUTOINCREMENT keys; text columns compare without case; (MAX) sizes go.</summary>
-        static List<Token> TraducirTabla(List<Token> tokens)
+        /// <summary>IDENTITY columns become SQLite's AUTOINCREMENT keys; text columns compare without case; (MAX) sizes go;
+        /// DECIMAL columns keep REAL values, rounded to their scale by triggers after INSERT and UPDATE.</summary>
+        List<Token> TraducirTabla(List<Token> tokens)
         {
             string sql = string.Join(" ", tokens.Select(x => x.Texto));
             sql = Regex.Replace(sql, @"\b(INT|BIGINT)\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\b((?:N?VAR)?N?CHAR)\s*\(\s*(\d+|MAX)\s*\)", "$1($2) COLLATE NOCASE", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\(\s*MAX\s*\)", "", RegexOptions.IgnoreCase);
+            var columnas = Regex.Matches(sql, @"[(,]\s*(\S+)\s+(?:DECIMAL|NUMERIC)\s*\(\s*\d+\s*,\s*(\d+)\s*\)", RegexOptions.IgnoreCase).ToList();
+            decimales.UnionWith(columnas.Select(m => m.Groups[1].Value));
+            sql = Regex.Replace(sql, @"\b(DECIMAL|NUMERIC)\b", "REAL $1", RegexOptions.IgnoreCase);
+            int i = tokens.FindIndex(x => x.EsSigno("("));
+            string tabla = tokens[i - 1].Texto, esquema = i > 3 ? tokens[2].Texto + "." : "";
+            foreach (string accion in columnas.Count == 0 ? new string[0] : new[] { "INSERT", "UPDATE" })
+                sql += $"; CREATE TRIGGER {esquema}[{tokens[i - 1].Mayus}_{accion}] AFTER {accion} ON {tabla} BEGIN UPDATE {tabla} SET "
+                    + string.Join(", ", columnas.Select(m => $"{m.Groups[1]} = ROUND({m.Groups[1]}, {m.Groups[2]})")) + " WHERE rowid = NEW.rowid; END";
             return Lexico.Separar(sql);
         }
 
@@ -755,7 +776,7 @@ namespace SqlServerStandIn
         }
 
         /// <summary>Reads a whole result set and hands it on with the column types the client expects.</summary>
-        static void LeerResultado(SqliteDataReader lector, Salida salida, Contexto ctx)
+        void LeerResultado(SqliteDataReader lector, Salida salida, Contexto ctx, List<Token> consulta)
         {
             int n = lector.FieldCount;
             var filas = new List<object[]>();
@@ -769,9 +790,29 @@ namespace SqlServerStandIn
             }
             var columnas = new List<Columna>();
             for (int i = 0; i < n; i++)
-                columnas.Add(new Columna { Nombre = lector.GetName(i), Tipo = TipoColumna(declarados[i], filas.Select(f => f[i]).Where(v => v != null).ToList()) });
+            {
+                var valores = filas.Select(f => f[i]).Where(v => v != null).ToList();
+                var tipo = TipoColumna(declarados[i], valores);
+                columnas.Add(new Columna { Nombre = lector.GetName(i), Tipo = tipo.Id == TdsType.INTN && EsDecimal(lector.GetName(i), consulta) ? TipoDecimal(valores) : tipo });
+            }
             ctx.FilasAfectadas = filas.Count;
             salida.Resultado(columnas, filas);
+        }
+
+        /// <summary>Whether the item "... AS nombre" of a query is DECIMAL on SQL Server though SQLite gave whole numbers, as
+        /// SUM(CASE ... THEN Monto ELSE 0 END) or ISNULL(Monto, 0) are: it takes a DECIMAL column outside its WHEN conditions,
+        /// and counts and converts nothing.</summary>
+        bool EsDecimal(string nombre, List<Token> tokens)
+        {
+            int fin = 1, inicio, nivel = 0;
+            while (fin < tokens.Count && !(tokens[fin - 1].Es("AS") && tokens[fin].Mayus == nombre.ToUpperInvariant())) fin++;
+            if (fin >= tokens.Count) return false;
+            for (inicio = fin - 1; inicio > 0 && (nivel > 0 || !(tokens[inicio - 1].EsSigno(",") || tokens[inicio - 1].Es("SELECT")));)
+                nivel += tokens[--inicio].EsSigno(")") ? 1 : tokens[inicio].EsSigno("(") ? -1 : 0;
+            var item = tokens.GetRange(inicio, fin - 1 - inicio);
+            bool condicion = false;
+            return !item.Any(x => x.Es("COUNT") || x.Es("CAST"))
+                && item.Any(x => !(condicion = x.Es("WHEN") || (condicion && !x.Es("THEN"))) && decimales.Contains(x.Mayus));
         }
 
         static TdsType TipoColumna(string declarado, List<object> valores)
@@ -780,8 +821,9 @@ namespace SqlServerStandIn
             {
                 if (valores.Count == 0) return declarado == "INTEGER" ? TdsType.Int(4) : declarado == "REAL" ? TdsType.Float() : TdsType.NVarChar(false);
                 if (valores.All(v => v is long)) return valores.All(v => (long)v >= int.MinValue && (long)v <= int.MaxValue) ? TdsType.Int(4) : TdsType.Int(8);
-                if (valores.All(v => v is long || v is double)) return TdsType.Float();
+                if (valores.All(v => v is long || v is double)) return TipoDecimal(valores);
                 if (valores.All(v => v is byte[])) return TdsType.VarBinary(valores.Any(v => ((byte[])v).Length > 8000));
+                if (valores.All(Valores.EsFecha)) return TdsType.DateTime();
                 return TdsType.NVarChar(valores.Any(v => Valores.ToText(v).Length > 4000));
             }
             if (declarado.Contains("BIGINT")) return TdsType.Int(8);
@@ -789,16 +831,19 @@ namespace SqlServerStandIn
             if (declarado.Contains("TINYINT")) return TdsType.Int(1);
             if (declarado.Contains("INT")) return TdsType.Int(4);
             if (declarado == "BIT") return TdsType.Bit();
-            if (declarado.Contains("DEC") || declarado.Contains("NUMERIC") || declarado.Contains("MONEY"))
-            {
-                int escala = valores.Select(v => (decimal.GetBits(Valores.ToDecimal(v))[3] >> 16) & 0xFF).DefaultIfEmpty(2).Max();
-                return TdsType.Decimal((byte)Math.Min(Math.Max(escala, 2), 10));
-            }
+            if (declarado.Contains("DEC") || declarado.Contains("NUMERIC") || declarado.Contains("MONEY")) return TipoDecimal(valores);
             if (declarado.Contains("FLOAT") || declarado.Contains("REAL") || declarado.Contains("DOUBLE")) return TdsType.Float();
             if (declarado.Contains("DATE")) return TdsType.DateTime();
             if (declarado.Contains("BINARY") || declarado.Contains("IMAGE") || declarado.Contains("BLOB"))
                 return TdsType.VarBinary(valores.Any(v => v is byte[] b && b.Length > 8000));
             return TdsType.NVarChar(valores.Any(v => Valores.ToText(v).Length > 4000));
+        }
+
+        /// <summary>DECIMAL values go out with the largest scale among them (at least 2, at most 10).</summary>
+        static TdsType TipoDecimal(List<object> valores)
+        {
+            int escala = valores.Select(v => (decimal.GetBits(Valores.ToDecimal(v))[3] >> 16) & 0xFF).DefaultIfEmpty(2).Max();
+            return TdsType.Decimal((byte)Math.Min(Math.Max(escala, 2), 10));
         }
 
         #endregion

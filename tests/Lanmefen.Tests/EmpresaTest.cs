@@ -155,7 +155,7 @@ namespace Lanmefen.Tests
         {
             DataTable tabla = Lanmefen.Business.Comun.Consultar_Fecha_Hora();
 
-            DateTime fecha = DateTime.Parse(Convert.ToString(Assert.Single(tabla.Rows.Cast<DataRow>())[0]));
+            DateTime fecha = (DateTime)Assert.Single(tabla.Rows.Cast<DataRow>())[0];
             Assert.InRange(fecha, DateTime.Now.AddMinutes(-5), DateTime.Now.AddMinutes(5));
         }
     }

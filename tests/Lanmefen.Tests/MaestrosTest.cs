@@ -260,6 +260,16 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
+        public void Concepto_MontoConMasDecimalesQueSuColumna_SeGuardaRedondeado()
+        {
+            int percibo = B.Percibo.Insertar(NuevoPercibo("P503", "2"));
+            int ciro = NuevoEmpleado("E6004", "CIRO", 1);
+            B.Concepto.Insertar(new E.Concepto { Trabajador = new Item { Codigo = ciro }, Percibos = new Item { Codigo = percibo }, Monto = 33.337m });
+
+            Assert.Equal(33.34m, Assert.Single(B.Concepto.Consultar_All(percibo)).Monto);
+        }
+
+        [Fact]
         public void Beneficios_ListaLosNoAnulados()
         {
             var lista = B.Beneficios.Consultar();

@@ -247,8 +247,18 @@ namespace Lanmefen.Tests
             Assert.Equal(2, datos.Boleta_Trabajador("PLA_BOLETA", primero + "," + segundo, 0, 10).Rows.Count);
             Assert.Empty(datos.Boleta_Trabajador("PLA_BOLETA", "", 2, 10).Rows);
             DataTable lineas = datos.Boleta_Trabajador_II("PLA_BOLETA", primero.ToString(), 0, 10);
-            Assert.Equal(new[] { "REMUNERACION BASICA 1800", "SISTEMA NACIONAL DE PENSIONES 234", "ESSALUD 162" },
+            Assert.Equal(new[] { "REMUNERACION BASICA 1800.00", "SISTEMA NACIONAL DE PENSIONES 234.00", "ESSALUD 162.00" },
                 lineas.Rows.Cast<DataRow>().Select(r => r["Concepto"] + " " + Convert.ToDecimal(r["Monto"])));
+        }
+
+        [Fact]
+        public void Calcular_Planilla_EsSaludDeMedioCentimoRedondeaAlCentimoDeArriba()
+        {
+            int trabajador = Trabajador("P9181", 918, 4602.50m);
+
+            Calcular(918, 11);
+            RegistroPlanilla linea = Assert.Single(Calculada());
+            Assert.Equal(new[] { trabajador, 414.23m, 4602.50m }, new[] { linea.ID, linea.AporteEsSalud, linea.TotalNeto });
         }
     }
 }
