@@ -249,7 +249,7 @@ namespace Lanmefen.Tests
             Assert.Equal(2, datos.Boleta_Trabajador("PLA_BOLETA", primero + "," + segundo, 0, 10).Rows.Count);
             Assert.Empty(datos.Boleta_Trabajador("PLA_BOLETA", "", 2, 10).Rows);
             DataTable lineas = datos.Boleta_Trabajador_II("PLA_BOLETA", primero.ToString(), 0, 10);
-            Assert.Equal(new[] { "REMUNERACION BASICA 1800", "SISTEMA NACIONAL DE PENSIONES 234", "ESSALUD 162" },
+            Assert.Equal(new[] { "REMUNERACION BASICA 1800.00", "SISTEMA NACIONAL DE PENSIONES 234.00", "ESSALUD 162.00" },
                 lineas.Rows.Cast<DataRow>().Select(r => r["Concepto"] + " " + Convert.ToDecimal(r["Monto"])));
         }
 
@@ -296,6 +296,16 @@ namespace Lanmefen.Tests
             // with the tax item of 50.
             Assert.Equal(new[] { 1498.21m, 1498.21m, 10501.79m }, new[] { linea.QuintaCategoria, linea.TotalEgreso, linea.TotalNeto });
             Assert.Equal(1448.21m, B.Calcular_Quinta_Categoria.Proyeccion(2030, 0, 0, 908, 1).Single(q => q.Empleado.Defecto == "P9081").P_Mes_11);
+        }
+
+        [Fact]
+        public void Calcular_Planilla_EsSaludDeMedioCentimoRedondeaAlCentimoDeArriba()
+        {
+            Trabajador("P9181", 918, 4602.50m);
+
+            Calcular(918, 11);
+            RegistroPlanilla linea = Assert.Single(Calculada());
+            Assert.Equal(414.23m, linea.AporteEsSalud);
         }
     }
 }
