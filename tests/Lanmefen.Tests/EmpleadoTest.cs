@@ -79,7 +79,7 @@ namespace Lanmefen.Tests
             nuevo.Contrato.Add(Contrato(1, "01/03/2023", "29/02/2024"));
             nuevo.Contrato.Add(Contrato(2, "01/03/2024", "", "CUSPP2"));
             nuevo.Sueldo.Add(Sueldo(1200m, "01/03/2023"));
-            nuevo.Sueldo.Add(Sueldo(1500m, "01/03/2024"));
+            nuevo.Sueldo.Add(Sueldo(1500m, "15/03/2024"));
             Attachments foto = new Attachments { FileName = "rosa", Extention = ".jpg", FilePath = new byte[] { 1, 2 }, AttachmentTypeId = 2 };
 
             int id = Insertar(nuevo, foto);
@@ -97,6 +97,7 @@ namespace Lanmefen.Tests
             Assert.Equal("29/02/2024", guardado.Contrato[0].Fecha_Cese);
             Assert.Equal("CUSPP2", guardado.Emp_Cuspp);
             Assert.Equal(new[] { 1200m, 1500m }, guardado.Sueldo.Select(s => s.Monto));
+            Assert.Equal("15/03/2024", guardado.Sueldo[1].Fecha_Aumento);
             Assert.Equal(1500m, HaberBasico(id));
         }
 
