@@ -1,11 +1,13 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Lanmefen.Notificaciones
 {
     /// <summary>
-    /// Notice that shows in the lower right corner of the screen and closes by itself.
+    /// Notice that shows in the lower right corner of the screen, above the notices still open, and
+    /// closes by itself.
     /// </summary>
     public class Form_Alert : Form
     {
@@ -56,7 +58,9 @@ namespace Lanmefen.Notificaciones
             lblMensaje.Text = msg;
 
             Rectangle area = Screen.PrimaryScreen.WorkingArea;
-            Location = new Point(area.Right - Width - 10, area.Bottom - Height - 10);
+            int arriba = area.Bottom;
+            foreach (Form_Alert abierto in Application.OpenForms.OfType<Form_Alert>()) arriba = Math.Min(arriba, abierto.Top);
+            Location = new Point(area.Right - Width - 10, arriba - Height - 10);
             Show();
             tmrCerrar.Start();
         }

@@ -19,7 +19,27 @@ namespace DevExpress.Utils
 
     public class AppearanceObject
     {
-        public Color BackColor { get; set; }
+        private readonly Control owner;
+        private Color backColor;
+
+        /// <summary>
+        /// The appearance of <paramref name="owner"/>: its colours show on that control, as DevExpress
+        /// paints its editors with their appearance.
+        /// </summary>
+        public AppearanceObject(Control owner = null)
+        {
+            this.owner = owner;
+        }
+
+        public Color BackColor
+        {
+            get { return backColor; }
+            set
+            {
+                backColor = value;
+                if (owner != null) owner.BackColor = value;
+            }
+        }
         public Color BackColor2 { get; set; }
         public AppearanceOptions Options { get; } = new AppearanceOptions();
         public TextOptions TextOptions { get; } = new TextOptions();
@@ -47,9 +67,10 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItem(TextBox editor)
         {
             Editor = editor;
+            Appearance = new AppearanceObject(editor);
         }
 
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public AppearanceObject Appearance { get; }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public bool AutoHeight
         {

@@ -104,6 +104,18 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
+        public void TxtMaestro_AlEntrarMuestraElColorDeFoco()
+        {
+            TxtMaestro caja = new TxtMaestro();
+            using (Alojar(new TxtMaestro(), caja))
+            {
+                caja.Focus();
+                Assert.Equal(Color.FromArgb(227, 244, 251).ToArgb(), caja.BackColor.ToArgb());
+                Assert.Equal(Color.FromArgb(227, 244, 251).ToArgb(), Pixel(caja, 5, 5));
+            }
+        }
+
+        [Fact]
         public void WaitForTaskScreen_SeMuestraSobreSuFormularioYCambiaElTexto()
         {
             using (Form padre = new Form { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(100, 100, 1000, 600) })

@@ -49,5 +49,17 @@ namespace Lanmefen.Tests
             }
             Assert.True(aviso.IsDisposed);
         }
+
+        [Fact]
+        public void Alert_ColocaCadaAvisoNuevoSobreLosAbiertos()
+        {
+            SysDialogs.Alert("Planilla calculada", Enumerador.enmType.Success);
+            SysDialogs.Alert("Boletas enviadas", Enumerador.enmType.Info);
+
+            Form_Alert[] avisos = Application.OpenForms.OfType<Form_Alert>().ToArray();
+            Rectangle primero = avisos[0].Bounds, segundo = avisos[1].Bounds;
+            foreach (Form aviso in avisos) aviso.Close();
+            Assert.True(segundo.Bottom < primero.Top);
+        }
     }
 }
