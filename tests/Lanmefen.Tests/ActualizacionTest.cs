@@ -153,6 +153,8 @@ namespace Lanmefen.Tests
             Process proceso = Process.Start(Path.Combine(carpeta, nombre), "60");
             try
             {
+                // The name is the new program's only once it has started.
+                System.Threading.SpinWait.SpinUntil(() => Process.GetProcessesByName(nombre).Length > 0, 5000);
                 new HttpClient(url) { KillName = nombre };
 
                 Assert.True(proceso.WaitForExit(5000));
