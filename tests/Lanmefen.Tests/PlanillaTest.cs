@@ -274,9 +274,10 @@ namespace Lanmefen.Tests
             // EsSalud 9% = 232.90; the advance of 500 is the only deduction (2400 a month owes no fifth-category tax).
             Assert.Equal(new[] { 28m, 2232.50m, 150m, 2587.75m, 500m, 0m, 500m, 2087.75m, 232.90m },
                 new[] { l.Dias, l.Basico, l.Refrigerio, l.TotalNetoIngresos, l.AdelantoQuincena, l.QuintaCategoria, l.TotalEgreso, l.TotalNeto, l.AporteEsSalud });
-            Assert.Equal(new[] { 224m, 8m, 10m, 2m, 0m, 25m, 25m, 1m, 30m, 35m, 20.25m, 8m, 0m, 100m, 160m },
+            Assert.Equal(new[] { 224m, 8m, 10m, 2m, 0m, 25m, 25m, 10m, 1m, 30m, 35m, 20.25m, 10m, 8m, 0m, 100m, 160m },
                 new[] { l.HorasTotal, l.HorasDias, l.Basico_Hora_Normal_1, l.Hora_Tiempo_1, l.Minuto_Tiempo_1, l.Basico_Porcentaje_Hora_1, l.Total_HE_1,
-                    l.Hora_Tiempo_2, l.Minuto_Tiempo_2, l.Basico_Porcentaje_Hora_2, l.Total_HE_2, l.Hora_Tiempo_3, l.Minuto_Tiempo_3, l.Basico_Porcentaje_Hora_3, l.Total_HE_3 });
+                    l.Basico_Hora_Normal_2, l.Hora_Tiempo_2, l.Minuto_Tiempo_2, l.Basico_Porcentaje_Hora_2, l.Total_HE_2,
+                    l.Basico_Hora_Normal_3, l.Hora_Tiempo_3, l.Minuto_Tiempo_3, l.Basico_Porcentaje_Hora_3, l.Total_HE_3 });
             Assert.Equal(11, l.TotalHoras);
             Enviar("PLA_ASISTENCIA", 5);
             DataTable boleta = datos.Boleta_Trabajador_II("PLA_ASISTENCIA", trabajador.ToString(), 0, 5);
