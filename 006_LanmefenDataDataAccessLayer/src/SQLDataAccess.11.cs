@@ -149,9 +149,9 @@ namespace Lanmefen.Data.DataAccessLayer
             try
             {
                 SqlCommand SqlCmd = new SqlCommand();
-                // The fixed value 45 must match the branch sp_ConsultarTablas uses for this list;
-                // changing it selects a different result set.
-                AddParamToSQLCmd(SqlCmd, "@opcion", SqlDbType.Int, 4, ParameterDirection.Input, 45);
+                // The fixed value 44 selects the EPS catalogue of sp_ConsultarTablas; 45 is the
+                // special-situation list (Consultar_SituacionEspecial).
+                AddParamToSQLCmd(SqlCmd, "@opcion", SqlDbType.Int, 4, ParameterDirection.Input, 44);
                 SetCommandType(SqlCmd, CommandType.StoredProcedure, sp_ConsultarTablas);
                 List<Item> oList = new List<Item>();
                 // Rows are mapped to Item by the generic reader helper and added to oList, which

@@ -427,8 +427,7 @@ namespace Lanmefen.Data.DataAccessLayer
         }
 
         /// <summary>
-        /// Ruta is always set to an empty string because the query result is not read for a path;
-        /// code that shows or saves a clock from this list will not have its stored path.
+        /// Ruta is read from Reloj_Ruta, the path Insertar_Reloj/Actualizar_Reloj store.
         /// </summary>
         private void TGenerate_Reloj_FromReader<T>(SqlDataReader returnData, ref List<Reloj> vClass)
         {
@@ -437,7 +436,7 @@ namespace Lanmefen.Data.DataAccessLayer
             {
                 e = new Reloj();
                 e.Descripcion = Convert.ToString(returnData["Reloj_Nombre"]);
-                e.Ruta = "";
+                e.Ruta = Convert.ToString(returnData["Reloj_Ruta"]);
                 e.Codigo = Convert.ToString(returnData["Codigo"]);
                 e.ID = DataAccess.ToNullInt32(returnData["ID"]);
                 vClass.Add(e);

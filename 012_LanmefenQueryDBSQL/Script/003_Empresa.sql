@@ -52,7 +52,8 @@ INSERT INTO Empresa.Catalogo (Opcion, Codigo, ID, Nombre, Filtro) VALUES
     (22, 1, '01', 'PARTIDA DE NACIMIENTO', 1), (22, 2, '02', 'PARTIDA DE MATRIMONIO CIVIL', 2),
     (22, 3, '03', 'ESCRITURA PUBLICA', 3), (22, 4, '04', 'RESOLUCION JUDICIAL', 3), (22, 5, '05', 'CERTIFICADO MEDICO DE GESTACION', 4);
 -- 23 codigo de larga distancia, 24 motivo de baja del derechohabiente, 25 tipo de regimen pensionario,
--- 26 tipo de adelanto, 43 tipo de pago, 45 situacion especial, 46 regimen de aseguramiento de salud
+-- 26 tipo de adelanto, 43 tipo de pago, 44 entidad prestadora de salud (EPS), 45 situacion especial,
+-- 46 regimen de aseguramiento de salud
 INSERT INTO Empresa.Catalogo (Opcion, Codigo, ID, Nombre) VALUES
     (23, 1, '01', 'LIMA'), (23, 2, '054', 'AREQUIPA'), (23, 3, '084', 'CUSCO'), (23, 4, '044', 'LA LIBERTAD'),
     (24, 1, '01', 'FALLECIMIENTO'), (24, 2, '02', 'DIVORCIO O DISOLUCION DEL VINCULO MATRIMONIAL'),
@@ -60,6 +61,7 @@ INSERT INTO Empresa.Catalogo (Opcion, Codigo, ID, Nombre) VALUES
     (25, 1, '1', 'SISTEMA NACIONAL DE PENSIONES'), (25, 2, '2', 'SISTEMA PRIVADO DE PENSIONES'),
     (26, 1, '1', 'ADELANTO DE QUINCENA'), (26, 2, '2', 'ADELANTO DE SUELDO'),
     (43, 1, '1', 'EFECTIVO'), (43, 2, '2', 'DEPOSITO EN CUENTA'), (43, 3, '3', 'OTROS'),
+    (44, 1, '1', 'RIMAC S.A. EPS'), (44, 2, '2', 'PACIFICO S.A. EPS'), (44, 3, '3', 'MAPFRE PERU S.A. EPS'),
     (45, 1, '0', 'NINGUNA'), (45, 2, '1', 'TRABAJADOR DE DIRECCION'), (45, 3, '2', 'TRABAJADOR DE CONFIANZA'),
     (46, 1, '00', 'ESSALUD REGULAR'), (46, 2, '01', 'ESSALUD REGULAR Y EPS/SERVICIOS PROPIOS'),
     (46, 3, '03', 'ESSALUD AGRARIO/ACUICOLA'), (46, 4, '05', 'SIS - MICROEMPRESA');

@@ -48,7 +48,7 @@ CREATE PROCEDURE Asistencia.PWR_Consultar_Relojes
     @Id_Empresa INT
 AS
 BEGIN
-    SELECT Reloj_Nombre, CASE WHEN ID < 10 THEN CONCAT('00', ID) WHEN ID < 100 THEN CONCAT('0', ID) ELSE CONCAT('', ID) END AS Codigo, ID
+    SELECT Reloj_Nombre, Reloj_Ruta, CASE WHEN ID < 10 THEN CONCAT('00', ID) WHEN ID < 100 THEN CONCAT('0', ID) ELSE CONCAT('', ID) END AS Codigo, ID
     FROM Asistencia.Reloj WHERE Id_Empresa = @Id_Empresa ORDER BY ID;
 END
 GO

@@ -115,8 +115,8 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Replaces the text in every paragraph of the active document's body. Where a match spans
-        /// several runs, the paragraph's text is left in its first run.
+        /// Replaces the text in every paragraph of the active document's body. A replacement takes the
+        /// format of the run where its match starts; the rest of the text keeps its own runs.
         /// </summary>
         public bool Execute(ref object FindText, ref object MatchCase, ref object MatchWholeWord, ref object MatchWildcards,
             ref object MatchSoundsLike, ref object MatchAllWordForms, ref object Forward, ref object Wrap, ref object Format,
@@ -142,21 +142,18 @@ namespace Microsoft.Office.Interop.Word
                 for (int i = 1; i < textos.Count; i++) inicios[i] = inicios[i - 1] + textos[i - 1].Text.Length;
                 Func<int, int> run = pos => Enumerable.Range(0, textos.Count).First(i => pos < inicios[i] + textos[i].Text.Length);
                 List<Match> coincidencias = regex.Matches(texto).Cast<Match>().Take(todos ? int.MaxValue : 1).ToList();
-                if (coincidencias.All(m => run(m.Index) == run(m.Index + m.Length - 1)))
+                // As Word does: the replacement takes the format of the run where the match starts,
+                // the rest of the match is taken out of the runs it spans, and the other text stays
+                // in its own run. Going from the last match back keeps the earlier offsets valid.
+                foreach (Match m in Enumerable.Reverse(coincidencias))
                 {
-                    // Each match lies in one run: it is replaced there, keeping the run's format.
-                    foreach (Match m in Enumerable.Reverse(coincidencias))
-                    {
-                        int i = run(m.Index);
-                        textos[i].Text = textos[i].Text.Remove(m.Index - inicios[i], m.Length).Insert(m.Index - inicios[i], nuevo);
-                        textos[i].Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve;
-                    }
-                }
-                else
-                {
-                    textos[0].Text = todos ? regex.Replace(texto, nuevo.Replace("$", "$$")) : regex.Replace(texto, nuevo.Replace("$", "$$"), 1);
-                    textos[0].Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve;
-                    foreach (OpenXmlText t in textos.Skip(1)) t.Text = string.Empty;
+                    int i = run(m.Index), j = run(m.Index + m.Length - 1);
+                    int fin = m.Index + m.Length - inicios[j];
+                    string resto = i == j ? textos[i].Text.Substring(fin) : string.Empty;
+                    textos[i].Text = textos[i].Text.Substring(0, m.Index - inicios[i]) + nuevo + resto;
+                    for (int k = i + 1; k < j; k++) textos[k].Text = string.Empty;
+                    if (j > i) textos[j].Text = textos[j].Text.Substring(fin);
+                    textos[i].Space = textos[j].Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve;
                 }
                 if (!todos) break;
             }

@@ -43,6 +43,18 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
+        public void Reloj_EditadoDesdeLaListaConservaSuRuta()
+        {
+            int id = B.Relojes.Insertar(new Reloj { Descripcion = "RELOJ PORTERIA", Ruta = "/relojes/porteria.txt" });
+            Reloj leido = Assert.Single(B.Relojes.Consultar(), r => r.ID == id);
+            Assert.Equal("/relojes/porteria.txt", leido.Ruta);
+
+            leido.Descripcion = "RELOJ PORTERIA NORTE";
+            Assert.Equal(id, B.Relojes.Actualizar(leido));
+            Assert.Equal("/relojes/porteria.txt", Assert.Single(B.Relojes.Consultar(), r => r.ID == id).Ruta);
+        }
+
+        [Fact]
         public void TipoHorario_InsertaActualizaConsultaYElimina()
         {
             int id = B.TipoHorario.Insertar(new TipoHorario { Descripcion = "OFICINA" });

@@ -31,6 +31,12 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
+        public void EPS_DevuelveLasEntidadesPrestadorasNoLaSituacionEspecial()
+        {
+            Assert.Equal(new[] { "RIMAC S.A. EPS", "PACIFICO S.A. EPS", "MAPFRE PERU S.A. EPS" }, Lanmefen.Business.EPS.Consultar().Select(i => i.Nombre));
+        }
+
+        [Fact]
         public void Turno_InsertarActualizarEliminar()
         {
             int codigo = Lanmefen.Business.Turno.Insertar(new Item { Nombre = "R", Descripcion = "ROTATIVO" });

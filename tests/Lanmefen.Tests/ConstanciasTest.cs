@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
@@ -61,6 +62,35 @@ namespace Lanmefen.Tests
                 + "Desde el 01/03/2020 hasta el 31/12/2023."
                 + "Trabajadores, DNIs, cargos, final y Cargo no cambian.", Texto(destino));
             Assert.Equal(original, Texto(plantilla));
+        }
+
+        [Fact]
+        public void Constancia_MarcadorPartidoEnVariosRuns_ConservaElFormatoDeCadaRun()
+        {
+            string carpeta = Path.Combine(Path.GetTempPath(), "lanmefen-constancias");
+            Directory.CreateDirectory(carpeta);
+            string plantilla = Path.Combine(carpeta, "plantilla-negrita.docx");
+            string destino = Path.Combine(carpeta, "constancia-negrita.docx");
+            Paragraph parrafo = Parrafo("Se deja constancia que don(ña) ", "Traba", "jador", ", identificado(a) con documento ", "DNI");
+            foreach (int negrita in new[] { 1, 2, 4 }) parrafo.Elements<Run>().ElementAt(negrita).PrependChild(new RunProperties(new Bold()));
+            using (WordprocessingDocument documento = WordprocessingDocument.Create(plantilla, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                documento.AddMainDocumentPart().Document = new Document(new Body(parrafo));
+            }
+
+            Constancias constancia = new Constancias(plantilla, destino);
+            constancia.FindAndReplace("Trabajador", "ANA TORRES");
+            constancia.FindAndReplace("DNI", "41234567");
+            constancia.SaveDocument();
+            constancia.CloseDocument();
+
+            using (WordprocessingDocument documento = WordprocessingDocument.Open(destino, false))
+            {
+                var runs = documento.MainDocumentPart.Document.Body.Descendants<Run>().Where(r => r.InnerText.Length > 0)
+                    .Select(r => (r.InnerText, r.RunProperties?.Bold != null));
+                Assert.Equal(new[] { ("Se deja constancia que don(ña) ", false), ("ANA TORRES", true),
+                    (", identificado(a) con documento ", false), ("41234567", true) }, runs);
+            }
         }
 
         [Fact]
