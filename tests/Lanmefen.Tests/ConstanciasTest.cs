@@ -32,20 +32,27 @@ namespace Lanmefen.Tests
             return parrafo;
         }
 
-        [Fact]
-        public void Constancia_LlenaLaCopiaYDejaLaPlantilla()
+        /// <summary>Writes a template of these paragraphs in the temp folder and returns its path.</summary>
+        private static string Plantilla(string nombre, params Paragraph[] parrafos)
         {
             string carpeta = Path.Combine(Path.GetTempPath(), "lanmefen-constancias");
             Directory.CreateDirectory(carpeta);
-            string plantilla = Path.Combine(carpeta, "plantilla.docx");
-            string destino = Path.Combine(carpeta, "constancia.docx");
+            string plantilla = Path.Combine(carpeta, nombre);
             using (WordprocessingDocument documento = WordprocessingDocument.Create(plantilla, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
             {
-                documento.AddMainDocumentPart().Document = new Document(new Body(
-                    Parrafo("Se certifica que ", "Traba", "jador, con documento DNI, laboró en el área area como cargo."),
-                    Parrafo("Desde el inicio hasta el fin."),
-                    Parrafo("Trabajadores, DNIs, cargos, final y Cargo no cambian.")));
+                documento.AddMainDocumentPart().Document = new Document(new Body(parrafos));
             }
+            return plantilla;
+        }
+
+        [Fact]
+        public void Constancia_LlenaLaCopiaYDejaLaPlantilla()
+        {
+            string plantilla = Plantilla("plantilla.docx",
+                Parrafo("Se certifica que ", "Traba", "jador, con documento DNI, laboró en el área area como cargo."),
+                Parrafo("Desde el inicio hasta el fin."),
+                Parrafo("Trabajadores, DNIs, cargos, final y Cargo no cambian."));
+            string destino = Path.Combine(Path.GetDirectoryName(plantilla), "constancia.docx");
             string original = Texto(plantilla);
 
             Constancias constancia = new Constancias(plantilla, destino);
@@ -67,16 +74,10 @@ namespace Lanmefen.Tests
         [Fact]
         public void Constancia_MarcadorPartidoEnVariosRuns_ConservaElFormatoDeCadaRun()
         {
-            string carpeta = Path.Combine(Path.GetTempPath(), "lanmefen-constancias");
-            Directory.CreateDirectory(carpeta);
-            string plantilla = Path.Combine(carpeta, "plantilla-negrita.docx");
-            string destino = Path.Combine(carpeta, "constancia-negrita.docx");
             Paragraph parrafo = Parrafo("Se deja constancia que don(ña) ", "Traba", "jador", ", identificado(a) con documento ", "DNI");
             foreach (int negrita in new[] { 1, 2, 4 }) parrafo.Elements<Run>().ElementAt(negrita).PrependChild(new RunProperties(new Bold()));
-            using (WordprocessingDocument documento = WordprocessingDocument.Create(plantilla, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
-            {
-                documento.AddMainDocumentPart().Document = new Document(new Body(parrafo));
-            }
+            string plantilla = Plantilla("plantilla-negrita.docx", parrafo);
+            string destino = Path.Combine(Path.GetDirectoryName(plantilla), "constancia-negrita.docx");
 
             Constancias constancia = new Constancias(plantilla, destino);
             constancia.FindAndReplace("Trabajador", "ANA TORRES");
