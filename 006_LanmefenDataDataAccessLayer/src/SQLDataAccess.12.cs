@@ -69,9 +69,8 @@ namespace Lanmefen.Data.DataAccessLayer
                     };
 
                     item.FondoComplementarioJubilacion = ToNullBoolean(returnData["Per_FondoJubilacion"]);
+                    vClass.Add(item);
                 }
-
-                vClass.Add(item);
             }
         }
 
@@ -447,8 +446,8 @@ namespace Lanmefen.Data.DataAccessLayer
                     item.Ubigeo.Distrito = System.Convert.ToString(returnData["distrito"]);
                     item.Empresa.Codigo = DataAccess.ToNullInt32(returnData["ID_Empresa"]);
                     item.Empresa.Nombre = Convert.ToString(returnData["Emp_cNombreLargo"]);
+                    vClass.Add(item);
                 }
-                vClass.Add(item);
             }
         }
 
@@ -523,9 +522,8 @@ namespace Lanmefen.Data.DataAccessLayer
                     item.Regimen = new Item { Codigo = DataAccess.ToNullInt32(returnData["Id_RegPensionario"]), Descripcion = returnData["Reg_Des"].ToString(), Valor = Convert.ToDecimal(returnData["Comi_Monto"]) };
                     item.Monto = Convert.ToDecimal(returnData["Perci_Monto"]);
                     item.ID = DataAccess.ToNullInt32(returnData["ID"]);
+                    vClass.Add(item);
                 }
-
-                vClass.Add(item);
 
             }
         }

@@ -99,17 +99,17 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(unComando, "@Dh_Apellido_Materno", System.Data.SqlDbType.VarChar, 25, System.Data.ParameterDirection.Input, oDerechohabiente.Apellido_Materno);
                 AddParamToSQLCmd(unComando, "@Dh_Nombres", System.Data.SqlDbType.VarChar, 30, System.Data.ParameterDirection.Input, oDerechohabiente.Nombres);
                 AddParamToSQLCmd(unComando, "@Dh_FechaNacimiento", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, ReverseFecha(oDerechohabiente.FechaNacimiento));
-                // Unlike insert, this sends the document type code as it is, including 0, with no
-                // mapping to NULL.
-                AddParamToSQLCmd(unComando, "@Id_TipoDocumento", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oDerechohabiente.TipoDocumento.Codigo);
+                // As in insert, a document type code of 0 is sent as SQL NULL.
+                if (oDerechohabiente.TipoDocumento.Codigo == 0) AddParamToSQLCmd(unComando, "@Id_TipoDocumento", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, DBNull.Value);
+                else AddParamToSQLCmd(unComando, "@Id_TipoDocumento", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oDerechohabiente.TipoDocumento.Codigo);
                 AddParamToSQLCmd(unComando, "@Id_AcreditaVinculo", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oDerechohabiente.AcreditaVinculo.Codigo);
                 AddParamToSQLCmd(unComando, "@Id_Empleado", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oDerechohabiente.Id_Empleado);
                 AddParamToSQLCmd(unComando, "@Id_Emisor", System.Data.SqlDbType.VarChar, 15, System.Data.ParameterDirection.Input, oDerechohabiente.PaisEmisor.Codigo);
                 AddParamToSQLCmd(unComando, "@Id_Sexo", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oDerechohabiente.Sexo.Codigo);
                 AddParamToSQLCmd(unComando, "@Dh_DocVinculo", System.Data.SqlDbType.VarChar, 15, System.Data.ParameterDirection.Input, oDerechohabiente.DocumentoVinculo);
                 AddParamToSQLCmd(unComando, "@Dh_NroTelefono", System.Data.SqlDbType.VarChar, 15, System.Data.ParameterDirection.Input, oDerechohabiente.NroTelefono);
-                // Sends the long-distance code ID as it is, including 0.
-                AddParamToSQLCmd(unComando, "@Id_LargaDistancia", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oDerechohabiente.Codigos.ID);
+                if (oDerechohabiente.Codigos.ID == 0) AddParamToSQLCmd(unComando, "@Id_LargaDistancia", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, DBNull.Value);
+                else AddParamToSQLCmd(unComando, "@Id_LargaDistancia", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, oDerechohabiente.Codigos.ID);
                 AddParamToSQLCmd(unComando, "@Dh_Email", System.Data.SqlDbType.VarChar, 50, System.Data.ParameterDirection.Input, oDerechohabiente.Email);
                 // Status goes out as a VarChar of length 2. The readers below read it back as an
                 // integer code.

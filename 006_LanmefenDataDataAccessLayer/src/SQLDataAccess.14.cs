@@ -98,8 +98,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(cmdSQL, "@Infor_NroHoraTra", SqlDbType.Float, 0, ParameterDirection.Input, oControlAsistencia.Nro_Horas_Trabajadas);
                 AddParamToSQLCmd(cmdSQL, "@Info_ImporteHoraTra", SqlDbType.Float, 0, ParameterDirection.Input, oControlAsistencia.Importe_Hora);
                 AddParamToSQLCmd(cmdSQL, "@Info_DiasFalta", SqlDbType.Float, 0, ParameterDirection.Input, oControlAsistencia.Dias_Falta);
-                // Insert sends Trabajador.ID as the employee key; the update sends
-                // Trabajador.Codigo in the same parameter.
+                // Insert and update both send Trabajador.ID as the employee key.
                 AddParamToSQLCmd(cmdSQL, "@Id_Empleado", SqlDbType.VarChar, 15, ParameterDirection.Input, oControlAsistencia.Trabajador.ID);
                 AddParamToSQLCmd(cmdSQL, "@Id_Periodo", SqlDbType.Int, 0, ParameterDirection.Input, oControlAsistencia.Periodo.Codigo);
                 AddParamToSQLCmd(cmdSQL, "@Id_Periodicidad", SqlDbType.Int, 0, ParameterDirection.Input, oControlAsistencia.Periodicidad.Codigo);
@@ -157,9 +156,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(cmdSQL, "@Infor_NroHoraTra", SqlDbType.Float, 0, ParameterDirection.Input, oControlAsistencia.Nro_Horas_Trabajadas);
                 AddParamToSQLCmd(cmdSQL, "@Info_ImporteHoraTra", SqlDbType.Float, 0, ParameterDirection.Input, oControlAsistencia.Importe_Hora);
                 AddParamToSQLCmd(cmdSQL, "@Info_DiasFalta", SqlDbType.Float, 0, ParameterDirection.Input, oControlAsistencia.Dias_Falta);
-                // Here the employee parameter takes Trabajador.Codigo, not Trabajador.ID as in the
-                // insert.
-                AddParamToSQLCmd(cmdSQL, "@Id_Empleado", SqlDbType.VarChar, 15, ParameterDirection.Input, oControlAsistencia.Trabajador.Codigo);
+                AddParamToSQLCmd(cmdSQL, "@Id_Empleado", SqlDbType.VarChar, 15, ParameterDirection.Input, oControlAsistencia.Trabajador.ID);
                 AddParamToSQLCmd(cmdSQL, "@Id_Periodo", SqlDbType.Int, 0, ParameterDirection.Input, oControlAsistencia.Periodo.Codigo);
                 AddParamToSQLCmd(cmdSQL, "@Id_Periodicidad", SqlDbType.Int, 0, ParameterDirection.Input, oControlAsistencia.Periodicidad.Codigo);
                 AddParamToSQLCmd(cmdSQL, "@HoraExtra_1", SqlDbType.Float, 0, ParameterDirection.Input, oControlAsistencia.Hora_Extra_1);

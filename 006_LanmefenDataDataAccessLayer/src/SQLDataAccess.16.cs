@@ -346,17 +346,17 @@ namespace Lanmefen.Data.DataAccessLayer
                     oCalcPagoGratificacion.Trabajador.Codigo = Convert.ToString(returnData["Emple_Cod"]);
                     oCalcPagoGratificacion.Trabajador.ID = ToNullInt32(returnData["ID"]);
                     oCalcPagoGratificacion.Trabajador.Nombre = Convert.ToString(returnData["Nombre"]);
-                    oCalcPagoGratificacion.Basico = Convert.ToDecimal(returnData["Basico"]);
-                    oCalcPagoGratificacion.Promedio = Convert.ToDecimal(returnData["Promedio"]);
-                    oCalcPagoGratificacion.Total = Convert.ToDecimal(returnData["Total"]);
+                    oCalcPagoGratificacion.Basico = ToNullDecimal(returnData["Basico"]);
+                    oCalcPagoGratificacion.Promedio = ToNullDecimal(returnData["Promedio"]);
+                    oCalcPagoGratificacion.Total = ToNullDecimal(returnData["Total"]);
                     // M1 takes Numero_6 and M6 takes Numero_1, so M1..M6 run in the opposite order
                     // to the column numbers.
-                    oCalcPagoGratificacion.M1 = Convert.ToDecimal(returnData["Numero_6"]);
-                    oCalcPagoGratificacion.M2 = Convert.ToDecimal(returnData["Numero_5"]);
-                    oCalcPagoGratificacion.M3 = Convert.ToDecimal(returnData["Numero_4"]);
-                    oCalcPagoGratificacion.M4 = Convert.ToDecimal(returnData["Numero_3"]);
-                    oCalcPagoGratificacion.M5 = Convert.ToDecimal(returnData["Numero_2"]);
-                    oCalcPagoGratificacion.M6 = Convert.ToDecimal(returnData["Numero_1"]);
+                    oCalcPagoGratificacion.M1 = ToNullDecimal(returnData["Numero_6"]);
+                    oCalcPagoGratificacion.M2 = ToNullDecimal(returnData["Numero_5"]);
+                    oCalcPagoGratificacion.M3 = ToNullDecimal(returnData["Numero_4"]);
+                    oCalcPagoGratificacion.M4 = ToNullDecimal(returnData["Numero_3"]);
+                    oCalcPagoGratificacion.M5 = ToNullDecimal(returnData["Numero_2"]);
+                    oCalcPagoGratificacion.M6 = ToNullDecimal(returnData["Numero_1"]);
                     vClass.Add(oCalcPagoGratificacion);
                 }
                 catch

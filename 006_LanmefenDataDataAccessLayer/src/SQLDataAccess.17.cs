@@ -400,9 +400,8 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand oSql = new SqlCommand();
                 AddParamToSQLCmd(oSql, "@Fecha_Ini", SqlDbType.Int, 0, ParameterDirection.Input, ReverseFecha(Fecha_Ini));
                 AddParamToSQLCmd(oSql, "@Fecha_Fin", SqlDbType.Int, 0, ParameterDirection.Input, ReverseFecha(Fecha_Fin));
-                // @Empleados holds at most 50 characters, so a long list of employees is cut to
-                // that size when sent.
-                AddParamToSQLCmd(oSql, "@Empleados", SqlDbType.VarChar, 50, ParameterDirection.Input, s_Empleados);
+                // @Empleados takes the whole list of employees, however long.
+                AddParamToSQLCmd(oSql, "@Empleados", SqlDbType.VarChar, 0, ParameterDirection.Input, s_Empleados);
                 AddParamToSQLCmd(oSql, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, EmpresaId);
 
                 SetCommandType(oSql, CommandType.StoredProcedure, PWR_Reporte_Tardanza);

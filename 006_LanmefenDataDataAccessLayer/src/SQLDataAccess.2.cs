@@ -326,8 +326,9 @@ namespace Lanmefen.Data.DataAccessLayer
                 TExecuteReaderCmd<Usuario>(cmd, TGenerate_Consultar_UsuarioAcceso_FromReader<Usuario>, ref vListMenu);
                 return vListMenu;
             }
-            catch (Exception)
+            catch (Exception oError)
             {
+                Error = "SGC.Data.SQLdataAccesLayer.Consultar_Usuarios:" + oError.Message;
                 return null;
             }
         }
@@ -434,7 +435,7 @@ namespace Lanmefen.Data.DataAccessLayer
             AddParamToSQLCmd(cmd, "@user", SqlDbType.VarChar, 15, ParameterDirection.Input, Usuario);
             AddParamToSQLCmd(cmd, "@empresa", SqlDbType.VarChar, 15, ParameterDirection.Input, EmpresaId);
             TExecuteReaderCmd<Usuario>(cmd, TGenerate_Consultar_Usuario_FromReader<Usuario>, ref usuarios);
-            return usuarios[0];
+            return usuarios.Count > 0 ? usuarios[0] : null;
         }
 
         public void TGenerate_Consultar_Usuario_FromReader<T>(SqlDataReader returnData, ref List<Usuario> vClass)

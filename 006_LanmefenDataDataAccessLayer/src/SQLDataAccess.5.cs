@@ -26,10 +26,8 @@ namespace Lanmefen.Data.DataAccessLayer
             Configuracion oConfiguracion = null;
             while (returnData.Read())
             {
-                // Rows are matched to an existing entry by ID. When a match is found, the fields
-                // are not read again, but the matched object is still added to the list at the end
-                // of the loop. A result set that repeats an ID therefore leaves the same instance
-                // in the list more than once.
+                // Rows are matched to an existing entry by ID. When a match is found, the row is
+                // skipped, so each ID is in the list once.
                 oConfiguracion = vClass.Find(p => p.ID == ToNullInt32(returnData["ID"]));
 
                 // Fields are filled only for an ID not yet in the list. Every column below is read
@@ -108,11 +106,8 @@ namespace Lanmefen.Data.DataAccessLayer
                     oConfiguracion.Moneda_Extranjera = ToNullInt32(returnData["Id_MonedaE"]);
                     oConfiguracion.Feriados = ToNullInt32(returnData["Id_FeriDes"]);
                     oConfiguracion.Subsidio_II = ToNullInt32(returnData["Id_IncapacidadLaboral"]);
+                    vClass.Add(oConfiguracion);
                 }
-
-                // This line sits outside the if, so it runs for new objects and for matched ones
-                // alike.
-                vClass.Add(oConfiguracion);
             }
 
         }

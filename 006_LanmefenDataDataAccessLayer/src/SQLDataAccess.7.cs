@@ -503,8 +503,8 @@ namespace Lanmefen.Data.DataAccessLayer
           oDepartamento.ID = ToNullInt32(returnData["ID"]);
           oDepartamento.Descripcion = Convert.ToString(returnData["Car_Descrip"]);
           oDepartamento.Codigo = Convert.ToString(returnData["Car_Cod"]);
+          vClass.Add(oDepartamento);
         }
-        vClass.Add(oDepartamento);
       }
     }
 

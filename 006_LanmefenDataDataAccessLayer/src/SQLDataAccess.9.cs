@@ -26,14 +26,14 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(oSQLCmd, "@Emple_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Codigo);
                 AddParamToSQLCmd(oSQLCmd, "@Emple_Nombres", SqlDbType.VarChar, 100, ParameterDirection.Input, oEmpleado.Nombre);
 
-                AddParamToSQLCmd(oSQLCmd, "@Emple_ApePat", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Paterno);
-                AddParamToSQLCmd(oSQLCmd, "@Emple_ApeMat", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Materno);
+                AddParamToSQLCmd(oSQLCmd, "@Emple_ApePat", SqlDbType.VarChar, 25, ParameterDirection.Input, oEmpleado.Paterno);
+                AddParamToSQLCmd(oSQLCmd, "@Emple_ApeMat", SqlDbType.VarChar, 25, ParameterDirection.Input, oEmpleado.Materno);
                 AddParamToSQLCmd(oSQLCmd, "@Emple_Dir", SqlDbType.VarChar, 100, ParameterDirection.Input, oEmpleado.Direccion);
                 AddParamToSQLCmd(oSQLCmd, "@Emple_Cel", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Celular);
 
                 AddParamToSQLCmd(oSQLCmd, "@Emple_Tel", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Telefono);
                 AddParamToSQLCmd(oSQLCmd, "@Emple_Dni", System.Data.SqlDbType.VarChar, 12, ParameterDirection.Input, oEmpleado.DNI);
-                AddParamToSQLCmd(oSQLCmd, "@Emple_Email", SqlDbType.VarChar, 15, ParameterDirection.Input, oEmpleado.Email);
+                AddParamToSQLCmd(oSQLCmd, "@Emple_Email", SqlDbType.VarChar, 50, ParameterDirection.Input, oEmpleado.Email);
                 AddParamToSQLCmd(oSQLCmd, "@Emple_Obs", System.Data.SqlDbType.VarChar, 255, ParameterDirection.Input, oEmpleado.Observaciones);
 
                 // Empty date strings are sent as SQL NULL rather than passed to ReverseFecha. A
@@ -54,8 +54,8 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(oSQLCmd, "@Emple_LibEssalud", System.Data.SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.EsSalud);
                 AddParamToSQLCmd(oSQLCmd, "@Emple_CtaCts", System.Data.SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.CtaCTS);
 
-                AddParamToSQLCmd(oSQLCmd, "@CodBancoRem", System.Data.SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoCTS.ID);
-                AddParamToSQLCmd(oSQLCmd, "@CodBancoCts", System.Data.SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoRemuneracion.ID);
+                AddParamToSQLCmd(oSQLCmd, "@CodBancoRem", System.Data.SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoRemuneracion.ID);
+                AddParamToSQLCmd(oSQLCmd, "@CodBancoCts", System.Data.SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoCTS.ID);
                 
                 AddParamToSQLCmd(oSQLCmd, "@Emple_NroCta", System.Data.SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.NroCuenta);
                 AddParamToSQLCmd(oSQLCmd, "@Emple_CuentaContable", System.Data.SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.CuentaContable);

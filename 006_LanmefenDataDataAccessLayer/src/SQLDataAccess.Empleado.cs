@@ -28,13 +28,13 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(cmdEntrada, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.ID);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Codigo);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_Nombres", SqlDbType.VarChar, 100, ParameterDirection.Input, oEmpleado.Nombre);
-                AddParamToSQLCmd(cmdEntrada, "@Emple_ApePat", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Paterno);
-                AddParamToSQLCmd(cmdEntrada, "@Emple_ApeMat", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Materno);
+                AddParamToSQLCmd(cmdEntrada, "@Emple_ApePat", SqlDbType.VarChar, 25, ParameterDirection.Input, oEmpleado.Paterno);
+                AddParamToSQLCmd(cmdEntrada, "@Emple_ApeMat", SqlDbType.VarChar, 25, ParameterDirection.Input, oEmpleado.Materno);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_Dir", SqlDbType.VarChar, 100, ParameterDirection.Input, oEmpleado.Direccion);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_Cel", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Celular);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_Tel", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.Telefono);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_Dni", SqlDbType.VarChar, 12, ParameterDirection.Input, oEmpleado.DNI);
-                AddParamToSQLCmd(cmdEntrada, "@Emple_Email", SqlDbType.VarChar, 15, ParameterDirection.Input, oEmpleado.Email);
+                AddParamToSQLCmd(cmdEntrada, "@Emple_Email", SqlDbType.VarChar, 50, ParameterDirection.Input, oEmpleado.Email);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_Obs", SqlDbType.VarChar, 255, ParameterDirection.Input, oEmpleado.Observaciones);
                 // Only the empty string counts as "no date" and is sent as NULL. A null date
                 // string still takes the ReverseFecha branch, so callers should use "" for a
@@ -54,8 +54,8 @@ namespace Lanmefen.Data.DataAccessLayer
                 // The parameter name and the property used to fill it must keep this exact
                 // pairing. The procedure binds by name, so moving a value between these two lines
                 // changes which bank is stored.
-                AddParamToSQLCmd(cmdEntrada, "@CodBancoRem", SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoCTS.ID);
-                AddParamToSQLCmd(cmdEntrada, "@CodBancoCts", SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoRemuneracion.ID);
+                AddParamToSQLCmd(cmdEntrada, "@CodBancoRem", SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoRemuneracion.ID);
+                AddParamToSQLCmd(cmdEntrada, "@CodBancoCts", SqlDbType.Int, 0, ParameterDirection.Input, oEmpleado.BancoCTS.ID);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_NroCta", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.NroCuenta);
                 AddParamToSQLCmd(cmdEntrada, "@Emple_CuentaContable", SqlDbType.VarChar, 10, ParameterDirection.Input, oEmpleado.CuentaContable);
                 if (oEmpleado.FIniVacaciones != "")

@@ -266,16 +266,13 @@ namespace Lanmefen.Data.DataAccessLayer
                     AddParamToSQLCmd(cmd, "@Id_HoraExtra3", SqlDbType.Int, 0, ParameterDirection.Input, oConfiguration.HoraTriple);
                 }
 
-                // This parameter is typed VarChar with size 2 while the property is compared to 0,
-                // so the value is sent as text. Input values longer than the declared size are cut
-                // to two characters before they reach the procedure, so 123 would arrive as "12".
                 if (oConfiguration.BonoNocturno == 0)
                 {
-                    AddParamToSQLCmd(cmd, "@Id_BonoHoraNocturno", SqlDbType.VarChar, 2, ParameterDirection.Input, DBNull.Value);
+                    AddParamToSQLCmd(cmd, "@Id_BonoHoraNocturno", SqlDbType.Int, 0, ParameterDirection.Input, DBNull.Value);
                 }
                 else
                 {
-                    AddParamToSQLCmd(cmd, "@Id_BonoHoraNocturno", SqlDbType.VarChar, 2, ParameterDirection.Input, oConfiguration.BonoNocturno);
+                    AddParamToSQLCmd(cmd, "@Id_BonoHoraNocturno", SqlDbType.Int, 0, ParameterDirection.Input, oConfiguration.BonoNocturno);
                 }
 
 

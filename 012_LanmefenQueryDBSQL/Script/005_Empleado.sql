@@ -6,20 +6,20 @@
 -- familiar, 22 documento que acredita el vinculo), places from Empresa.Ubigeo, branches from
 -- Planilla.Sede, positions and departments from Planilla.Cargo and Planilla.Departamento.
 
--- A worker. Id_BancoCTS is filled from @CodBancoRem and Id_BancoPago from @CodBancoCts, the pairing
--- that the data layer sends (Empleado.BancoCTS and Empleado.BancoRemuneracion). Emple_HaberBasico is
--- the basic pay, recomputed from the stored salaries by PWR_Actualizar_HaberBasico.
+-- A worker. Id_BancoPago is the bank of the pay (@CodBancoRem) and Id_BancoCTS the bank of the CTS
+-- (@CodBancoCts). Emple_HaberBasico is the basic pay, recomputed from the stored salaries by
+-- PWR_Actualizar_HaberBasico.
 CREATE TABLE Planilla.Empleado (
     ID INT IDENTITY(1,1) PRIMARY KEY,
     Emple_Cod VARCHAR(10) NULL,
     Emple_Nombres VARCHAR(100) NULL,
-    Emple_ApePat VARCHAR(10) NULL,
-    Emple_ApeMat VARCHAR(10) NULL,
+    Emple_ApePat VARCHAR(25) NULL,
+    Emple_ApeMat VARCHAR(25) NULL,
     Emple_Dir VARCHAR(100) NULL,
     Emple_Cel VARCHAR(10) NULL,
     Emple_Tel VARCHAR(10) NULL,
     Emple_Dni VARCHAR(12) NULL,
-    Emple_Email VARCHAR(15) NULL,
+    Emple_Email VARCHAR(50) NULL,
     Emple_Obs VARCHAR(255) NULL,
     Emple_FecNacim INT NULL,
     Emple_LibEssalud VARCHAR(10) NULL,
@@ -183,13 +183,13 @@ CREATE PROCEDURE Planilla.PWR_Empleado_Mat
     @ID INT,
     @Emple_Cod VARCHAR(10) = NULL,
     @Emple_Nombres VARCHAR(100) = NULL,
-    @Emple_ApePat VARCHAR(10) = NULL,
-    @Emple_ApeMat VARCHAR(10) = NULL,
+    @Emple_ApePat VARCHAR(25) = NULL,
+    @Emple_ApeMat VARCHAR(25) = NULL,
     @Emple_Dir VARCHAR(100) = NULL,
     @Emple_Cel VARCHAR(10) = NULL,
     @Emple_Tel VARCHAR(10) = NULL,
     @Emple_Dni VARCHAR(12) = NULL,
-    @Emple_Email VARCHAR(15) = NULL,
+    @Emple_Email VARCHAR(50) = NULL,
     @Emple_Obs VARCHAR(255) = NULL,
     @Emple_FecNacim INT = NULL,
     @Emple_LibEssalud VARCHAR(10) = NULL,
@@ -261,7 +261,7 @@ BEGIN
     IF @Opcion = 1
     BEGIN
         INSERT INTO Planilla.Empleado (Emple_Cod, Emple_Nombres, Emple_ApePat, Emple_ApeMat, Emple_Dir, Emple_Cel, Emple_Tel,
-            Emple_Dni, Emple_Email, Emple_Obs, Emple_FecNacim, Emple_LibEssalud, Emple_CtaCts, Id_BancoCTS, Id_BancoPago,
+            Emple_Dni, Emple_Email, Emple_Obs, Emple_FecNacim, Emple_LibEssalud, Emple_CtaCts, Id_BancoPago, Id_BancoCTS,
             Emple_NroCta, Emple_CuentaContable, Emple_FIniVacaciones, Emple_FFinVacaciones, Emple_FCese, Emple_FIngreso,
             Emple_NCtarem, Id_SituacionEspecial, Emple_Autogenerado, Emple_NroTarjeta, Emple_AfectSeguroAFP,
             Emple_FecIngPensionario, Emple_SueldoFijo, Emple_Liquidado, Id_Cargo, ID_Situacion, Id_TipoDocumento, Id_Via,
@@ -289,8 +289,8 @@ BEGIN
         UPDATE Planilla.Empleado SET Emple_Cod = @Emple_Cod, Emple_Nombres = @Emple_Nombres, Emple_ApePat = @Emple_ApePat,
             Emple_ApeMat = @Emple_ApeMat, Emple_Dir = @Emple_Dir, Emple_Cel = @Emple_Cel, Emple_Tel = @Emple_Tel,
             Emple_Dni = @Emple_Dni, Emple_Email = @Emple_Email, Emple_Obs = @Emple_Obs, Emple_FecNacim = @Emple_FecNacim,
-            Emple_LibEssalud = @Emple_LibEssalud, Emple_CtaCts = @Emple_CtaCts, Id_BancoCTS = @CodBancoRem,
-            Id_BancoPago = @CodBancoCts, Emple_NroCta = @Emple_NroCta, Emple_CuentaContable = @Emple_CuentaContable,
+            Emple_LibEssalud = @Emple_LibEssalud, Emple_CtaCts = @Emple_CtaCts, Id_BancoPago = @CodBancoRem,
+            Id_BancoCTS = @CodBancoCts, Emple_NroCta = @Emple_NroCta, Emple_CuentaContable = @Emple_CuentaContable,
             Emple_FIniVacaciones = @Emple_FIniVacaciones, Emple_FFinVacaciones = @Emple_FFinVacaciones,
             Emple_FCese = @Emple_FCese, Emple_FIngreso = @Emple_FIngreso, Emple_NCtarem = @Emple_NCtarem,
             Id_SituacionEspecial = @Id_SituacionEspecial, Emple_Autogenerado = @Emple_Autogenerado,

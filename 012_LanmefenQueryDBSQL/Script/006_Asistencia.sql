@@ -388,7 +388,7 @@ GO
 CREATE PROCEDURE Asistencia.PWR_Reporte_Tardanza
     @Fecha_Ini INT,
     @Fecha_Fin INT,
-    @Empleados VARCHAR(50),
+    @Empleados VARCHAR(MAX),
     @Id_Empresa INT
 AS
 BEGIN
@@ -448,8 +448,7 @@ CREATE TABLE Planilla.InformePlanilla (
 );
 GO
 
--- The update changes the row @Id of the company and keeps its worker: the data layer sends the
--- worker's code, not its id, in @Id_Empleado when it updates.
+-- The update changes the row @Id of the company; both options take the worker's id in @Id_Empleado.
 CREATE PROCEDURE Planilla.PWR_InformePlanilla_Mant
     @Opcion INT,
     @Id INT,
@@ -488,7 +487,7 @@ BEGIN
     END
     IF @Opcion = 2
     BEGIN
-        UPDATE Planilla.InformePlanilla SET Id_Periodo = @Id_Periodo, Id_Periodicidad = @Id_Periodicidad, Info_Anio = CAST(@Info_Anio AS INT),
+        UPDATE Planilla.InformePlanilla SET Id_Empleado = CAST(@Id_Empleado AS INT), Id_Periodo = @Id_Periodo, Id_Periodicidad = @Id_Periodicidad, Info_Anio = CAST(@Info_Anio AS INT),
             Info_NroSemana = @Info_NroSemana, Info_FRegistro = CAST(@Info_FRegistro AS INT), Info_FIni = CAST(@Info_FIni AS INT),
             Info_FFin = CAST(@Info_FFin AS INT), Info_DiasLab = @Info_DiasLab, Info_diasTra = @Info_diasTra, Info_DiasFalta = @Info_DiasFalta,
             Info_MinuTar = @Info_MinuTar, Info_Hors_Per = @Info_Hors_Per, Infor_NroHoraTra = @Infor_NroHoraTra,

@@ -86,6 +86,13 @@ namespace Lanmefen.Tests
             });
             E.ControlAsistencia leido = Assert.Single(porFiltro, c => c.Trabajador.ID == conFila);
             Assert.Equal((fila, 1), (leido.ID, leido.Estado));
+
+            // Edited from the list and saved, the row stays the worker's.
+            uno.Anio = 2025; uno.Periodo = new Item { Codigo = 7 }; uno.Periodicidad = new Item { Codigo = 1 };
+            uno.Fecha_Registro = "31/07/2025"; uno.Fecha_Inicio = "01/07/2025"; uno.Fecha_Fin = "31/07/2025"; uno.Dias_Trabajador = 25;
+            Assert.Equal(fila, B.ControlAsistencia.Actualizar(uno));
+            E.ControlAsistencia editado = Assert.Single(B.ControlAsistencia.Consultar(7, 2025, 3, 1, "01/07/2025", "31/07/2025", 0), c => c.Trabajador.ID == conFila);
+            Assert.Equal((fila, 25m), (editado.ID, editado.Dias_Trabajador));
         }
 
         [Fact]
@@ -135,6 +142,9 @@ namespace Lanmefen.Tests
             DataRow fila = Assert.Single(tabla.Rows.Cast<DataRow>());
             Assert.Equal(("03/03/2025", "08:25", 25), ((string)fila["Fecha"], (string)fila["Hora_Ingreso"], Convert.ToInt32(fila["Minutos_Tardanza"])));
             Assert.Equal(2, DataAccessHelper.GetDataAccess().Reporte_Tardanzas("01/03/2025", "31/03/2025", tarde + "," + otro).Rows.Count);
+            // A list longer than 50 characters still reaches its last worker.
+            string lista = string.Join(",", Enumerable.Range(100000, 8)) + "," + tarde;
+            Assert.Single(DataAccessHelper.GetDataAccess().Reporte_Tardanzas("01/03/2025", "31/03/2025", lista).Rows.Cast<DataRow>());
         }
     }
 }

@@ -74,6 +74,8 @@ namespace Lanmefen.Tests
             Empleado nuevo = Nuevo("E7001", "HUAMAN", "ROSA");
             nuevo.BancoCTS = new Banco { ID = 1 };
             nuevo.BancoRemuneracion = new Banco { ID = 2 };
+            nuevo.Materno = "SANTISTEBAN";
+            nuevo.Email = "rosa.huaman@empresa.com.pe";
             nuevo.Ubigeo_Trabajador = new Ubigeo { DistritoID = "4" };
             nuevo.DepartamentoID = new Departamento { ID = 5 };
             nuevo.Contrato.Add(Contrato(1, "01/03/2023", "29/02/2024"));
@@ -91,6 +93,7 @@ namespace Lanmefen.Tests
             Assert.Equal(new[] { "4", "1", "2" }, new[] { guardado.Ubigeo_Trabajador.DistritoID, guardado.Ubigeo_Trabajador.DepartamentoID, guardado.Ubigeo_Trabajador.ProvinciaID });
             Assert.Equal(5, guardado.DepartamentoID.ID);
             Assert.Equal(new[] { 1, 2 }, new[] { guardado.BancoCTS.ID, guardado.BancoRemuneracion.ID });
+            Assert.Equal(("SANTISTEBAN", "rosa.huaman@empresa.com.pe"), (guardado.Materno, guardado.Email));
             Assert.Equal(nuevo.Id_Attachment, guardado.Id_Attachment);
             Assert.True(guardado.Id_Attachment > 0);
             Assert.Equal(new[] { 1, 2 }, guardado.Contrato.Select(c => c.NroContrato));
@@ -111,6 +114,7 @@ namespace Lanmefen.Tests
 
             empleado = Leer(id);
             empleado.Nombre = "LUIS ALBERTO";
+            empleado.Email = "luis.quispe@empresa.com.pe";
             empleado.Contrato = new List<ContratoPersonal>();
             empleado.Sueldo = new List<SueldoEmpleado>();
             Actualizar(empleado);
@@ -121,7 +125,7 @@ namespace Lanmefen.Tests
             Actualizar(empleado);
 
             Empleado guardado = Leer(id);
-            Assert.Equal("LUIS ALBERTO", guardado.Nombre);
+            Assert.Equal(("LUIS ALBERTO", "luis.quispe@empresa.com.pe"), (guardado.Nombre, guardado.Email));
             Assert.Equal(new[] { 0, 1 }, guardado.Contrato.Select(c => c.Estado));
             Assert.Equal(new[] { 1000m, 1300m }, guardado.Sueldo.Select(s => s.Monto));
             Assert.Equal(1300m, HaberBasico(id));
@@ -284,8 +288,11 @@ namespace Lanmefen.Tests
 
             Derechohabiente leido = Lanmefen.Business.Derechohabiente.Consultar_Derechohabiente(id)[0];
             leido.Nombres = "PEDRO LUIS";
+            leido.TipoDocumento = new Item();
             Assert.Throws<TransactionAbortedException>(() => Lanmefen.Business.Derechohabiente.Actualizar(leido));
             Assert.Equal(2, Lanmefen.Business.Derechohabiente.Consultar_Derechohabiente(id)[0].Codigos.ID);
+            // No document type chosen is stored as NULL, as insert does.
+            Assert.Equal(DBNull.Value, ServidorSql.Ejecutar("SELECT Id_TipoDocumento FROM Planilla.Derechohabiente WHERE ID = @p0", id));
         }
 
         [Fact]

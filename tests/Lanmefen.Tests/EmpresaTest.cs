@@ -126,12 +126,13 @@ namespace Lanmefen.Tests
 
             conf.ID = Lanmefen.Business.Configuracion.Actualizar(conf);
             conf.Remuneracion = 6;
+            conf.BonoNocturno = 123;
 
             Assert.True(conf.ID > 0);
             Assert.Equal(1, Lanmefen.Business.Configuracion.Actualizar(conf));
             Lanmefen.Entities.Sistema.Configuracion leida = Assert.Single(Lanmefen.Business.Configuracion.Consultar());
             Assert.Equal(conf.ID, leida.ID);
-            Assert.Equal(6, leida.Remuneracion);
+            Assert.Equal((6, 123), (leida.Remuneracion, leida.BonoNocturno));
             Assert.Equal(0, leida.Dominical);
             Assert.Equal(1130, leida.MontoBasico);
             Assert.Equal(2.25, leida.PorcentajeEPS);

@@ -183,6 +183,7 @@ namespace Lanmefen.Tests
 
             Assert.Equal(guardado.MailLogin_Encrypt, usuario.MailLogin);
             Assert.Equal(guardado.MailPassword_Encrypt, usuario.MailPassword);
+            Assert.Null(DataAccessHelper.GetDataAccess().Consultar_Usuario("1", "nadie"));
         }
 
         [Fact]
