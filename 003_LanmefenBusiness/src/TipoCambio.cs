@@ -47,8 +47,8 @@ namespace Lanmefen.Business
         }
 
         /// <summary>
-        /// Builds the JSON by hand. All entries go inside one pair of braces, so two items give
-        /// [{"ID":1,"COMPRA":3.5,"ID":2,"COMPRA":3.6}], with keys repeated in a single object.
+        /// Builds the JSON by hand, one object per rate: two items give
+        /// [{"ID":1,"COMPRA":3.5},{"ID":2,"COMPRA":3.6}].
         /// </summary>
         public static string JSON_TipoCambio(List<Lanmefen.Entities.General.TipoCambio> lstTipoCambio)
         {
@@ -56,13 +56,13 @@ namespace Lanmefen.Business
             // would end up in the output.
             StringBuilder strJSON = new StringBuilder("");
             int count = 0;
-            // An empty list still gives "[{}]".
-            strJSON.Append("[{");
+            // An empty list gives "[]".
+            strJSON.Append("[");
             foreach (Lanmefen.Entities.General.TipoCambio obj in lstTipoCambio)
             {
                 count++;
-                strJSON.Append("\"ID\"").Append(":" + obj.ID.ToString() + ",");
-                strJSON.Append("\"COMPRA\"").Append(":" + obj.Compra.ToString());
+                strJSON.Append("{\"ID\"").Append(":" + obj.ID.ToString() + ",");
+                strJSON.Append("\"COMPRA\"").Append(":" + obj.Compra.ToString() + "}");
                 // Only the last item skips the trailing comma; this relies on Count matching the
                 // number of items iterated.
                 if (count != lstTipoCambio.Count)
@@ -70,7 +70,7 @@ namespace Lanmefen.Business
                     strJSON.Append(",");
                 }
             }
-            strJSON.Append("}]");
+            strJSON.Append("]");
             return strJSON.ToString();
         }
     }

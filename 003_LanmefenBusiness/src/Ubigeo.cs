@@ -42,8 +42,8 @@ namespace Lanmefen.Business
             Lanmefen.Entities.General.Ubigeo Ubigeo = lstUbigeo.Find(p => p.ID.ToString() == CodigoProvincia);
 
             // Districts are the rows with the same department and province and a district other
-            // than "00"; the name shown is taken from Provincia.
-            return lstUbigeo.Where(m => m.DepartamentoID == Ubigeo.DepartamentoID && m.ProvinciaID == Ubigeo.ProvinciaID && m.DistritoID != "00").Select(m => new Item { Codigo = m.ID, Nombre = m.Provincia }).ToList();
+            // than "00".
+            return lstUbigeo.Where(m => m.DepartamentoID == Ubigeo.DepartamentoID && m.ProvinciaID == Ubigeo.ProvinciaID && m.DistritoID != "00").Select(m => new Item { Codigo = m.ID, Nombre = m.Distrito }).ToList();
         }
 
         public static Lanmefen.Entities.General.Ubigeo Consultar(string ID)

@@ -90,6 +90,10 @@ namespace Lanmefen.Tests
             var lista = Lanmefen.Business.TipoCambio.Consultar(new TipoCambio { Moneda = new Item { Codigo = 2 } });
             Assert.Equal(new[] { segundo, primero }, lista.Select(t => t.ID).Where(id => id == primero || id == segundo));
             Assert.Equal("02/01/2030", lista.Single(t => t.ID == primero).Fecha);
+            // The JSON is an array with one object per rate.
+            Newtonsoft.Json.Linq.JArray json = Newtonsoft.Json.Linq.JArray.Parse(Lanmefen.Business.TipoCambio.JSON_TipoCambio(lista));
+            Assert.Equal(lista.Count, json.Count);
+            Assert.Equal(3.72m, (decimal)json.Single(j => (int)j["ID"] == segundo)["COMPRA"]);
             // A day with no rate of its own takes the last one given before it.
             TipoCambio vigente = Lanmefen.Business.TipoCambio.Consultar(new Moneda { ID = 2 }, "04/01/2030");
             Assert.Equal(primero, vigente.ID);
