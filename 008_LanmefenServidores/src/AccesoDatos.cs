@@ -74,11 +74,14 @@ namespace Lanmefen.Servidores
             {
                 tmpPar.Size = paramSize;
             }
-            // A null value leaves Value unset instead of sending DBNull, so the parameter goes to
-            // the server without a value.
+            // A null value is sent as DBNull, so the parameter reaches the server as NULL.
             if (paramvalue != null)
             {
                 tmpPar.Value = paramvalue;
+            }
+            else
+            {
+                tmpPar.Value = DBNull.Value;
             }
             sqlCmd.Parameters.Add(tmpPar);
         }
@@ -216,8 +219,9 @@ namespace Lanmefen.Servidores
         {
             if (ConnectionString == string.Empty) { throw new ArgumentOutOfRangeException("ConnectionString"); }
 
-            // The connection is not disposed here; it stays open until the caller commits or rolls
-            // back and then disposes the returned transaction.
+            // The connection is not disposed here and disposing the transaction does not close it:
+            // Commit and Rollback clear sqlTrs.Connection, so the caller keeps that connection
+            // before ending the transaction and disposes it afterwards.
             SqlConnection sqlCon = new SqlConnection(ConnectionString);
             sqlCon.Open();
             return sqlCon.BeginTransaction();
@@ -229,7 +233,7 @@ namespace Lanmefen.Servidores
             if (sqlCmd == null) { throw new ArgumentNullException("sqlCmd"); }
             // If no transaction was passed in, a new connection and transaction are opened and
             // handed back through the ref parameter, and the caller then owns committing them and
-            // closing the connection.
+            // closing the connection, through sqlCmd.Connection, which Commit leaves set.
             if (sqlTrs == null)
             {
                 SqlConnection cn = new SqlConnection(ConnectionString);
