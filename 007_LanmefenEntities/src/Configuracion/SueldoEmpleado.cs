@@ -18,10 +18,9 @@ namespace Lanmefen.Entities.Configuracion
         /// </summary>
         public decimal Monto_Hora { get { return Math.Round(Monto / Dias / Horas_Ley, 2); } }
         /// <summary>
-        /// Uses the already-rounded hourly rate. Example: 1000 / 30 / 8 = 4.1666…, which rounds to
-        /// 4.17; 4.17 × 8 gives 33.36, not 33.33.
+        /// Rounds to 2 places. Example: 1000 / 30 = 33.33.
         /// </summary>
-        public decimal Monto_Dia { get { return Math.Round(Monto_Hora * Horas_Ley, 2); } }
+        public decimal Monto_Dia { get { return Math.Round(Monto / Dias, 2); } }
 
         public string Fecha_Aumento { get; set; }
         /// <summary>
