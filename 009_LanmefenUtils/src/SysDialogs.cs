@@ -39,7 +39,7 @@ namespace Lanmefen.Utils
 
         public static void ShowWarningMessage(string msg)
         {
-            XtraMessageBoxHelper.Information(msg);
+            XtraMessageBoxHelper.Warning(msg);
         }
 
         /// <summary>

@@ -102,7 +102,7 @@ namespace Lanmefen.Tests
 
             string titulo = Dialogos.Responder(DialogResult.OK, () => new Constancias(Path.Combine(Path.GetTempPath(), "no-existe.docx"), destino));
 
-            Assert.Equal("Información", titulo);
+            Assert.Equal("Advertencia", titulo);
             Assert.False(File.Exists(destino));
         }
     }

@@ -18,8 +18,7 @@ namespace Lanmefen.Tests
         {
             Assert.Equal("Error", Dialogos.Responder(DialogResult.OK, () => SysDialogs.ShowErrorMessage("No se pudo grabar")));
             Assert.Equal("Información", Dialogos.Responder(DialogResult.OK, () => SysDialogs.ShowInfoMessage("Grabado")));
-            // ShowWarningMessage calls Information, as written.
-            Assert.Equal("Información", Dialogos.Responder(DialogResult.OK, () => SysDialogs.ShowWarningMessage("Revise los datos")));
+            Assert.Equal("Advertencia", Dialogos.Responder(DialogResult.OK, () => SysDialogs.ShowWarningMessage("Revise los datos")));
         }
 
         [Fact]
