@@ -14,6 +14,7 @@ namespace Lanmefen.CheckUpdate
             FileStream FileStreams = File.OpenRead(zippathname);
             ZipInputStream ZipInputStreams = new ZipInputStream(FileStreams);
             Int64 TotalSize = FileStreams.Length;
+            FileStream _FileStream = null;
 
             try
             {
@@ -33,7 +34,7 @@ namespace Lanmefen.CheckUpdate
 
                     if (fileName != String.Empty)
                     {
-                        FileStream _FileStream = File.Create(filepath + _ZipEntry.Name);
+                        _FileStream = File.Create(filepath + _ZipEntry.Name);
                         int intLoop;
                         byte[] buffer = new byte[2048];
 
@@ -54,6 +55,8 @@ namespace Lanmefen.CheckUpdate
             catch (Exception ex)
             {
                 LogServer.Log("Exception in Lanmefen.CheckUpdate.GzipClass:UnZip " + ex.Message, true);
+                if (_FileStream != null)
+                    _FileStream.Close();
                 ZipInputStreams.Close();
                 FileStreams.Close();
                 return false;

@@ -73,6 +73,7 @@ namespace Lanmefen.CheckUpdate
 
             // Obtenemos Respuesta.
             WebResponse _WebResponse = _WebRequest.GetResponse();
+            BinaryWriter GetWrite = null;
 
             try
             {
@@ -90,7 +91,7 @@ namespace Lanmefen.CheckUpdate
                 BinaryReader GetResponseStream = new BinaryReader(_WebResponse.GetResponseStream());
                 
                 // Stream para generar el archivo.
-                BinaryWriter GetWrite = new BinaryWriter(new FileStream(KeepIn, FileMode.Create, FileAccess.Write, FileShare.None));
+                GetWrite = new BinaryWriter(new FileStream(KeepIn, FileMode.Create, FileAccess.Write, FileShare.None));
 
                 CantDataBuff = GetResponseStream.Read(DataBuff, 0, 1024);
 
@@ -114,6 +115,10 @@ namespace Lanmefen.CheckUpdate
             catch (Exception ex)
             {
                 retVal = false;
+                // Cierra el archivo y la Respuesta también cuando la descarga falla.
+                if (GetWrite != null)
+                    GetWrite.Close();
+                _WebResponse.Close();
                 throw new Exception(ex.Message, ex);
             }
 
@@ -162,6 +167,7 @@ namespace Lanmefen.CheckUpdate
                 catch (Exception Mex)
                 {                    
                     errCode = -2;
+                    _HttpWebRequest.Abort();
                     return Mex.Message;
                 }
             }

@@ -85,7 +85,8 @@ namespace Lanmefen.CheckUpdate
             {
                 try
                 {
-                    retVal = LocalConfigFile.OpenText().ReadToEnd();
+                    using (StreamReader LocalConfigReader = LocalConfigFile.OpenText())
+                        retVal = LocalConfigReader.ReadToEnd();
                 }
                 catch (Exception Mex)
                 {

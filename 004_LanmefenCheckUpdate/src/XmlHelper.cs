@@ -39,7 +39,7 @@ namespace Lanmefen.CheckUpdate
                 {
                     if (reader.Name == name)
                     {
-                        retVal = reader.GetAttribute(value);
+                        retVal = reader.GetAttribute(value) ?? string.Empty;
                         break;
                     }
                 }

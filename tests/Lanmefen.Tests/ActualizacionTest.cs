@@ -41,9 +41,6 @@ namespace Lanmefen.Tests
         {
             servidor.Close();
             LogServer.Close();
-            // NewRelease deja abierto AutoUpdate.xml hasta que el GC cierra el archivo.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             File.Delete(Path.Combine(Application.StartupPath, "AutoUpdate.xml"));
             if (Directory.Exists(Path.Combine(Application.StartupPath, "Logs")))
                 Directory.Delete(Path.Combine(Application.StartupPath, "Logs"), true);
@@ -134,6 +131,20 @@ namespace Lanmefen.Tests
             Assert.True(avisos.Count > 1);
             Assert.Equal(2500, avisos[avisos.Count - 1].BytesReceived);
             Assert.Equal(2500, avisos[avisos.Count - 1].BytesTotals);
+        }
+
+        [Fact]
+        public void GetFile_QueFallaCierraLaRespuesta()
+        {
+            archivos["Lanmefen.zip"] = new byte[2500];
+            // Each response left open keeps one of the few connections the runtime allows to the server.
+            for (int i = 0; i < ServicePointManager.DefaultConnectionLimit; i++)
+                Assert.Throws<Exception>(() => new HttpClient(url + "Lanmefen.zip") { KeepIn = Path.Combine(carpeta, "no-existe", "Lanmefen.zip") }.GetFile());
+            HttpClient cliente = new HttpClient(url + "Lanmefen.zip") { KeepIn = Path.Combine(carpeta, "Lanmefen.zip") };
+            System.Threading.Tasks.Task descarga = System.Threading.Tasks.Task.Run(() => cliente.GetFile());
+
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => descarga.IsCompleted, 5000));
+            Assert.Equal(2500, new FileInfo(cliente.KeepIn).Length);
         }
 
         [Fact]
