@@ -61,9 +61,13 @@ namespace Exports.Word
                 }
             }
 
-            catch
+            catch (System.Exception ex)
             {
-                SysDialogs.ShowWarningMessage("Error durante el proceso. Descripcion:");
+                SysDialogs.ShowWarningMessage("Error durante el proceso. Descripcion: " + ex.Message);
+                // Quits the hidden Word started above; the caller gets no half-built object.
+                if (wordApp != null)
+                    CloseDocument();
+                throw;
             }
         }
 
@@ -82,19 +86,15 @@ namespace Exports.Word
 
         /// <summary>
         /// Quits the whole Word instance started by the constructor, which closes the document with
-        /// it.
+        /// it without saving; SaveDocument keeps the changes.
         /// </summary>
         public void CloseDocument()
         {
-            object doNotSaveChanges = Microsoft.Office.Interop.Word.WdSaveOptions.wdSaveChanges;
+            object doNotSaveChanges = Microsoft.Office.Interop.Word.WdSaveOptions.wdDoNotSaveChanges;
 
             ((Microsoft.Office.Interop.Word._Application)wordApp).Quit(ref doNotSaveChanges, ref missing, ref missing);
         }
 
-        /// <summary>
-        /// Needs the constructor to have started Word; if it failed, the error was only shown as a
-        /// warning and wordApp can be null.
-        /// </summary>
         public void FindAndReplace(object findText, object replaceText)
         {
             findAndReplace(wordApp, findText, replaceText);

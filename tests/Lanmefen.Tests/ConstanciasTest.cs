@@ -95,12 +95,26 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
-        public void Constancia_SinPlantilla_AvisaConUnMensaje()
+        public void Constancia_CerradaSinGuardar_NoCambiaLaCopia()
+        {
+            string plantilla = Plantilla("plantilla-sin-guardar.docx", Parrafo("Se certifica que Trabajador laboró."));
+            string destino = Path.Combine(Path.GetDirectoryName(plantilla), "constancia-sin-guardar.docx");
+
+            Constancias constancia = new Constancias(plantilla, destino);
+            constancia.FindAndReplace("Trabajador", "ANA TORRES");
+            constancia.CloseDocument();
+
+            Assert.Equal("Se certifica que Trabajador laboró.", Texto(destino));
+        }
+
+        [Fact]
+        public void Constancia_SinPlantilla_AvisaYLanzaElError()
         {
             string destino = Path.Combine(Path.GetTempPath(), "lanmefen-sin-plantilla.docx");
             File.Delete(destino);
 
-            string titulo = Dialogos.Responder(DialogResult.OK, () => new Constancias(Path.Combine(Path.GetTempPath(), "no-existe.docx"), destino));
+            string titulo = Dialogos.Responder(DialogResult.OK, () =>
+                Assert.Throws<FileNotFoundException>(() => new Constancias(Path.Combine(Path.GetTempPath(), "no-existe.docx"), destino)));
 
             Assert.Equal("Información", titulo);
             Assert.False(File.Exists(destino));
