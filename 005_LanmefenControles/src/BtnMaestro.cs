@@ -109,10 +109,14 @@ namespace Lanmefen.Controles
                 Rectangle Image = new Rectangle(5, 4, this.Image.Width, this.Image.Height);
                 pevent.Graphics.DrawImage(this.Image, Image);
             }
-            StringFormat sf = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
-            // The text is centred in a box that starts at x = 10 but is as wide as the control, so
-            // its centre falls 10 pixels right of the control's centre.
-            pevent.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), new RectangleF(new PointF(10, 0), Size), sf);
+            using (StringFormat sf = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+            using (SolidBrush brush = new SolidBrush(ForeColor))
+            {
+                // The text is centred in a box that starts at x = 10 but is as wide as the control, so
+                // its centre falls 10 pixels right of the control's centre.
+                pevent.Graphics.DrawString(Text, Font, brush, new RectangleF(new PointF(10, 0), Size), sf);
+            }
+            Path.Dispose();
         }
     }
 }

@@ -72,9 +72,13 @@ namespace Lanmefen.Controles
                 CommonDrawing.DrawRoundedRectangle(pevent.Graphics, p, ItemRect.X, ItemRect.Y, ItemRect.Width, ItemRect.Height, 2);
             }
 
-            StringFormat sf = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
-            // Unlike BtnMaestro, the text is centred over the whole client area.
-            pevent.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), new RectangleF(new PointF(0, 0), Size), sf);
+            using (StringFormat sf = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+            using (SolidBrush brush = new SolidBrush(ForeColor))
+            {
+                // Unlike BtnMaestro, the text is centred over the whole client area.
+                pevent.Graphics.DrawString(Text, Font, brush, new RectangleF(new PointF(0, 0), Size), sf);
+            }
+            Path.Dispose();
         }
 
         /// <summary>

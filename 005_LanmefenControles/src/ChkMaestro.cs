@@ -10,6 +10,8 @@ namespace Lanmefen.Controles
     /// </summary>
     public class ChkMaestro : CheckBox
     {
+        private static readonly Font Fuente = new Font("Trebuchet MS", 8.25F, FontStyle.Bold, GraphicsUnit.Point);
+
         public ChkMaestro()
         {
             InitializeComponent();
@@ -43,7 +45,7 @@ namespace Lanmefen.Controles
         /// </summary>
         private void ChkMaestro_Layout(object sender, LayoutEventArgs e)
         {
-            this.Font = new Font("Trebuchet MS", 8.25F, FontStyle.Bold, GraphicsUnit.Point);
+            this.Font = Fuente;
             this.BackColor = Color.Transparent;
         }
 

@@ -35,8 +35,10 @@ namespace Lanmefen.Controles
                 if (rectangle.Width == 0) rectangle.Width = 1;
 
                 // Estilo de la barra de progreso                                
-                LinearGradientBrush brush = new LinearGradientBrush(rectangle, BackColor, ForeColor, LinearGradientMode.Vertical);
-                graphics.FillRectangle(brush, 2, 2, rectangle.Width, rectangle.Height);
+                using (LinearGradientBrush brush = new LinearGradientBrush(rectangle, BackColor, ForeColor, LinearGradientMode.Vertical))
+                {
+                    graphics.FillRectangle(brush, 2, 2, rectangle.Width, rectangle.Height);
+                }
 
                 e.Graphics.DrawImage(FillImage, 0, 0);
                 FillImage.Dispose();

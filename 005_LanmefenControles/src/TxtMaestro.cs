@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using DevExpress.XtraEditors;
@@ -96,7 +97,9 @@ namespace Lanmefen.Controles
 
         private void InitializeComponent()
         {
-            this.timer1 = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.components.Add(this.ErrProveedor);
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             this.SuspendLayout();
             this.KeyPress += new KeyPressEventHandler(ValidarIngresoDigitos);
@@ -265,19 +268,21 @@ namespace Lanmefen.Controles
                             this.Focus();
                         }
                     }
+                    else if (!decimal.TryParse(this.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out valor))
+                    {
+                        this.ForeColor = Color.Red;
+                        ErrProveedor.SetError(this, "Número no válido");
+                    }
                     else
                     {
                         this.ForeColor = Color.Black;
                         ErrProveedor.Clear();
-                        if (this.Text.Length > 0)
-                            valor = Convert.ToDecimal(this.Text);
-                        else
-                            valor = 0;
-                        // The value is reformatted with NroDecimales fixed digits, so 3.5 with
-                        // NroDecimales = 2 becomes "3.50". Convert.ToDecimal throws on text it
-                        // cannot parse, for example a lone ".", and parses with the current
-                        // culture.
-                        this.Text = string.Format("{0:F" + this.NroDecimales.ToString() + "}", valor);
+                        // The keys let only "." through as the decimal point, so the value is read
+                        // and written back with the invariant culture, whatever the machine's. It is
+                        // reformatted with NroDecimales fixed digits, so 3.5 with NroDecimales = 2
+                        // becomes "3.50"; text that is no number, for example a lone "." or pasted
+                        // letters, is marked instead.
+                        this.Text = string.Format(CultureInfo.InvariantCulture, "{0:F" + this.NroDecimales.ToString() + "}", valor);
                     }
                     break;
                 case EnumTipo.URL:
@@ -402,21 +407,22 @@ namespace Lanmefen.Controles
         private void ColocarFecha(KeyPressEventArgs e, DevExpress.XtraEditors.TextEdit Texto)
         {
             // Carro counts the digits typed, not characters, and is reset only when the box is
-            // validated. On the second and fourth digit the digit is appended together with a "/"
-            // and the key is swallowed, so "1","2","0","5" builds "12/05/". Backspace, "/" and
+            // validated. On the second and fourth digit, typed with the caret at the end, the digit
+            // is appended together with a "/" and the key is swallowed, so "1","2","0","5" builds
+            // "12/05/"; a digit typed elsewhere goes in at the caret as typed. Backspace, "/" and
             // rejected keys do not advance the count, so they are never appended here.
             e.Handled = !(char.IsDigit(e.KeyChar) | e.KeyChar==8 | e.KeyChar == Convert.ToChar("/"));
             // The length guard uses the text before this key, so a date can still grow past ten
             // characters when it is typed through this path.
             if (char.IsDigit(e.KeyChar) && this.Text.Length <= 10) {
                 Carro = Carro + 1;
-                if (Carro == 2) {
+                if (Carro == 2 && this.SelectionStart == this.Text.Length) {
                     this.Text = this.Text + e.KeyChar.ToString() + (Convert.ToChar("/")).ToString();
                     this.SelectionStart = this.Text.Length;
                     e.Handled = true;
                 }
 
-                if (Carro == 4) {
+                if (Carro == 4 && this.SelectionStart == this.Text.Length) {
                     this.Text = this.Text + e.KeyChar.ToString() + (Convert.ToChar("/")).ToString();
                     this.SelectionStart = this.Text.Length;
                     e.Handled = true;

@@ -94,8 +94,10 @@ namespace Lanmefen.Controles
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			// Clearing the image and fonts here makes BoldFont and RegularFont build fresh fonts
-			// if a paint happens after closing.
+			// if a paint happens after closing; the fonts are freed first.
 			this.pic.Image = null;
+			if (this.boldFont != null) this.boldFont.Dispose();
+			if (this.font != null) this.font.Dispose();
 			this.boldFont  = null;
 			this.font      = null;
 			base.OnClosing(e);
@@ -108,12 +110,11 @@ namespace Lanmefen.Controles
 	
 		private void VisualWaitForPaint(object sender, PaintEventArgs e)
 		{
-			// Layout is based on the clip rectangle, so a partial repaint would place the text
-			// relative to the invalidated area rather than the whole window.
-			Rectangle r = e.ClipRectangle;
+			// Layout is based on the whole window, so a partial repaint places the text as a full one.
+			Rectangle r = this.ClientRectangle;
 			using (StringFormat sf = new StringFormat())
+			using (Brush brush = new SolidBrush(SystemColors.WindowText))
 			{
-				Brush brush = new SolidBrush(SystemColors.WindowText);
 				sf.Alignment = sf.LineAlignment = StringAlignment.Center;
 				sf.Trimming  = StringTrimming.EllipsisCharacter;
 				ControlPaint.DrawBorder3D(e.Graphics, r, Border3DStyle.RaisedInner);
@@ -134,18 +135,22 @@ namespace Lanmefen.Controles
             FondoRect = new Rectangle(0, 0, this.Width - (this.Width - 4), this.Height);
             bgGradient2 = new LinearGradientBrush(FondoRect, Color.FromArgb(1, 44, 60), Color.FromArgb(1, 44, 60), LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(bgGradient2, FondoRect);
+            bgGradient2.Dispose();
 
             FondoRect = new Rectangle(0, 0, this.Width, this.Height - (this.Height - 4));
             bgGradient2 = new LinearGradientBrush(FondoRect, Color.FromArgb(1, 44, 60), Color.FromArgb(1, 44, 60), LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(bgGradient2, FondoRect);
+            bgGradient2.Dispose();
 
             FondoRect = new Rectangle(0, this.Height - 4, this.Width, this.Height - (this.Height - 4));
             bgGradient2 = new LinearGradientBrush(FondoRect, Color.FromArgb(1, 44, 60), Color.FromArgb(1, 44, 60), LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(bgGradient2, FondoRect);
+            bgGradient2.Dispose();
 
             FondoRect = new Rectangle(this.Width - 4, 0, this.Width - (this.Width - 4), this.Height);
             bgGradient2 = new LinearGradientBrush(FondoRect, Color.FromArgb(1, 44, 60), Color.FromArgb(1, 44, 60), LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(bgGradient2, FondoRect);
+            bgGradient2.Dispose();
 
             borderBorder = new Pen(this.clrBorderExtCentral);
             borderInferior = new Pen(this.clrBorderInferior);
@@ -162,6 +167,8 @@ namespace Lanmefen.Controles
             e.Graphics.DrawLine(borderInferior, rectBorderOuter.Right - 6, rectBorderOuter.Y + 4, rectBorderOuter.Right - 6, rectBorderOuter.Bottom - 5);
             e.Graphics.DrawLine(borderInferior, 4, rectBorderOuter.Y + 5, rectBorderOuter.Width - 7, rectBorderOuter.Y + 5);
             e.Graphics.DrawLine(borderInferior, 4, rectBorderOuter.Bottom - 6, rectBorderOuter.Width - 5, rectBorderOuter.Bottom - 6);
+            borderBorder.Dispose();
+            borderInferior.Dispose();
 
             // Only pixel (0,0) of the 2x2 bitmap is recoloured. Drawing it unscaled at each corner
             // overwrites where the frame lines meet, first with the band color, then with the
@@ -232,6 +239,10 @@ namespace Lanmefen.Controles
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                bm.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using Lanmefen.Controles;
@@ -100,6 +102,50 @@ namespace Lanmefen.Tests
                 nombre.Focus();
                 importe.Focus();
                 Assert.Equal(Color.Black, nombre.ForeColor);
+            }
+        }
+
+        [Fact]
+        public void TxtMaestro_DecimalesLeeElPuntoEnCualquierCulturaYMarcaElTextoNoValido()
+        {
+            TxtMaestro importe = new TxtMaestro { Tipo = TxtMaestro.EnumTipo.Decimales, NroDecimales = 2 };
+            TxtMaestro pegado = new TxtMaestro { Tipo = TxtMaestro.EnumTipo.Decimales, NroDecimales = 2 };
+            CultureInfo cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("es-ES");
+            try
+            {
+                using (Alojar(importe, pegado, new TxtMaestro()))
+                {
+                    importe.Focus();
+                    Teclear(importe, "3.5");
+                    pegado.Focus();
+                    Assert.Equal("3.50", importe.Text);
+
+                    pegado.Text = "TRES";
+                    importe.Focus();
+                    Assert.Equal(Color.Red, pegado.ForeColor);
+                    Assert.Equal("TRES", pegado.Text);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = cultura;
+            }
+        }
+
+        [Fact]
+        public void TxtMaestro_FechaEscribeLaCifraDondeEstaElCursor()
+        {
+            TxtMaestro fecha = new TxtMaestro { Tipo = TxtMaestro.EnumTipo.Fecha };
+            using (Alojar(fecha))
+            {
+                Teclear(fecha, "1");
+                fecha.SelectionStart = 0;
+                Teclear(fecha, "0");
+                Assert.Equal("01", fecha.Text);
+                fecha.SelectionStart = 2;
+                Teclear(fecha, "/052024");
+                Assert.Equal("01/05/2024", fecha.Text);
             }
         }
 
