@@ -29,7 +29,7 @@ namespace Lanmefen.Tests
                 Arguments = string.Format("\"{0}\" {1} \"{2}\"",
                     Path.Combine(raiz.FullName, "stubs", "SqlServer", "bin", configuracion, "net8.0", "SqlServer.dll"),
                     puerto,
-                    Path.Combine(raiz.FullName, "012_LanmefenQueryDBSQL", "Script")),
+                    Path.Combine(raiz.FullName, "Lanmefen.Query.DBSQL", "Script")),
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             });
