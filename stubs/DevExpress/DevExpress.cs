@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress WinForms library (commercial, not served here): only the members that
-// 005 Lanmefen.Controles calls, built over the plain WinForms controls.
+// Lanmefen.Controles calls, built over the plain WinForms controls.
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Office.Interop.Word (Word through COM, which this machine cannot have): only
-// the members that 002 Exports.Word calls, doing the work on .docx files with DocumentFormat.OpenXml.
+// the members that Exports.Word calls, doing the work on .docx files with DocumentFormat.OpenXml.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,7 @@ using Xunit;
 namespace Lanmefen.Tests
 {
     /// <summary>
-    /// The update checker (004) against an update server that the test serves itself on 127.0.0.1.
+    /// The update checker (Lanmefen.CheckUpdate) against an update server that the test serves itself on 127.0.0.1.
     /// NewRelease reads AutoUpdate.xml and LogsHelper writes Logs/ in Application.StartupPath, which
     /// under the test runner is the runner's folder: the tests write and remove them there.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lanmefen.Tests
 {
     /// <summary>
-    /// Work certificates of 002 ExportsWord, filled from a Word template.
+    /// Work certificates of Exports.Word, filled from a Word template.
     /// </summary>
     [Collection("Pantalla")]
     public class ConstanciasTest

@@ -12,7 +12,7 @@ using Xunit;
 namespace Lanmefen.Tests
 {
     /// <summary>
-    /// Controls of 005 Controles, hosted in a form as the front end hosts them.
+    /// Controls of Lanmefen.Controles, hosted in a form as the front end hosts them.
     /// </summary>
     [Collection("Pantalla")]
     public class ControlesTest

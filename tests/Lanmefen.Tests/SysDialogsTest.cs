@@ -8,7 +8,7 @@ using Xunit;
 namespace Lanmefen.Tests
 {
     /// <summary>
-    /// Message boxes and alert notices of 009 SysDialogs, over 011 Notificaciones.
+    /// Message boxes and alert notices of Lanmefen.Utils.SysDialogs, over Lanmefen.Notificaciones.
     /// </summary>
     [Collection("Pantalla")]
     public class SysDialogsTest
