@@ -13,23 +13,23 @@ namespace Lanmefen.Utils
     {
         public static void CreateScritps()
         {
-            List<Lanmefen.Entities.Sistema.Upgrate> valges = Lanmefen.Business.Upgrate.Consultar();
+            List<Lanmefen.Entities.Sistema.Upgrate> aplicados = Lanmefen.Business.Upgrate.Consultar();
 
             // Delete_Files lists this folder, so it has to exist before that call runs.
             if (!Directory.Exists(Globales.DIR_SCRIPTS_UPGRADE)) Directory.CreateDirectory(Globales.DIR_SCRIPTS_UPGRADE);
 
-            string[] recursorsNames = Assembly.Load("Lanmefen.Query.DBSQL").GetManifestResourceNames();
+            string[] nombresRecursos = Assembly.Load("Lanmefen.Query.DBSQL").GetManifestResourceNames();
             // Clearing the folder first leaves it holding only the scripts still pending; files
             // from earlier runs would otherwise stay behind.
             Delete_Files();
-            foreach (string sName in recursorsNames)
+            foreach (string sName in nombresRecursos)
             {
                 if (sName.Contains("Script"))
                 {
                     // A null list means no script is recorded as applied, so every script resource
                     // is written. Names are compared after the resource prefix is stripped, e.g.
                     // "Lanmefen.Query.DBSQL.Script.X.sql" matches a record named "X.sql".
-                    if (valges == null || valges.Find(p => (p.ScriptName.Equals(sName.Replace("Lanmefen.Query.DBSQL.Script.", "").Trim()))) == null)
+                    if (aplicados == null || aplicados.Find(p => (p.ScriptName.Equals(sName.Replace("Lanmefen.Query.DBSQL.Script.", "").Trim()))) == null)
                     {
 
 
