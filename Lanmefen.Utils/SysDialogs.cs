@@ -11,7 +11,7 @@ namespace Lanmefen.Utils
         /// </summary>
         private static string ErrorCaption = "Error";
         private static string InfoCaption = "Información";
-        private static string QueseCaption = "Pregunta";
+        private static string QuestionCaption = "Pregunta";
         private static string WarningCaption = "Advertencia";
 
         public static void ShowErrorMessage(string msg)
@@ -27,7 +27,7 @@ namespace Lanmefen.Utils
         /// <summary>
         /// Returns true only for Yes; any other result, including closing the dialog, gives false.
         /// </summary>
-        public static bool ShowQueseMessage(string msg)
+        public static bool ShowQuestionMessage(string msg)
         {
             if (XtraMessageBoxHelper.ConfirmYesNo(msg) == DialogResult.Yes)
             {

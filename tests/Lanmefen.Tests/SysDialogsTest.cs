@@ -22,11 +22,11 @@ namespace Lanmefen.Tests
         }
 
         [Fact]
-        public void ShowQueseMessage_TrueSoloConSi()
+        public void ShowQuestionMessage_TrueSoloConSi()
         {
             bool si = false, no = true;
-            Assert.Equal("Pregunta", Dialogos.Responder(DialogResult.Yes, () => si = SysDialogs.ShowQueseMessage("¿Eliminar?")));
-            Dialogos.Responder(DialogResult.No, () => no = SysDialogs.ShowQueseMessage("¿Eliminar?"));
+            Assert.Equal("Pregunta", Dialogos.Responder(DialogResult.Yes, () => si = SysDialogs.ShowQuestionMessage("¿Eliminar?")));
+            Dialogos.Responder(DialogResult.No, () => no = SysDialogs.ShowQuestionMessage("¿Eliminar?"));
 
             Assert.True(si);
             Assert.False(no);
