@@ -278,11 +278,11 @@ CREATE PROCEDURE Planilla.PWR_Calcular_Lineas_Planilla
     @ReturnValue INT OUTPUT
 AS
 BEGIN
-    DECLARE @Periodo INT = @Anio;
+    DECLARE @Ejercicio INT = @Anio;
     DECLARE @Refrigerio INT, @Calcular5Ta BIT = 1;
     SELECT @Refrigerio = Id_Refrigerio, @Calcular5Ta = Confi_Calcular5Ta FROM Planilla.Configuracion WHERE Id_Empresa = @Id_Empresa;
     IF @Calcular5Ta = 1
-        EXEC Planilla.PWR_Proyectar_Quinta_Categoria @Anio = @Periodo, @Id_Empresa = @Id_Empresa, @Todos = 1, @Id_TipoTrabajador = 0,
+        EXEC Planilla.PWR_Proyectar_Quinta_Categoria @Anio = @Ejercicio, @Id_Empresa = @Id_Empresa, @Todos = 1, @Id_TipoTrabajador = 0,
             @Id_Sede = 0;
     DELETE FROM Planilla.Planilla WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina;
     INSERT INTO Planilla.Planilla (Plani_Tipo, Plani_Maquina, Id_Empresa, Plani_Anio, Plani_Mes, Plani_Semana, Plani_FechaProceso,
@@ -293,7 +293,7 @@ BEGIN
         Plani_TotalEgreso, Plani_AporteEsSalud, Plani_EgreLey26272, Plani_TotalAporte, Plani_NetoPagar, Plani_Refrigerio,
         Plani_EgreAdelantosQuincenas, Plani_HorasTot, Plani_HorasDia, Plani_BasicoHoraNormal, Plani_HoraExtra1, Plani_HoraExtra2,
         Plani_HoraExtra3, Plani_IngTotHoraMontoEx1, Plani_IngTotHoraMontoEx2, Plani_IngTotHoraMontoEx3)
-    SELECT @Tipo, @Maquina, @Id_Empresa, @Periodo, @Mes, @Semana, @FechaProceso, @Fechapago, @FDel, @FAl, @TipoCalculo,
+    SELECT @Tipo, @Maquina, @Id_Empresa, @Ejercicio, @Mes, @Semana, @FechaProceso, @Fechapago, @FDel, @FAl, @TipoCalculo,
         y.ID, y.Id_Sede, y.Id_TipoTrabajador, y.Emple_Cod, y.Nombres, y.Car_Descrip, y.Categoria, y.Sed_Descripcion,
         y.Reg_DesCorto, y.Sueldo, y.Dias, y.Basico, y.Asignaciones, y.Basico + y.Ingresos, y.Tributos + y.Quinta, y.Snp, y.Aporte, y.Seguro,
         y.Comision, y.Aporte + y.Seguro + y.Comision, y.Prestamo, y.Descuentos,
@@ -334,7 +334,7 @@ BEGIN
             LEFT JOIN Planilla.Sede d ON d.ID = e.Id_Sede
             LEFT JOIN Planilla.RegimenPensionario r ON r.ID = e.Id_RegPensionario
             LEFT JOIN Planilla.Comision c ON c.ID = (SELECT MAX(c1.ID) FROM Planilla.Comision c1
-                WHERE c1.Id_RegPensionario = e.Id_RegPensionario AND c1.Id_Periodo = @Mes AND c1.Comi_Anio = @Periodo)
+                WHERE c1.Id_RegPensionario = e.Id_RegPensionario AND c1.Id_Periodo = @Mes AND c1.Comi_Anio = @Ejercicio)
             LEFT JOIN (SELECT pt.Id_Empleado,
                     SUM(CASE WHEN tp.TipPer_Clase = 1 THEN pt.Perci_Monto ELSE 0 END) AS Ingresos,
                     SUM(CASE WHEN p.Id_TipoPercibo = 2 THEN pt.Perci_Monto ELSE 0 END) AS Asignaciones,
@@ -349,15 +349,15 @@ BEGIN
                 INNER JOIN Planilla.Percibo p ON p.ID = pt.Id_Percibo
                 INNER JOIN Planilla.TipoPercibo tp ON tp.ID = p.Id_TipoPercibo
                 WHERE p.Id_Empresa = @Id_Empresa AND p.Per_Estado = 1
-                    AND (pt.Id_Periodo IS NULL OR (pt.Id_Periodo = @Mes AND pt.Anio = @Periodo))
+                    AND (pt.Id_Periodo IS NULL OR (pt.Id_Periodo = @Mes AND pt.Anio = @Ejercicio))
                 GROUP BY pt.Id_Empleado) t ON t.Id_Empleado = e.ID
             LEFT JOIN (SELECT pp.Id_Empleado, SUM(dd.Det_MontoCuota) AS Cuotas
                 FROM Planilla.Prestamo pp
                 INNER JOIN Planilla.PrestamoDetalle dd ON dd.Id_Prestamo = pp.ID
-                WHERE pp.Pres_Estado = 1 AND pp.Pres_ActivarDscto = 1 AND dd.Det_Anio = @Periodo AND dd.Id_Periodo = @Mes
+                WHERE pp.Pres_Estado = 1 AND pp.Pres_ActivarDscto = 1 AND dd.Det_Anio = @Ejercicio AND dd.Id_Periodo = @Mes
                 GROUP BY pp.Id_Empleado) pr ON pr.Id_Empleado = e.ID
             LEFT JOIN (SELECT ad.Id_Empleado, SUM(ad.Adel_Monto) AS Adelantos FROM Planilla.AdelantoQuincena ad
-                WHERE ad.Id_Periodo = @Mes AND ad.Adel_Anio = @Periodo GROUP BY ad.Id_Empleado) a ON a.Id_Empleado = e.ID
+                WHERE ad.Id_Periodo = @Mes AND ad.Adel_Anio = @Ejercicio GROUP BY ad.Id_Empleado) a ON a.Id_Empleado = e.ID
             LEFT JOIN (SELECT j.*, j.Extra1 + j.Extra2 + j.Extra3 AS Extras
                 FROM (SELECT i1.ID, i1.Info_diasTra, i1.Info_MinuTar, i1.Infor_NroHoraTra, i1.Info_ImporteHoraTra, i1.HoraExtra1,
                         i1.HoraExtra2, i1.HoraExtra3, ROUND(i1.HoraExtra1 * i1.Info_ImporteHoraTra * 1.25, 2) AS Extra1,
@@ -365,8 +365,8 @@ BEGIN
                         ROUND(i1.HoraExtra3 * i1.Info_ImporteHoraTra * 2, 2) AS Extra3
                     FROM Planilla.InformePlanilla i1) j) i
                 ON i.ID = (SELECT MAX(i2.ID) FROM Planilla.InformePlanilla i2 WHERE i2.Id_Empleado = e.ID AND i2.Id_Empresa = @Id_Empresa
-                    AND i2.Id_Periodo = @Mes AND i2.Info_Anio = @Periodo AND i2.Info_NroSemana = @Semana)
-            LEFT JOIN Planilla.QuintaCategoria q ON q.Id_Empresa = @Id_Empresa AND q.Anio = @Periodo AND q.Id_Empleado = e.ID
+                    AND i2.Id_Periodo = @Mes AND i2.Info_Anio = @Ejercicio AND i2.Info_NroSemana = @Semana)
+            LEFT JOIN Planilla.QuintaCategoria q ON q.Id_Empresa = @Id_Empresa AND q.Anio = @Ejercicio AND q.Id_Empleado = e.ID
             WHERE e.Id_Empresa = @Id_Empresa AND e.Emple_Cesado = 0
                 AND (@Id_Sede = 0 OR e.Id_Sede = @Id_Sede)
                 AND (@Id_Empleado = 0 OR e.ID = @Id_Empleado)
@@ -472,11 +472,11 @@ CREATE PROCEDURE Planilla.PWR_Envia_Historico_Planilla
     @Mensaje VARCHAR(120) OUTPUT
 AS
 BEGIN
-    DECLARE @Periodo INT = @Anio;
+    DECLARE @Ejercicio INT = @Anio;
     DECLARE @Filas INT = 0;
     DECLARE @FechaPago INT;
     SELECT @Filas = COUNT(*), @FechaPago = MAX(Plani_FechaPago) FROM Planilla.Planilla
-    WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Periodo
+    WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Ejercicio
         AND Plani_Mes = @Mes AND Plani_Tipo = @Tipo;
     IF @Filas = 0
     BEGIN
@@ -485,25 +485,25 @@ BEGIN
         RETURN;
     END
     IF EXISTS (SELECT ID FROM Planilla.Planilla WHERE Plani_Tabla = @NombreTabla AND Id_Empresa = @Id_Empresa
-        AND Plani_Anio = @Periodo AND Plani_Mes = @Mes AND Plani_Tipo = @Tipo)
+        AND Plani_Anio = @Ejercicio AND Plani_Mes = @Mes AND Plani_Tipo = @Tipo)
     BEGIN
         SET @Error = 2;
         SET @Mensaje = CONCAT('La planilla del periodo ya fue enviada a ', @NombreTabla, '.');
         RETURN;
     END
     UPDATE Planilla.PrestamoDetalle SET Det_Estado = 'PAGADO', Det_FecImporte = @FechaPago
-    WHERE Det_Estado = 'PENDIENTE' AND Det_Anio = @Periodo AND Id_Periodo = @Mes
+    WHERE Det_Estado = 'PENDIENTE' AND Det_Anio = @Ejercicio AND Id_Periodo = @Mes
         AND Id_Prestamo IN (SELECT p.ID FROM Planilla.Prestamo p INNER JOIN Planilla.Planilla w ON w.Id_Empleado = p.Id_Empleado
             WHERE p.Pres_Estado = 1 AND p.Pres_ActivarDscto = 1 AND w.Plani_Tabla IS NULL AND w.Plani_Maquina = @Maquina
-                AND w.Id_Empresa = @Id_Empresa AND w.Plani_Anio = @Periodo AND w.Plani_Mes = @Mes AND w.Plani_Tipo = @Tipo);
+                AND w.Id_Empresa = @Id_Empresa AND w.Plani_Anio = @Ejercicio AND w.Plani_Mes = @Mes AND w.Plani_Tipo = @Tipo);
     UPDATE Planilla.Prestamo SET
         Pres_SaldoImporte = (SELECT ISNULL(SUM(d.Det_MontoCuota), 0) FROM Planilla.PrestamoDetalle d
             WHERE d.Id_Prestamo = Prestamo.ID AND d.Det_Estado = 'PENDIENTE'),
         Pres_SaldoCuota = (SELECT COUNT(*) FROM Planilla.PrestamoDetalle d WHERE d.Id_Prestamo = Prestamo.ID AND d.Det_Estado = 'PENDIENTE')
     WHERE ID IN (SELECT d.Id_Prestamo FROM Planilla.PrestamoDetalle d
-        WHERE d.Det_Anio = @Periodo AND d.Id_Periodo = @Mes AND d.Det_Estado = 'PAGADO');
+        WHERE d.Det_Anio = @Ejercicio AND d.Id_Periodo = @Mes AND d.Det_Estado = 'PAGADO');
     UPDATE Planilla.Planilla SET Plani_Tabla = @NombreTabla
-    WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Periodo
+    WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Ejercicio
         AND Plani_Mes = @Mes AND Plani_Tipo = @Tipo;
     SET @Error = 0;
     SET @Mensaje = CONCAT('Se enviaron ', @Filas, ' trabajador(es) a ', @NombreTabla, '.');
@@ -529,7 +529,7 @@ CREATE PROCEDURE Planilla.PWR_Recalcula_Planilla
     @Mensaje VARCHAR(120) OUTPUT
 AS
 BEGIN
-    DECLARE @Periodo INT = @Anio;
+    DECLARE @Ejercicio INT = @Anio;
     DECLARE @Filas INT = 0;
     DECLARE @Semana INT, @FechaProceso INT, @FechaPago INT, @FDel INT, @FAl INT, @Calculo INT;
     DECLARE @Dias DECIMAL(12,2);
@@ -537,7 +537,7 @@ BEGIN
         @FechaPago = MAX(Plani_FechaPago), @FDel = MAX(Plani_FDel), @FAl = MAX(Plani_FAl), @Calculo = MAX(Plani_TipoCalculo),
         @Dias = MAX(Plani_Dias)
     FROM Planilla.Planilla
-    WHERE Plani_Tabla = @NombreTabla AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Periodo AND Plani_Mes = @Mes
+    WHERE Plani_Tabla = @NombreTabla AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Ejercicio AND Plani_Mes = @Mes
         AND Plani_Tipo = @Tipo AND (@TipoCalculo = 0 OR Plani_TipoCalculo = @TipoCalculo)
         AND (@Id_Sede = 0 OR Id_Sede = @Id_Sede) AND (@Id_Empleado = 0 OR Id_Empleado = @Id_Empleado);
     IF @Filas = 0
@@ -552,11 +552,11 @@ BEGIN
         @Tipo = @Tipo, @Dias = @Dias, @ReturnValue = @Filas OUTPUT;
     DELETE FROM Planilla.Planilla WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina
         AND Id_Empleado NOT IN (SELECT h.Id_Empleado FROM Planilla.Planilla h
-            WHERE h.Plani_Tabla = @NombreTabla AND h.Id_Empresa = @Id_Empresa AND h.Plani_Anio = @Periodo AND h.Plani_Mes = @Mes
+            WHERE h.Plani_Tabla = @NombreTabla AND h.Id_Empresa = @Id_Empresa AND h.Plani_Anio = @Ejercicio AND h.Plani_Mes = @Mes
                 AND h.Plani_Tipo = @Tipo AND (@TipoCalculo = 0 OR h.Plani_TipoCalculo = @TipoCalculo)
                 AND (@Id_Sede = 0 OR h.Id_Sede = @Id_Sede) AND (@Id_Empleado = 0 OR h.Id_Empleado = @Id_Empleado));
     DELETE FROM Planilla.Planilla
-    WHERE Plani_Tabla = @NombreTabla AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Periodo AND Plani_Mes = @Mes
+    WHERE Plani_Tabla = @NombreTabla AND Id_Empresa = @Id_Empresa AND Plani_Anio = @Ejercicio AND Plani_Mes = @Mes
         AND Plani_Tipo = @Tipo AND (@TipoCalculo = 0 OR Plani_TipoCalculo = @TipoCalculo)
         AND (@Id_Sede = 0 OR Id_Sede = @Id_Sede) AND (@Id_Empleado = 0 OR Id_Empleado = @Id_Empleado)
         AND Id_Empleado IN (SELECT w.Id_Empleado FROM Planilla.Planilla w WHERE w.Plani_Tabla IS NULL AND w.Plani_Maquina = @Maquina);

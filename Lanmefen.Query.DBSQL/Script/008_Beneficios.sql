@@ -312,10 +312,10 @@ CREATE PROCEDURE Planilla.PWR_Generar_Planilla_Gratificaciones
     @ReturnValue INT OUTPUT
 AS
 BEGIN
-    DECLARE @Periodo INT = @Anio;
+    DECLARE @Ejercicio INT = @Anio;
     DECLARE @Fin INT = CASE WHEN @Mes <= 7 THEN 6 ELSE 12 END;
-    DECLARE @Ultimo INT = @Periodo * 12 + @Fin - 1;
-    DECLARE @FAl INT = @Periodo * 10000 + CASE WHEN @Fin = 6 THEN 630 ELSE 1231 END;
+    DECLARE @Ultimo INT = @Ejercicio * 12 + @Fin - 1;
+    DECLARE @FAl INT = @Ejercicio * 10000 + CASE WHEN @Fin = 6 THEN 630 ELSE 1231 END;
     DELETE FROM Planilla.Planilla WHERE Plani_Tabla IS NULL AND Plani_Maquina = @Maquina;
     INSERT INTO Planilla.Planilla (Plani_Tipo, Plani_Maquina, Id_Empresa, Plani_Anio, Plani_Mes, Plani_Semana, Plani_FechaProceso,
         Plani_FechaPago, Plani_FDel, Plani_FAl, Plani_TipoCalculo, Id_Empleado, Id_Sede, Id_TipoTrabajador, Plani_CodEmple,
@@ -323,7 +323,7 @@ BEGIN
         Plani_IngFamiliar, Plani_TotalNetoIngreso, Plani_EgreQuinta, Plani_EgreSnp, Plani_EgreAporteAfpMonto,
         Plani_EgreSeguroAfpMonto, Plani_EgreComisionAfpMonto, Plani_EgreAfpTotal, Plani_EgrePrestamo, Plani_DescuentoNoDeducible,
         Plani_TotalEgreso, Plani_AporteEsSalud, Plani_EgreLey26272, Plani_TotalAporte, Plani_NetoPagar)
-    SELECT 'GRATIFICACION', @Maquina, @Id_Empresa, @Periodo, @Mes, @Semana, @FechaProceso, @Fechapago, @Periodo * 10000 + (@Fin - 5) * 100 + 1,
+    SELECT 'GRATIFICACION', @Maquina, @Id_Empresa, @Ejercicio, @Mes, @Semana, @FechaProceso, @Fechapago, @Ejercicio * 10000 + (@Fin - 5) * 100 + 1,
         @FAl, @TipoCalculo, g.ID, e.Id_Sede, k.Id_TipoTrabajador, e.Emple_Cod,
         CONCAT(e.Emple_ApePat, ' ', e.Emple_ApeMat, ', ', e.Emple_Nombres), c.Car_Descrip, ca.Nombre, d.Sed_Descripcion, r.Reg_DesCorto,
         g.Basico, g.Meses * 30, ROUND(g.Pagos / 6.0, 2), 0, ROUND(g.Pagos / 6.0, 2), 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, ROUND(g.Pagos / 6.0, 2)

@@ -68,7 +68,7 @@ CREATE PROCEDURE Planilla.PWR_Consultar_AFP_Anual
     @Todos INT
 AS
 BEGIN
-    DECLARE @Periodo INT = @Anio;
+    DECLARE @Ejercicio INT = @Anio;
     SELECT r.ID AS Id_Regimen, r.Reg_DesCorto, e.ID AS Id_Empleado, e.Emple_Cod,
         CONCAT(e.Emple_ApePat, ' ', e.Emple_ApeMat, ', ', e.Emple_Nombres) AS Nombres, e.Emple_Dni, k.Cont_Cuspp,
         SUM(CASE WHEN h.Plani_Mes = 1 THEN h.Plani_EgreAfpTotal ELSE 0 END) AS Enero,
@@ -88,7 +88,7 @@ BEGIN
     INNER JOIN Planilla.Empleado e ON e.ID = h.Id_Empleado
     INNER JOIN Planilla.RegimenPensionario r ON r.ID = e.Id_RegPensionario
     LEFT JOIN Planilla.ContratoPersonal k ON k.ID = (SELECT MAX(k1.ID) FROM Planilla.ContratoPersonal k1 WHERE k1.Id_Empleado = e.ID)
-    WHERE h.Plani_Tabla IS NOT NULL AND h.Id_Empresa = @Id_Empresa AND h.Plani_Anio = @Periodo AND r.Id_TipoRegimen = 2
+    WHERE h.Plani_Tabla IS NOT NULL AND h.Id_Empresa = @Id_Empresa AND h.Plani_Anio = @Ejercicio AND r.Id_TipoRegimen = 2
         AND (@Todos = 1 OR r.ID = @Id_Regimen)
     GROUP BY r.ID, r.Reg_DesCorto, e.ID, e.Emple_Cod, e.Emple_ApePat, e.Emple_ApeMat, e.Emple_Nombres, e.Emple_Dni, k.Cont_Cuspp
     ORDER BY r.Reg_DesCorto, e.Emple_ApePat, e.Emple_ApeMat, e.Emple_Nombres, e.ID;
@@ -102,7 +102,7 @@ CREATE PROCEDURE Planilla.PWR_Consultar_EsSalud_Anual
     @Id_Empresa INT
 AS
 BEGIN
-    DECLARE @Periodo INT = @Anio;
+    DECLARE @Ejercicio INT = @Anio;
     SELECT e.ID AS Id_Empleado, e.Emple_Cod, CONCAT(e.Emple_ApePat, ' ', e.Emple_ApeMat, ', ', e.Emple_Nombres) AS Nombres,
         e.Emple_Dni,
         SUM(CASE WHEN h.Plani_Mes = 1 THEN h.Plani_AporteEsSalud ELSE 0 END) AS Enero,
@@ -120,7 +120,7 @@ BEGIN
         SUM(h.Plani_AporteEsSalud) AS Total
     FROM Planilla.Planilla h
     INNER JOIN Planilla.Empleado e ON e.ID = h.Id_Empleado
-    WHERE h.Plani_Tabla IS NOT NULL AND h.Id_Empresa = @Id_Empresa AND h.Plani_Anio = @Periodo
+    WHERE h.Plani_Tabla IS NOT NULL AND h.Id_Empresa = @Id_Empresa AND h.Plani_Anio = @Ejercicio
     GROUP BY e.ID, e.Emple_Cod, e.Emple_ApePat, e.Emple_ApeMat, e.Emple_Nombres, e.Emple_Dni
     ORDER BY e.Emple_ApePat, e.Emple_ApeMat, e.Emple_Nombres, e.ID;
 END
