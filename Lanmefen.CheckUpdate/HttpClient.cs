@@ -73,12 +73,12 @@ namespace Lanmefen.CheckUpdate
 
             // Obtenemos Respuesta.
             WebResponse _WebResponse = _WebRequest.GetResponse();
-            BinaryWriter GetWrite = null;
+            BinaryWriter EscritorArchivo = null;
 
             try
             {
-                // Buffer dimension.
-                long DimensionBuff = _WebResponse.ContentLength;
+                // Dimensión total de la respuesta.
+                long DimensionTotal = _WebResponse.ContentLength;
                 byte[] DataBuff = new byte[1024];
 
                 // cantidad de buffer.
@@ -87,37 +87,36 @@ namespace Lanmefen.CheckUpdate
                 // cantidad de descargados.
                 long DataRead = 0;
 
-                // Inicializa el GetStreamResponse.
-                BinaryReader GetResponseStream = new BinaryReader(_WebResponse.GetResponseStream());
+                // Inicializa el LectorRespuesta.
+                BinaryReader LectorRespuesta = new BinaryReader(_WebResponse.GetResponseStream());
                 
                 // Stream para generar el archivo.
-                GetWrite = new BinaryWriter(new FileStream(KeepIn, FileMode.Create, FileAccess.Write, FileShare.None));
+                EscritorArchivo = new BinaryWriter(new FileStream(KeepIn, FileMode.Create, FileAccess.Write, FileShare.None));
 
-                CantDataBuff = GetResponseStream.Read(DataBuff, 0, 1024);
+                CantDataBuff = LectorRespuesta.Read(DataBuff, 0, 1024);
 
                 while (CantDataBuff > 0)
                 {
                     // Valida
-                    GetWrite.Write(DataBuff, 0, CantDataBuff);
+                    EscritorArchivo.Write(DataBuff, 0, CantDataBuff);
 
                     DataRead += CantDataBuff;
 
                     // Envía Evento.
-                    ProgresoEventArgs  ProgressChanged = new ProgresoEventArgs(DataRead, DimensionBuff);
-                    OnProgreso(ProgressChanged);
+                    OnProgreso(new ProgresoEventArgs(DataRead, DimensionTotal));
 
-                    CantDataBuff = GetResponseStream.Read(DataBuff, 0, 1024);
+                    CantDataBuff = LectorRespuesta.Read(DataBuff, 0, 1024);
                 }
 
                 // Cierra la Secuencia.
-                GetWrite.Close();
+                EscritorArchivo.Close();
             }
             catch (Exception ex)
             {
                 retVal = false;
                 // Cierra el archivo y la Respuesta también cuando la descarga falla.
-                if (GetWrite != null)
-                    GetWrite.Close();
+                if (EscritorArchivo != null)
+                    EscritorArchivo.Close();
                 _WebResponse.Close();
                 throw new Exception(ex.Message, ex);
             }
@@ -159,10 +158,10 @@ namespace Lanmefen.CheckUpdate
                     byte[] bytesPost = Encoding.ASCII.GetBytes(_postdata);
 
                     // Configura el Streaming.
-                    Stream GetStreamWriter = _HttpWebRequest.GetRequestStream();
-                    GetStreamWriter.Write(bytesPost, 0, bytesPost.Length);
-                    GetStreamWriter.Flush();
-                    GetStreamWriter.Close();
+                    Stream FlujoPeticion = _HttpWebRequest.GetRequestStream();
+                    FlujoPeticion.Write(bytesPost, 0, bytesPost.Length);
+                    FlujoPeticion.Flush();
+                    FlujoPeticion.Close();
                 }
                 catch (Exception Mex)
                 {                    

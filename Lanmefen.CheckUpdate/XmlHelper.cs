@@ -25,7 +25,7 @@ namespace Lanmefen.CheckUpdate
             return filelist;
         }
 
-        public static string GetInfo(string Content ,string name, string value)
+        public static string GetInfo(string Content ,string elemento, string atributo)
         {
             string retVal = string.Empty;
 
@@ -37,9 +37,9 @@ namespace Lanmefen.CheckUpdate
 
                 while (reader.Read())
                 {
-                    if (reader.Name == name)
+                    if (reader.Name == elemento)
                     {
-                        retVal = reader.GetAttribute(value) ?? string.Empty;
+                        retVal = reader.GetAttribute(atributo) ?? string.Empty;
                         break;
                     }
                 }

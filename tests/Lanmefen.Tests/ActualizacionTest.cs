@@ -194,7 +194,7 @@ namespace Lanmefen.Tests
         {
             string destino = Path.Combine(carpeta, "app") + "/";
 
-            Assert.True(GzipClass.UnZip(Comprimir("Lanmefen.Business.dll", "Script/001_Sistemas.sql"), destino));
+            Assert.True(ZipClass.UnZip(Comprimir("Lanmefen.Business.dll", "Script/001_Sistemas.sql"), destino));
             Assert.Equal("contenido de Lanmefen.Business.dll", File.ReadAllText(destino + "Lanmefen.Business.dll"));
             Assert.Equal("contenido de Script/001_Sistemas.sql", File.ReadAllText(destino + "Script/001_Sistemas.sql"));
         }
@@ -204,7 +204,7 @@ namespace Lanmefen.Tests
         {
             string destino = Path.Combine(carpeta, "app") + "/";
 
-            Assert.False(GzipClass.UnZip(Comprimir("../fuera.txt"), destino));
+            Assert.False(ZipClass.UnZip(Comprimir("../fuera.txt"), destino));
             Assert.False(File.Exists(Path.Combine(carpeta, "fuera.txt")));
         }
 

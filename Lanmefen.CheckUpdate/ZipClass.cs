@@ -7,13 +7,12 @@ using System.Windows.Forms;
 
 namespace Lanmefen.CheckUpdate
 {
-    public class GzipClass
+    public class ZipClass
     {
         public static bool UnZip(string zippathname, string filepath)
         {
             FileStream FileStreams = File.OpenRead(zippathname);
             ZipInputStream ZipInputStreams = new ZipInputStream(FileStreams);
-            Int64 TotalSize = FileStreams.Length;
             FileStream _FileStream = null;
 
             try
@@ -54,7 +53,7 @@ namespace Lanmefen.CheckUpdate
             }
             catch (Exception ex)
             {
-                LogServer.Log("Exception in Lanmefen.CheckUpdate.GzipClass:UnZip " + ex.Message, true);
+                LogServer.Log("Exception in Lanmefen.CheckUpdate.ZipClass:UnZip " + ex.Message, true);
                 if (_FileStream != null)
                     _FileStream.Close();
                 ZipInputStreams.Close();
