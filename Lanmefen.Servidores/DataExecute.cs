@@ -57,7 +57,7 @@ namespace Lanmefen.Servidores
             // cannot be decrypted makes the whole query return null.
             while (returnData.Read())
             {
-                Servidores temp_var_aux = new Servidores
+                Servidores servidor = new Servidores
                 {
                     DataBase = Rijndael.Instatnce.Decrypt(Convert.ToString(returnData["vdatabase"])),
                     Servidor = Rijndael.Instatnce.Decrypt(Convert.ToString(returnData["vserver"])),
@@ -66,7 +66,7 @@ namespace Lanmefen.Servidores
 
                     IsLocal = Convert.ToInt32(returnData["sislocal"]) == 1
                 };
-                vClass.Add(temp_var_aux);
+                vClass.Add(servidor);
             }
         }
     }
