@@ -29,7 +29,7 @@ namespace Lanmefen.Entities.General
             this.Email = "";
             this.Empresa = new Item();
             this.Ubigeo = new Ubigeo();
-            this.Estado = new Item(); ;
+            this.Estado = new Item();
         }
     }
 }
