@@ -69,8 +69,6 @@ namespace Lanmefen.Entities.Planilla
             Cargo = new Item();
             ID = 0;
             FechaProceso = 0;
-            // FechaProceso is set twice; the second set has no effect.
-            FechaProceso = 0;
             FechaIngreso = 0;
             Anio = 0;
             HaberBasico = decimal.Zero;
