@@ -57,7 +57,7 @@ namespace Lanmefen.Controles
                 // single-line height.
                 _Multiline = value;
                 MaskBox.Multiline = _Multiline;
-                (Properties as DevExpress.XtraEditors.Repository.RepositoryItem).AutoHeight = !_Multiline;
+                Properties.AutoHeight = !_Multiline;
             }
         }
         public CharacterCasing CharacterCasing
@@ -81,9 +81,9 @@ namespace Lanmefen.Controles
             // construction.
             Properties.CharacterCasing = CharacterCasing.Upper;
             this.Font = new System.Drawing.Font("Trebuchet MS", 8.0F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
-            (this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).Appearance.BackColor = Color.White;
-            (this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).LookAndFeel.SkinName = "Blue";
-            (this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).LookAndFeel.UseDefaultLookAndFeel = false;
+            this.Properties.Appearance.BackColor = Color.White;
+            this.Properties.LookAndFeel.SkinName = "Blue";
+            this.Properties.LookAndFeel.UseDefaultLookAndFeel = false;
         }
 
         protected override void Dispose(bool disposing)
@@ -112,22 +112,22 @@ namespace Lanmefen.Controles
             base.OnEnter(e);
             // Read-only boxes never get the focus highlight or the timer, and the Leave handler
             // skips them too, so their colors stay untouched.
-            if (!(this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).ReadOnly)
+            if (!this.Properties.ReadOnly)
             {
                 this.timer1.Enabled = true;
-                (this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).Appearance.BackColor = Color.FromArgb(227, 244, 251);
-                (this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).Appearance.BackColor2 = Color.FromArgb(227, 244, 251);
+                this.Properties.Appearance.BackColor = Color.FromArgb(227, 244, 251);
+                this.Properties.Appearance.BackColor2 = Color.FromArgb(227, 244, 251);
             }
         }
 
         protected override void OnLeave(EventArgs e)
         {
             base.OnLeave(e);
-            if (!(this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).ReadOnly)
+            if (!this.Properties.ReadOnly)
             {
                 this.timer1.Enabled = false;
-                (this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).Appearance.BackColor = Color.FromArgb(243, 245, 240);
-                (this.Properties as DevExpress.XtraEditors.Repository.RepositoryItem).Appearance.BackColor2 = Color.FromArgb(243, 245, 240);
+                this.Properties.Appearance.BackColor = Color.FromArgb(243, 245, 240);
+                this.Properties.Appearance.BackColor2 = Color.FromArgb(243, 245, 240);
             }
         }
 
@@ -340,7 +340,7 @@ namespace Lanmefen.Controles
             int regist = 0;
             int Decimales = 0;
             pos = 0;
-            if (char.IsDigit(e.KeyChar) | e.KeyChar == Convert.ToChar("."))
+            if (char.IsDigit(e.KeyChar) | e.KeyChar == '.')
             {
                 e.Handled = false;
             }
@@ -358,7 +358,7 @@ namespace Lanmefen.Controles
 
             // A dot typed over a selection is refused outright, because the counting loop below
             // only runs when nothing is selected and could not check for a second dot.
-            if (!String.IsNullOrEmpty(Text.SelectedText) && e.KeyChar == Convert.ToChar("."))
+            if (!String.IsNullOrEmpty(Text.SelectedText) && e.KeyChar == '.')
             {
                 e.Handled = true;
                 return pos;
@@ -367,7 +367,7 @@ namespace Lanmefen.Controles
             // A dot as the very first character of an empty box is refused, so a value never
             // starts with "."; with text already present a leading dot can still be typed if the
             // caret is moved to the front.
-            if ((n == 1 && (e.KeyChar == Convert.ToChar("."))))
+            if ((n == 1 && (e.KeyChar == '.')))
             {
                 e.Handled = true;
                 return pos;
@@ -377,7 +377,7 @@ namespace Lanmefen.Controles
                 pos = 0;
                 while (pos <= n - 1)
                 {
-                    if ((Convert.ToString(Text.Text + e.KeyChar.ToString()).Substring(pos, 1) == "."))
+                    if (((Text.Text + e.KeyChar.ToString()).Substring(pos, 1) == "."))
                     {
                         cont = cont + 1;
                         regist = 1;
@@ -411,19 +411,19 @@ namespace Lanmefen.Controles
             // is appended together with a "/" and the key is swallowed, so "1","2","0","5" builds
             // "12/05/"; a digit typed elsewhere goes in at the caret as typed. Backspace, "/" and
             // rejected keys do not advance the count, so they are never appended here.
-            e.Handled = !(char.IsDigit(e.KeyChar) | e.KeyChar==8 | e.KeyChar == Convert.ToChar("/"));
+            e.Handled = !(char.IsDigit(e.KeyChar) | e.KeyChar==8 | e.KeyChar == '/');
             // The length guard uses the text before this key, so a date can still grow past ten
             // characters when it is typed through this path.
             if (char.IsDigit(e.KeyChar) && this.Text.Length <= 10) {
                 Carro = Carro + 1;
                 if (Carro == 2 && this.SelectionStart == this.Text.Length) {
-                    this.Text = this.Text + e.KeyChar.ToString() + (Convert.ToChar("/")).ToString();
+                    this.Text = this.Text + e.KeyChar.ToString() + "/";
                     this.SelectionStart = this.Text.Length;
                     e.Handled = true;
                 }
 
                 if (Carro == 4 && this.SelectionStart == this.Text.Length) {
-                    this.Text = this.Text + e.KeyChar.ToString() + (Convert.ToChar("/")).ToString();
+                    this.Text = this.Text + e.KeyChar.ToString() + "/";
                     this.SelectionStart = this.Text.Length;
                     e.Handled = true;
                 }
