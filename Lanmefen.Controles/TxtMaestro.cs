@@ -12,19 +12,19 @@ namespace Lanmefen.Controles
     public class TxtMaestro : TextEdit
     {
         private IContainer components;
-        private Timer timer1;
+        private Timer timerParpadeo;
         public enum EnumTipo { Enteros, SoloTexto, AlfaNumerico, Fecha, Decimales, Mail, CodigoZip, URL, SoloNumeros }
-        private EnumTipo VTipo;
-        private int Carro;
+        private EnumTipo vTipo;
+        private int digitosFecha;
         private string re_fecha = string.Empty;
         private ErrorProvider ErrProveedor = new ErrorProvider();
         private bool _Multiline;
         public EnumTipo Tipo
         {
-            get { return VTipo; }
+            get { return vTipo; }
             set
             {
-                VTipo = value;
+                vTipo = value;
                 CambiarEstado();
             }
         }
@@ -75,8 +75,8 @@ namespace Lanmefen.Controles
         public TxtMaestro()
         {
             InitializeComponent();
-            this.timer1.Interval = 450;
-            this.timer1.Enabled = false;
+            this.timerParpadeo.Interval = 450;
+            this.timerParpadeo.Enabled = false;
             // Input defaults to upper case. The CharacterCasing property can override this after
             // construction.
             Properties.CharacterCasing = CharacterCasing.Upper;
@@ -98,9 +98,9 @@ namespace Lanmefen.Controles
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.timerParpadeo = new System.Windows.Forms.Timer(this.components);
             this.components.Add(this.ErrProveedor);
-            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.timerParpadeo.Tick += new System.EventHandler(this.timerParpadeo_Tick);
             this.SuspendLayout();
             this.KeyPress += new KeyPressEventHandler(ValidarIngresoDigitos);
             this.Validating += new System.ComponentModel.CancelEventHandler(this.ValidacionCompleta);
@@ -114,7 +114,7 @@ namespace Lanmefen.Controles
             // skips them too, so their colors stay untouched.
             if (!this.Properties.ReadOnly)
             {
-                this.timer1.Enabled = true;
+                this.timerParpadeo.Enabled = true;
                 this.Properties.Appearance.BackColor = Color.FromArgb(227, 244, 251);
                 this.Properties.Appearance.BackColor2 = Color.FromArgb(227, 244, 251);
             }
@@ -125,7 +125,7 @@ namespace Lanmefen.Controles
             base.OnLeave(e);
             if (!this.Properties.ReadOnly)
             {
-                this.timer1.Enabled = false;
+                this.timerParpadeo.Enabled = false;
                 this.Properties.Appearance.BackColor = Color.FromArgb(243, 245, 240);
                 this.Properties.Appearance.BackColor2 = Color.FromArgb(243, 245, 240);
             }
@@ -158,7 +158,7 @@ namespace Lanmefen.Controles
             }
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void timerParpadeo_Tick(object sender, EventArgs e)
         {
             // The timer runs only while the box has focus and is editable. It toggles only between
             // Gold and White, so any other back color stops the flashing.
@@ -253,9 +253,9 @@ namespace Lanmefen.Controles
                     // digit year, and the backreference \1 makes both separators the same:
                     // "1/2/2024" passes, "1/2-2024" does not. Calendar validity is not checked.
                     Validar(ErrProveedor, @"^\s*\d{1,2}(/|-)\d{1,2}\1(\d{4}|\d{2})\s*$", "Fecha no válida", null);
-                    // Carro is reset so the automatic "/" insertion starts over the next time the
+                    // digitosFecha is reset so the automatic "/" insertion starts over the next time the
                     // box is typed into.
-                    Carro = 0;
+                    digitosFecha = 0;
                     break;
                 case EnumTipo.Decimales:
                     decimal valor = 0;
@@ -305,7 +305,7 @@ namespace Lanmefen.Controles
             }
         }
 
-        private void ValidarFecha()
+        private void AsignarValoresIniciales()
         {
             switch (Tipo)
             {
@@ -329,13 +329,13 @@ namespace Lanmefen.Controles
             }
         }
 
-        public int NumeroDec(KeyPressEventArgs e, TextEdit Text)
+        public int NumeroDec(KeyPressEventArgs e, TextEdit caja)
         {
             int pos;
             // n is the length the text would have after this key, counted before the insert; it
             // ignores caret position and selection, so it assumes the character is appended at the
             // end.
-            int n = (Text.Text + e.KeyChar.ToString()).Length;
+            int n = (caja.Text + e.KeyChar.ToString()).Length;
             int cont = 0;
             int regist = 0;
             int Decimales = 0;
@@ -358,7 +358,7 @@ namespace Lanmefen.Controles
 
             // A dot typed over a selection is refused outright, because the counting loop below
             // only runs when nothing is selected and could not check for a second dot.
-            if (!String.IsNullOrEmpty(Text.SelectedText) && e.KeyChar == '.')
+            if (!String.IsNullOrEmpty(caja.SelectedText) && e.KeyChar == '.')
             {
                 e.Handled = true;
                 return pos;
@@ -372,12 +372,12 @@ namespace Lanmefen.Controles
                 e.Handled = true;
                 return pos;
             }
-            if (Text.SelectedText == string.Empty)
+            if (caja.SelectedText == string.Empty)
             {
                 pos = 0;
                 while (pos <= n - 1)
                 {
-                    if (((Text.Text + e.KeyChar.ToString()).Substring(pos, 1) == "."))
+                    if (((caja.Text + e.KeyChar.ToString()).Substring(pos, 1) == "."))
                     {
                         cont = cont + 1;
                         regist = 1;
@@ -406,7 +406,7 @@ namespace Lanmefen.Controles
 
         private void ColocarFecha(KeyPressEventArgs e, DevExpress.XtraEditors.TextEdit Texto)
         {
-            // Carro counts the digits typed, not characters, and is reset only when the box is
+            // digitosFecha counts the digits typed, not characters, and is reset only when the box is
             // validated. On the second and fourth digit, typed with the caret at the end, the digit
             // is appended together with a "/" and the key is swallowed, so "1","2","0","5" builds
             // "12/05/"; a digit typed elsewhere goes in at the caret as typed. Backspace, "/" and
@@ -415,14 +415,14 @@ namespace Lanmefen.Controles
             // The length guard uses the text before this key, so a date can still grow past ten
             // characters when it is typed through this path.
             if (char.IsDigit(e.KeyChar) && this.Text.Length <= 10) {
-                Carro = Carro + 1;
-                if (Carro == 2 && this.SelectionStart == this.Text.Length) {
+                digitosFecha = digitosFecha + 1;
+                if (digitosFecha == 2 && this.SelectionStart == this.Text.Length) {
                     this.Text = this.Text + e.KeyChar.ToString() + "/";
                     this.SelectionStart = this.Text.Length;
                     e.Handled = true;
                 }
 
-                if (Carro == 4 && this.SelectionStart == this.Text.Length) {
+                if (digitosFecha == 4 && this.SelectionStart == this.Text.Length) {
                     this.Text = this.Text + e.KeyChar.ToString() + "/";
                     this.SelectionStart = this.Text.Length;
                     e.Handled = true;
