@@ -12,11 +12,11 @@ namespace Lanmefen.Controles
 	{
 		private Font boldFont;
 		private string caption = "";
-		private Font font;
+		private Font regularFont;
 		private PictureBox pic;
 		private string title = "";
         private System.Drawing.Rectangle rectBorderOuter;
-        private Pen borderBorder;
+        private Pen borderExtCentral;
         private System.Drawing.Drawing2D.LinearGradientBrush bgGradient2;
         private System.Drawing.Rectangle FondoRect;
         private Pen borderInferior;
@@ -71,7 +71,7 @@ namespace Lanmefen.Controles
 
 			this.ShowInTaskbar   = false;
 			this.TopMost         = true;
-			this.Paint          +=new PaintEventHandler(this.VisualWaitForPaint);
+			this.Paint          +=new PaintEventHandler(this.WaitForTaskScreen_Paint);
 
 			pic.Size     = new Size(16, 16);
 			// The 16x16 icon sits 8 pixels from the left and ends at the vertical middle. With the
@@ -97,9 +97,9 @@ namespace Lanmefen.Controles
 			// if a paint happens after closing; the fonts are freed first.
 			this.pic.Image = null;
 			if (this.boldFont != null) this.boldFont.Dispose();
-			if (this.font != null) this.font.Dispose();
+			if (this.regularFont != null) this.regularFont.Dispose();
 			this.boldFont  = null;
-			this.font      = null;
+			this.regularFont = null;
 			base.OnClosing(e);
 		}
 
@@ -108,7 +108,7 @@ namespace Lanmefen.Controles
 			this.Caption = newCaption;
 		}
 	
-		private void VisualWaitForPaint(object sender, PaintEventArgs e)
+		private void WaitForTaskScreen_Paint(object sender, PaintEventArgs e)
 		{
 			// Layout is based on the whole window, so a partial repaint places the text as a full one.
 			Rectangle r = this.ClientRectangle;
@@ -152,22 +152,22 @@ namespace Lanmefen.Controles
             e.Graphics.FillRectangle(bgGradient2, FondoRect);
             bgGradient2.Dispose();
 
-            borderBorder = new Pen(this.clrBorderExtCentral);
+            borderExtCentral = new Pen(this.clrBorderExtCentral);
             borderInferior = new Pen(this.clrBorderInferior);
 
             rectBorderOuter = new Rectangle(0, 0, this.Width, this.Height);
             // The light inner frame is drawn 4 pixels in from the edge, with a second, paler line
             // one pixel further in.
-            e.Graphics.DrawLine(borderBorder, 4, rectBorderOuter.Y + 4, 4, rectBorderOuter.Bottom - 5);
-            e.Graphics.DrawLine(borderBorder, rectBorderOuter.Right - 5, rectBorderOuter.Y + 4, rectBorderOuter.Right - 5, rectBorderOuter.Bottom - 5);
-            e.Graphics.DrawLine(borderBorder, 4, rectBorderOuter.Y + 4, rectBorderOuter.Width - 7, rectBorderOuter.Y + 4);
-            e.Graphics.DrawLine(borderBorder, 4, rectBorderOuter.Bottom - 5, rectBorderOuter.Width - 5, rectBorderOuter.Bottom - 5);
+            e.Graphics.DrawLine(borderExtCentral, 4, rectBorderOuter.Y + 4, 4, rectBorderOuter.Bottom - 5);
+            e.Graphics.DrawLine(borderExtCentral, rectBorderOuter.Right - 5, rectBorderOuter.Y + 4, rectBorderOuter.Right - 5, rectBorderOuter.Bottom - 5);
+            e.Graphics.DrawLine(borderExtCentral, 4, rectBorderOuter.Y + 4, rectBorderOuter.Width - 7, rectBorderOuter.Y + 4);
+            e.Graphics.DrawLine(borderExtCentral, 4, rectBorderOuter.Bottom - 5, rectBorderOuter.Width - 5, rectBorderOuter.Bottom - 5);
 
             e.Graphics.DrawLine(borderInferior, 5, rectBorderOuter.Y + 4, 5, rectBorderOuter.Bottom - 5);
             e.Graphics.DrawLine(borderInferior, rectBorderOuter.Right - 6, rectBorderOuter.Y + 4, rectBorderOuter.Right - 6, rectBorderOuter.Bottom - 5);
             e.Graphics.DrawLine(borderInferior, 4, rectBorderOuter.Y + 5, rectBorderOuter.Width - 7, rectBorderOuter.Y + 5);
             e.Graphics.DrawLine(borderInferior, 4, rectBorderOuter.Bottom - 6, rectBorderOuter.Width - 5, rectBorderOuter.Bottom - 6);
-            borderBorder.Dispose();
+            borderExtCentral.Dispose();
             borderInferior.Dispose();
 
             // Only pixel (0,0) of the 2x2 bitmap is recoloured. Drawing it unscaled at each corner
@@ -219,15 +219,15 @@ namespace Lanmefen.Controles
 		{
 			get
 			{
-				if (this.font == null)
+				if (this.regularFont == null)
 				{
-					this.font = new Font("Trebuchet MS", 9F, FontStyle.Regular);
+					this.regularFont = new Font("Trebuchet MS", 9F, FontStyle.Regular);
 				}
-				return this.font;
+				return this.regularFont;
 			}
 		}
 
-        private void VisualWaitFor_Load(object sender, EventArgs e)
+        private void WaitForTaskScreen_Load(object sender, EventArgs e)
         {
 
         }
