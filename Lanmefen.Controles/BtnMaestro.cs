@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace Lanmefen.Controles
@@ -82,7 +81,6 @@ namespace Lanmefen.Controles
         {
             base.OnPaint(pevent);
 
-            GraphicsPath Path = new GraphicsPath();
             Rectangle ItemRect = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
             Rectangle FillRect = new Rectangle(ItemRect.X + 1, ItemRect.Y + 1, ItemRect.Width - 1, ItemRect.Height - 1);
 
@@ -93,7 +91,7 @@ namespace Lanmefen.Controles
 
             Rectangle FillRect2 = new Rectangle(ItemRect.X + 2, ItemRect.Y + 2, ItemRect.Width - 3, ItemRect.Height - 3);
 
-            using (SolidBrush FillBrush2 = new SolidBrush(Color.FromArgb(255, 255, 255)))
+            using (SolidBrush FillBrush2 = new SolidBrush(Color.White))
             {
                 pevent.Graphics.FillRectangle(FillBrush2, FillRect2);
             }
@@ -106,8 +104,8 @@ namespace Lanmefen.Controles
             if (this.Image != null)
             {
                 // The image is drawn at its natural size at (5, 4), without scaling.
-                Rectangle Image = new Rectangle(5, 4, this.Image.Width, this.Image.Height);
-                pevent.Graphics.DrawImage(this.Image, Image);
+                Rectangle ImageRect = new Rectangle(5, 4, this.Image.Width, this.Image.Height);
+                pevent.Graphics.DrawImage(this.Image, ImageRect);
             }
             using (StringFormat sf = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
             using (SolidBrush brush = new SolidBrush(ForeColor))
@@ -116,7 +114,6 @@ namespace Lanmefen.Controles
                 // its centre falls 10 pixels right of the control's centre.
                 pevent.Graphics.DrawString(Text, Font, brush, new RectangleF(new PointF(10, 0), Size), sf);
             }
-            Path.Dispose();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 
@@ -44,7 +43,6 @@ namespace Lanmefen.Controles
             /* Dibujar Boton */
             base.OnPaint(pevent);
 
-            GraphicsPath Path = new GraphicsPath();
             Rectangle ItemRect = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
             Rectangle FillRect = new Rectangle(ItemRect.X + 1, ItemRect.Y + 1, ItemRect.Width - 1, ItemRect.Height - 1);
             // The fill is inset one pixel so the border drawn afterwards sits on the outer edge.
@@ -78,7 +76,6 @@ namespace Lanmefen.Controles
                 // Unlike BtnMaestro, the text is centred over the whole client area.
                 pevent.Graphics.DrawString(Text, Font, brush, new RectangleF(new PointF(0, 0), Size), sf);
             }
-            Path.Dispose();
         }
 
         /// <summary>
