@@ -45,17 +45,17 @@ namespace Lanmefen.Controles
         }
 
         /// <summary>
-        /// Any failure, including a missing section or key, returns sDefault.
+        /// Any failure, including a missing section or key, returns defaultValue.
         /// </summary>
-        public static object GetSetting(string section, string key, object sDefault)
+        public static object GetSetting(string section, string key, object defaultValue)
         {
-            object resp = sDefault;
+            object resp = defaultValue;
             try
             {
                 RegistryKey RegistroSubClave = Application.CommonAppDataRegistry.OpenSubKey(section);
                 if (RegistroSubClave != null)
                 {
-                    resp = RegistroSubClave.GetValue(key, sDefault);
+                    resp = RegistroSubClave.GetValue(key, defaultValue);
                 }
                 RegistroSubClave.Close();
             }
