@@ -108,7 +108,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 var vOut = new List<Beneficios>();
                 // The reader callback fills vOut in place through the ref parameter. Rows are
                 // added in the order the query returns them.
-                TExecuteReaderCmd(oCommand, TGenerate_Generar_Beneficios_FromReader<Beneficios>, ref vOut);
+                TExecuteReaderCmd(oCommand, TGenerate_Consultar_Beneficios_FromReader<Beneficios>, ref vOut);
                 return vOut;
             }
             catch (Exception e)
@@ -124,7 +124,7 @@ namespace Lanmefen.Data.DataAccessLayer
         /// Maps each row to a Beneficios item. Any conversion error propagates to
         /// Consultar_Beneficios, which then returns null.
         /// </summary>
-        private void TGenerate_Generar_Beneficios_FromReader<T>(SqlDataReader returnData, ref List<Beneficios> vClass)
+        private void TGenerate_Consultar_Beneficios_FromReader<T>(SqlDataReader returnData, ref List<Beneficios> vClass)
         {
             Beneficios oItem = null;
             while (returnData.Read())
@@ -162,7 +162,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 SetCommandType(oCommand, CommandType.StoredProcedure, PWR_Consultar_Bonificaciones);
 
                 var vOut = new List<Bonificacion_Detalle>();
-                TExecuteReaderCmd(oCommand, TGenerate_Generar_Consultar_Beneficios_FromReader<Bonificacion_Detalle>, ref vOut);
+                TExecuteReaderCmd(oCommand, TGenerate_Consultar_Detalle_Bonificacion_FromReader<Bonificacion_Detalle>, ref vOut);
                 return vOut;
             }
             catch (Exception e)
@@ -178,7 +178,7 @@ namespace Lanmefen.Data.DataAccessLayer
         /// Maps each row to a Bonificacion_Detalle. Both the detail dates and the header start and
         /// end dates are read, so the procedure must return the header columns too.
         /// </summary>
-        private void TGenerate_Generar_Consultar_Beneficios_FromReader<T>(SqlDataReader returnData, ref List<Bonificacion_Detalle> vClass)
+        private void TGenerate_Consultar_Detalle_Bonificacion_FromReader<T>(SqlDataReader returnData, ref List<Bonificacion_Detalle> vClass)
         {
             Bonificacion_Detalle oItem = null;
             while (returnData.Read())
@@ -221,7 +221,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 SetCommandType(oCommand, CommandType.StoredProcedure, PWR_USP_Importar_Marcaciones);
 
                 var vOut = new List<Marcaciones>();
-                TExecuteReaderCmd(oCommand, TGenerate_Generar_Consultar_Marcaciones_FromReader<Marcaciones>, ref vOut);
+                TExecuteReaderCmd(oCommand, TGenerate_Consultar_Marcaciones_FromReader<Marcaciones>, ref vOut);
                 return vOut;
             }
             catch (Exception e)
@@ -237,7 +237,7 @@ namespace Lanmefen.Data.DataAccessLayer
         /// Maps each row to a Marcaciones item. Every column must be non-null and numeric, because
         /// Convert.ToInt32 throws otherwise.
         /// </summary>
-        private void TGenerate_Generar_Consultar_Marcaciones_FromReader<T>(SqlDataReader returnData, ref List<Marcaciones> vClass)
+        private void TGenerate_Consultar_Marcaciones_FromReader<T>(SqlDataReader returnData, ref List<Marcaciones> vClass)
         {
             Marcaciones oItem = null;
             while (returnData.Read())

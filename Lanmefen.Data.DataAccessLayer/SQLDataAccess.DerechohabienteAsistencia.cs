@@ -278,7 +278,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(unComando, "@Id", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, Id_DerechoHabiente);
                 SetCommandType(unComando, System.Data.CommandType.StoredProcedure, PWR_ConsultarDerechoHabiente);
                 List<Derechohabiente> lista = new List<Derechohabiente>();
-                TExecuteReaderCmd<Derechohabiente>(unComando, TGenerate_ConsultarDerechoHabiente_FromReader<Derechohabiente>, ref lista);
+                TExecuteReaderCmd<Derechohabiente>(unComando, TGenerate_Derechohabiente_Completo_FromReader<Derechohabiente>, ref lista);
                 return lista;
             }
             catch (Exception ex)
@@ -291,7 +291,7 @@ namespace Lanmefen.Data.DataAccessLayer
         /// Maps the full record so it can be edited. Every code field is filled here, unlike the
         /// summary mapper.
         /// </summary>
-        private void TGenerate_ConsultarDerechoHabiente_FromReader<T>(SqlDataReader returnData, ref List<Derechohabiente> vClass)
+        private void TGenerate_Derechohabiente_Completo_FromReader<T>(SqlDataReader returnData, ref List<Derechohabiente> vClass)
         {
             Derechohabiente obj = null;
             while (returnData.Read())

@@ -220,7 +220,7 @@ namespace Lanmefen.Data.DataAccessLayer
             }
         }
 
-        public override int Insertar_Percibo(Lanmefen.Entities.Configuracion.Percibo oCargo)
+        public override int Insertar_Percibo(Lanmefen.Entities.Configuracion.Percibo oPercibo)
         {
             int iRes = 0;
             try
@@ -228,42 +228,42 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand SqlCmd = new SqlCommand();
                 // @Opcion 1 selects the insert branch of PR_MantPercibo.
                 AddParamToSQLCmd(SqlCmd, "@Opcion", SqlDbType.Int, 0, ParameterDirection.Input, 1);
-                AddParamToSQLCmd(SqlCmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oCargo.ID);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oCargo.Codigo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Descrip", SqlDbType.VarChar, 150, ParameterDirection.Input, oCargo.Descripcion);
+                AddParamToSQLCmd(SqlCmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oPercibo.ID);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oPercibo.Codigo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Descrip", SqlDbType.VarChar, 150, ParameterDirection.Input, oPercibo.Descripcion);
                 // Monto, Porcentaje and Variable are sent as bit flags, while the figure itself
                 // goes separately in @Per_MontoPorcentaje as a float.
-                AddParamToSQLCmd(SqlCmd, "@Per_Monto", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Monto);
-                AddParamToSQLCmd(SqlCmd, "@Per_Porcentaje", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Porcentaje);
-                AddParamToSQLCmd(SqlCmd, "@Per_Variable", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Variable);
+                AddParamToSQLCmd(SqlCmd, "@Per_Monto", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Monto);
+                AddParamToSQLCmd(SqlCmd, "@Per_Porcentaje", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Porcentaje);
+                AddParamToSQLCmd(SqlCmd, "@Per_Variable", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Variable);
                 // A float parameter carries a double, so a percentage such as 12.5 is sent as 12.5
                 // without decimal rounding.
-                AddParamToSQLCmd(SqlCmd, "@Per_MontoPorcentaje", SqlDbType.Float, 0, ParameterDirection.Input, oCargo.MontoPorcentaje);
-                AddParamToSQLCmd(SqlCmd, "@Per_Temporal", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Temporal);
-                AddParamToSQLCmd(SqlCmd, "@Per_Proporcional", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Proporcional);
-                AddParamToSQLCmd(SqlCmd, "@Per_Afp", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Afp);
+                AddParamToSQLCmd(SqlCmd, "@Per_MontoPorcentaje", SqlDbType.Float, 0, ParameterDirection.Input, oPercibo.MontoPorcentaje);
+                AddParamToSQLCmd(SqlCmd, "@Per_Temporal", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Temporal);
+                AddParamToSQLCmd(SqlCmd, "@Per_Proporcional", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Proporcional);
+                AddParamToSQLCmd(SqlCmd, "@Per_Afp", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Afp);
                 // Each flag from here on marks whether the concept counts toward that tax or
                 // contribution.
-                AddParamToSQLCmd(SqlCmd, "@Per_Cate4", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Categoria4);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cate5", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Categoria5);
-                AddParamToSQLCmd(SqlCmd, "@Per_Formula", SqlDbType.VarChar, 150, ParameterDirection.Input, oCargo.Formula);
-                AddParamToSQLCmd(SqlCmd, "@Per_CuentaContable", SqlDbType.VarChar, 15, ParameterDirection.Input, oCargo.Cuenta);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSegReg", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSegReg);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludCBSSP", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludCBSSP);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludAgrario", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludAgrario);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSCTR", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSCTR);
-                AddParamToSQLCmd(SqlCmd, "@Per_ImpuestoSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.ImpuestoSoli);
-                AddParamToSQLCmd(SqlCmd, "@Per_Senati", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Senati);
-                AddParamToSQLCmd(SqlCmd, "@Per_SNP", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.SNP);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSeguro", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSeguro);
-                AddParamToSQLCmd(SqlCmd, "@Per_ContribSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.ContribSoli);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludFondo", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludFondo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Estado", SqlDbType.SmallInt, 0, ParameterDirection.Input, oCargo.Estado.Codigo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cate4", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Categoria4);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cate5", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Categoria5);
+                AddParamToSQLCmd(SqlCmd, "@Per_Formula", SqlDbType.VarChar, 150, ParameterDirection.Input, oPercibo.Formula);
+                AddParamToSQLCmd(SqlCmd, "@Per_CuentaContable", SqlDbType.VarChar, 15, ParameterDirection.Input, oPercibo.Cuenta);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSegReg", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSegReg);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludCBSSP", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludCBSSP);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludAgrario", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludAgrario);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSCTR", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSCTR);
+                AddParamToSQLCmd(SqlCmd, "@Per_ImpuestoSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.ImpuestoSoli);
+                AddParamToSQLCmd(SqlCmd, "@Per_Senati", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Senati);
+                AddParamToSQLCmd(SqlCmd, "@Per_SNP", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.SNP);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSeguro", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSeguro);
+                AddParamToSQLCmd(SqlCmd, "@Per_ContribSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.ContribSoli);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludFondo", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludFondo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Estado", SqlDbType.SmallInt, 0, ParameterDirection.Input, oPercibo.Estado.Codigo);
                 // The company id is typed SmallInt, so EmpresaId must fit in the range -32768 to
                 // 32767; a larger value fails on execution and the method returns 0.
                 AddParamToSQLCmd(SqlCmd, "@Id_Empresa", SqlDbType.SmallInt, 0, ParameterDirection.Input, EmpresaId);
-                AddParamToSQLCmd(SqlCmd, "@Id_TipoPercibo", SqlDbType.VarChar, 2, ParameterDirection.Input, oCargo.TipoPercibo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Fondo", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.FondoComplementarioJubilacion);
+                AddParamToSQLCmd(SqlCmd, "@Id_TipoPercibo", SqlDbType.VarChar, 2, ParameterDirection.Input, oPercibo.TipoPercibo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Fondo", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.FondoComplementarioJubilacion);
                 AddParamToSQLCmd(SqlCmd, "@ReturnValue", SqlDbType.Int, 4, ParameterDirection.Output, 0);
                 SetCommandType(SqlCmd, CommandType.StoredProcedure, PR_MantPercibo);
                 // Ejecutar
@@ -281,9 +281,9 @@ namespace Lanmefen.Data.DataAccessLayer
 
         /// <summary>
         /// Updates a concept through the update branch of PR_MantPercibo. Every field is sent, so
-        /// any field left unset on oCargo overwrites the stored value.
+        /// any field left unset on oPercibo overwrites the stored value.
         /// </summary>
-        public override int Actualizar_Percibo(Lanmefen.Entities.Configuracion.Percibo oCargo)
+        public override int Actualizar_Percibo(Lanmefen.Entities.Configuracion.Percibo oPercibo)
         {
             int iRes = 0;
             try
@@ -291,35 +291,35 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand SqlCmd = new SqlCommand();
                 // @Opcion 2 selects the update branch.
                 AddParamToSQLCmd(SqlCmd, "@Opcion", SqlDbType.Int, 0, ParameterDirection.Input, 2);
-                AddParamToSQLCmd(SqlCmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oCargo.ID);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oCargo.Codigo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Descrip", SqlDbType.VarChar, 150, ParameterDirection.Input, oCargo.Descripcion);
-                AddParamToSQLCmd(SqlCmd, "@Per_Monto", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Monto);
-                AddParamToSQLCmd(SqlCmd, "@Per_Porcentaje", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Porcentaje);
-                AddParamToSQLCmd(SqlCmd, "@Per_Variable", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Variable);
-                AddParamToSQLCmd(SqlCmd, "@Per_MontoPorcentaje", SqlDbType.Float, 0, ParameterDirection.Input, oCargo.MontoPorcentaje);
-                AddParamToSQLCmd(SqlCmd, "@Per_Temporal", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Temporal);
-                AddParamToSQLCmd(SqlCmd, "@Per_Proporcional", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Proporcional);
-                AddParamToSQLCmd(SqlCmd, "@Per_Afp", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Afp);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cate4", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Categoria4);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cate5", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Categoria5);
-                AddParamToSQLCmd(SqlCmd, "@Per_Formula", SqlDbType.VarChar, 150, ParameterDirection.Input, oCargo.Formula);
-                AddParamToSQLCmd(SqlCmd, "@Per_CuentaContable", SqlDbType.VarChar, 15, ParameterDirection.Input, oCargo.Cuenta);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSegReg", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSegReg);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludCBSSP", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludCBSSP);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludAgrario", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludAgrario);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSCTR", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSCTR);
-                AddParamToSQLCmd(SqlCmd, "@Per_ImpuestoSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.ImpuestoSoli);
-                AddParamToSQLCmd(SqlCmd, "@Per_Senati", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Senati);
-                AddParamToSQLCmd(SqlCmd, "@Per_SNP", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.SNP);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSeguro", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSeguro);
-                AddParamToSQLCmd(SqlCmd, "@Per_ContribSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.ContribSoli);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludFondo", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludFondo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Estado", SqlDbType.SmallInt, 0, ParameterDirection.Input, oCargo.Estado.Codigo);
+                AddParamToSQLCmd(SqlCmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oPercibo.ID);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oPercibo.Codigo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Descrip", SqlDbType.VarChar, 150, ParameterDirection.Input, oPercibo.Descripcion);
+                AddParamToSQLCmd(SqlCmd, "@Per_Monto", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Monto);
+                AddParamToSQLCmd(SqlCmd, "@Per_Porcentaje", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Porcentaje);
+                AddParamToSQLCmd(SqlCmd, "@Per_Variable", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Variable);
+                AddParamToSQLCmd(SqlCmd, "@Per_MontoPorcentaje", SqlDbType.Float, 0, ParameterDirection.Input, oPercibo.MontoPorcentaje);
+                AddParamToSQLCmd(SqlCmd, "@Per_Temporal", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Temporal);
+                AddParamToSQLCmd(SqlCmd, "@Per_Proporcional", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Proporcional);
+                AddParamToSQLCmd(SqlCmd, "@Per_Afp", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Afp);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cate4", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Categoria4);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cate5", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Categoria5);
+                AddParamToSQLCmd(SqlCmd, "@Per_Formula", SqlDbType.VarChar, 150, ParameterDirection.Input, oPercibo.Formula);
+                AddParamToSQLCmd(SqlCmd, "@Per_CuentaContable", SqlDbType.VarChar, 15, ParameterDirection.Input, oPercibo.Cuenta);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSegReg", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSegReg);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludCBSSP", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludCBSSP);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludAgrario", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludAgrario);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSCTR", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSCTR);
+                AddParamToSQLCmd(SqlCmd, "@Per_ImpuestoSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.ImpuestoSoli);
+                AddParamToSQLCmd(SqlCmd, "@Per_Senati", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Senati);
+                AddParamToSQLCmd(SqlCmd, "@Per_SNP", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.SNP);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSeguro", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSeguro);
+                AddParamToSQLCmd(SqlCmd, "@Per_ContribSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.ContribSoli);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludFondo", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludFondo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Estado", SqlDbType.SmallInt, 0, ParameterDirection.Input, oPercibo.Estado.Codigo);
                 // SmallInt again: EmpresaId must fit in 16 bits.
                 AddParamToSQLCmd(SqlCmd, "@Id_Empresa", SqlDbType.SmallInt, 0, ParameterDirection.Input, EmpresaId);
-                AddParamToSQLCmd(SqlCmd, "@Id_TipoPercibo", SqlDbType.VarChar, 5, ParameterDirection.Input, oCargo.TipoPercibo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Fondo", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.FondoComplementarioJubilacion);
+                AddParamToSQLCmd(SqlCmd, "@Id_TipoPercibo", SqlDbType.VarChar, 5, ParameterDirection.Input, oPercibo.TipoPercibo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Fondo", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.FondoComplementarioJubilacion);
                 AddParamToSQLCmd(SqlCmd, "@ReturnValue", SqlDbType.Int, 4, ParameterDirection.Output, 0);
                 SetCommandType(SqlCmd, CommandType.StoredProcedure, PR_MantPercibo);
                 // Ejecutar
@@ -336,10 +336,10 @@ namespace Lanmefen.Data.DataAccessLayer
 
         /// <summary>
         /// Deletes a concept through the delete branch of PR_MantPercibo. The whole record is still
-        /// sent because the procedure declares every parameter, so oCargo and its Estado must be
+        /// sent because the procedure declares every parameter, so oPercibo and its Estado must be
         /// non-null even though this is a delete.
         /// </summary>
-        public override int Eliminar_Percibo(Lanmefen.Entities.Configuracion.Percibo oCargo)
+        public override int Eliminar_Percibo(Lanmefen.Entities.Configuracion.Percibo oPercibo)
         {
             int iRes = 0;
             try
@@ -348,34 +348,34 @@ namespace Lanmefen.Data.DataAccessLayer
                 // @Opcion 3 selects the delete branch.
                 AddParamToSQLCmd(SqlCmd, "@Opcion", SqlDbType.Int, 0, ParameterDirection.Input, 3);
                 // The row to delete is identified by this id.
-                AddParamToSQLCmd(SqlCmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oCargo.ID);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oCargo.Codigo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Descrip", SqlDbType.VarChar, 150, ParameterDirection.Input, oCargo.Descripcion);
-                AddParamToSQLCmd(SqlCmd, "@Per_Monto", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Monto);
-                AddParamToSQLCmd(SqlCmd, "@Per_Porcentaje", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Porcentaje);
-                AddParamToSQLCmd(SqlCmd, "@Per_Variable", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Variable);
-                AddParamToSQLCmd(SqlCmd, "@Per_MontoPorcentaje", SqlDbType.Float, 0, ParameterDirection.Input, oCargo.MontoPorcentaje);
-                AddParamToSQLCmd(SqlCmd, "@Per_Temporal", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Temporal);
-                AddParamToSQLCmd(SqlCmd, "@Per_Proporcional", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Proporcional);
-                AddParamToSQLCmd(SqlCmd, "@Per_Afp", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Afp);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cate4", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Categoria4);
-                AddParamToSQLCmd(SqlCmd, "@Per_Cate5", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Categoria5);
-                AddParamToSQLCmd(SqlCmd, "@Per_Formula", SqlDbType.VarChar, 150, ParameterDirection.Input, oCargo.Formula);
-                AddParamToSQLCmd(SqlCmd, "@Per_CuentaContable", SqlDbType.VarChar, 15, ParameterDirection.Input, oCargo.Cuenta);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSegReg", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSegReg);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludCBSSP", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludCBSSP);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludAgrario", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludAgrario);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSCTR", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSCTR);
-                AddParamToSQLCmd(SqlCmd, "@Per_ImpuestoSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.ImpuestoSoli);
-                AddParamToSQLCmd(SqlCmd, "@Per_Senati", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.Senati);
-                AddParamToSQLCmd(SqlCmd, "@Per_SNP", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.SNP);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSeguro", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludSeguro);
-                AddParamToSQLCmd(SqlCmd, "@Per_ContribSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.ContribSoli);
-                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludFondo", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.EsSaludFondo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Estado", SqlDbType.SmallInt, 0, ParameterDirection.Input, oCargo.Estado.Codigo);
+                AddParamToSQLCmd(SqlCmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oPercibo.ID);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cod", SqlDbType.VarChar, 10, ParameterDirection.Input, oPercibo.Codigo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Descrip", SqlDbType.VarChar, 150, ParameterDirection.Input, oPercibo.Descripcion);
+                AddParamToSQLCmd(SqlCmd, "@Per_Monto", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Monto);
+                AddParamToSQLCmd(SqlCmd, "@Per_Porcentaje", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Porcentaje);
+                AddParamToSQLCmd(SqlCmd, "@Per_Variable", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Variable);
+                AddParamToSQLCmd(SqlCmd, "@Per_MontoPorcentaje", SqlDbType.Float, 0, ParameterDirection.Input, oPercibo.MontoPorcentaje);
+                AddParamToSQLCmd(SqlCmd, "@Per_Temporal", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Temporal);
+                AddParamToSQLCmd(SqlCmd, "@Per_Proporcional", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Proporcional);
+                AddParamToSQLCmd(SqlCmd, "@Per_Afp", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Afp);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cate4", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Categoria4);
+                AddParamToSQLCmd(SqlCmd, "@Per_Cate5", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Categoria5);
+                AddParamToSQLCmd(SqlCmd, "@Per_Formula", SqlDbType.VarChar, 150, ParameterDirection.Input, oPercibo.Formula);
+                AddParamToSQLCmd(SqlCmd, "@Per_CuentaContable", SqlDbType.VarChar, 15, ParameterDirection.Input, oPercibo.Cuenta);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSegReg", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSegReg);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludCBSSP", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludCBSSP);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludAgrario", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludAgrario);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSCTR", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSCTR);
+                AddParamToSQLCmd(SqlCmd, "@Per_ImpuestoSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.ImpuestoSoli);
+                AddParamToSQLCmd(SqlCmd, "@Per_Senati", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.Senati);
+                AddParamToSQLCmd(SqlCmd, "@Per_SNP", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.SNP);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludSeguro", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludSeguro);
+                AddParamToSQLCmd(SqlCmd, "@Per_ContribSoli", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.ContribSoli);
+                AddParamToSQLCmd(SqlCmd, "@Per_EsSaludFondo", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.EsSaludFondo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Estado", SqlDbType.SmallInt, 0, ParameterDirection.Input, oPercibo.Estado.Codigo);
                 AddParamToSQLCmd(SqlCmd, "@Id_Empresa", SqlDbType.SmallInt, 0, ParameterDirection.Input, EmpresaId);
-                AddParamToSQLCmd(SqlCmd, "@Id_TipoPercibo", SqlDbType.VarChar, 10, ParameterDirection.Input, oCargo.TipoPercibo);
-                AddParamToSQLCmd(SqlCmd, "@Per_Fondo", SqlDbType.Bit, 0, ParameterDirection.Input, oCargo.FondoComplementarioJubilacion);
+                AddParamToSQLCmd(SqlCmd, "@Id_TipoPercibo", SqlDbType.VarChar, 10, ParameterDirection.Input, oPercibo.TipoPercibo);
+                AddParamToSQLCmd(SqlCmd, "@Per_Fondo", SqlDbType.Bit, 0, ParameterDirection.Input, oPercibo.FondoComplementarioJubilacion);
                 AddParamToSQLCmd(SqlCmd, "@ReturnValue", SqlDbType.Int, 4, ParameterDirection.Output, 0);
                 SetCommandType(SqlCmd, CommandType.StoredProcedure, PR_MantPercibo);
                 // Ejecutar

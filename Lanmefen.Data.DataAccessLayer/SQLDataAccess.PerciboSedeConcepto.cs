@@ -533,31 +533,31 @@ namespace Lanmefen.Data.DataAccessLayer
         /// ID is sent as well, so the procedure receives the existing entry's ID. It returns 0 if
         /// the call throws.
         /// </summary>
-        public override int Insertar_Concepto(Concepto oPercibo)
+        public override int Insertar_Concepto(Concepto oConcepto)
         {
             int rpta = 0;
             try
             {
                 SqlCommand cmd = new SqlCommand();
-                AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oPercibo.ID);
-                AddParamToSQLCmd(cmd, "@Id_Empleado", SqlDbType.Int, 0, ParameterDirection.Input, oPercibo.Trabajador.Codigo);
-                AddParamToSQLCmd(cmd, "@Id_Percibo", SqlDbType.Int, 0, ParameterDirection.Input, oPercibo.Percibos.Codigo);
+                AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oConcepto.ID);
+                AddParamToSQLCmd(cmd, "@Id_Empleado", SqlDbType.Int, 0, ParameterDirection.Input, oConcepto.Trabajador.Codigo);
+                AddParamToSQLCmd(cmd, "@Id_Percibo", SqlDbType.Int, 0, ParameterDirection.Input, oConcepto.Percibos.Codigo);
                 // The amount and the period, year and Tipo values below are all declared as Float.
-                AddParamToSQLCmd(cmd, "@Perci_Monto", SqlDbType.Float, 0, ParameterDirection.Input, oPercibo.Monto);
+                AddParamToSQLCmd(cmd, "@Perci_Monto", SqlDbType.Float, 0, ParameterDirection.Input, oConcepto.Monto);
                 // A Temporal value of zero sends both the period and the year as database NULL, so
                 // the concept is stored without a period. Any other value ties it to the given
                 // period and to the current Anio.
-                if (oPercibo.Temporal == 0)
+                if (oConcepto.Temporal == 0)
                 {
                     AddParamToSQLCmd(cmd, "@Id_Periodo", SqlDbType.Float, 0, ParameterDirection.Input, System.DBNull.Value);
                     AddParamToSQLCmd(cmd, "@Anio", SqlDbType.Float, 0, ParameterDirection.Input, System.DBNull.Value);
                 }
                 else
                 {
-                    AddParamToSQLCmd(cmd, "@Id_Periodo", SqlDbType.Float, 0, ParameterDirection.Input, oPercibo.Id_Periodo);
+                    AddParamToSQLCmd(cmd, "@Id_Periodo", SqlDbType.Float, 0, ParameterDirection.Input, oConcepto.Id_Periodo);
                     AddParamToSQLCmd(cmd, "@Anio", SqlDbType.Float, 0, ParameterDirection.Input, Anio);
                 }
-                AddParamToSQLCmd(cmd, "@Tipo", SqlDbType.Float, 0, ParameterDirection.Input, oPercibo.Tipo);
+                AddParamToSQLCmd(cmd, "@Tipo", SqlDbType.Float, 0, ParameterDirection.Input, oConcepto.Tipo);
                 
                 AddParamToSQLCmd(cmd, "@ReturnValue", SqlDbType.Int, 4, ParameterDirection.Output, 0);
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_InsertarPerciboTrabajador);
@@ -574,13 +574,13 @@ namespace Lanmefen.Data.DataAccessLayer
         /// Removes an employee's concept entry by its ID and returns the procedure's status, or 0
         /// on failure.
         /// </summary>
-        public override int Eliminar_Concepto(Concepto oPercibo)
+        public override int Eliminar_Concepto(Concepto oConcepto)
         {
             int rpta = 0;
             try
             {
                 SqlCommand cmd = new SqlCommand();
-                AddParamToSQLCmd(cmd, "@Id", SqlDbType.Int, 0, ParameterDirection.Input, oPercibo.ID);
+                AddParamToSQLCmd(cmd, "@Id", SqlDbType.Int, 0, ParameterDirection.Input, oConcepto.ID);
                 AddParamToSQLCmd(cmd, "@ReturnValue", SqlDbType.Int, 4, ParameterDirection.Output, 0);
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_EliminarPerciboTrabajador);
                 ExecuteNonQuery(cmd);

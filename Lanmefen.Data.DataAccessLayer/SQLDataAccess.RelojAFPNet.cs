@@ -47,7 +47,7 @@ namespace Lanmefen.Data.DataAccessLayer
             return ReturnValue;
         }
 
-        public override int Insertar_Dia(Dias_No_Laborables oReloj)
+        public override int Insertar_Dia(Dias_No_Laborables oDia)
         {
             int ReturnValue = 0;
             try
@@ -55,11 +55,11 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand Cmd = new SqlCommand();
 
                 AddParamToSQLCmd(Cmd, "@Opcion", SqlDbType.Int, 0, ParameterDirection.Input, 1);
-                AddParamToSQLCmd(Cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oReloj.ID);
+                AddParamToSQLCmd(Cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oDia.ID);
                 // The company id comes from this instance rather than from the entity, so every
                 // row belongs to the company currently set on the data access object.
                 AddParamToSQLCmd(Cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, this.EmpresaId);
-                AddParamToSQLCmd(Cmd, "@Tip_Descripcion", SqlDbType.VarChar, 120, ParameterDirection.Input, oReloj.Descripcion);
+                AddParamToSQLCmd(Cmd, "@Tip_Descripcion", SqlDbType.VarChar, 120, ParameterDirection.Input, oDia.Descripcion);
                 // @ReturnValue starts at 0 and is read back after the call; if an exception is
                 // caught the method also returns 0, so a caller cannot tell a procedure result of
                 // 0 from a failure without checking Error.
@@ -79,7 +79,7 @@ namespace Lanmefen.Data.DataAccessLayer
             return ReturnValue;
         }
 
-        public override int Actualizar_Dia(Dias_No_Laborables oReloj)
+        public override int Actualizar_Dia(Dias_No_Laborables oDia)
         {
             int ReturnValue = 0;
             try
@@ -87,9 +87,9 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand Cmd = new SqlCommand();
 
                 AddParamToSQLCmd(Cmd, "@Opcion", SqlDbType.Int, 0, ParameterDirection.Input, 2);
-                AddParamToSQLCmd(Cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oReloj.ID);
+                AddParamToSQLCmd(Cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oDia.ID);
                 AddParamToSQLCmd(Cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, this.EmpresaId);
-                AddParamToSQLCmd(Cmd, "@Tip_Descripcion", SqlDbType.VarChar, 120, ParameterDirection.Input, oReloj.Descripcion);
+                AddParamToSQLCmd(Cmd, "@Tip_Descripcion", SqlDbType.VarChar, 120, ParameterDirection.Input, oDia.Descripcion);
                 AddParamToSQLCmd(Cmd, "@ReturnValue", SqlDbType.Int, 0, ParameterDirection.InputOutput, 0);
 
                 SetCommandType(Cmd, CommandType.StoredProcedure, PWR_Mant_Dias_No_Laborables);
@@ -106,7 +106,7 @@ namespace Lanmefen.Data.DataAccessLayer
             return ReturnValue;
         }
 
-        public override int Eliminar_Dia(Dias_No_Laborables oReloj)
+        public override int Eliminar_Dia(Dias_No_Laborables oDia)
         {
             int ReturnValue = 0;
             try
@@ -114,9 +114,9 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand Cmd = new SqlCommand();
 
                 AddParamToSQLCmd(Cmd, "@Opcion", SqlDbType.Int, 0, ParameterDirection.Input, 3);
-                AddParamToSQLCmd(Cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oReloj.ID);
+                AddParamToSQLCmd(Cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oDia.ID);
                 AddParamToSQLCmd(Cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, this.EmpresaId);
-                AddParamToSQLCmd(Cmd, "@Tip_Descripcion", SqlDbType.VarChar, 120, ParameterDirection.Input, oReloj.Descripcion);
+                AddParamToSQLCmd(Cmd, "@Tip_Descripcion", SqlDbType.VarChar, 120, ParameterDirection.Input, oDia.Descripcion);
                 AddParamToSQLCmd(Cmd, "@ReturnValue", SqlDbType.Int, 0, ParameterDirection.InputOutput, 0);
 
                 SetCommandType(Cmd, CommandType.StoredProcedure, PWR_Mant_Dias_No_Laborables);
@@ -148,11 +148,11 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(Cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, this.EmpresaId);
                 SetCommandType(Cmd, CommandType.StoredProcedure, PWR_Consultar_Dias_No_Laborables);
 
-                List<Dias_No_Laborables> ListBeanEqm = new List<Dias_No_Laborables>();
+                List<Dias_No_Laborables> lista = new List<Dias_No_Laborables>();
 
-                this.TExecuteReaderCmd<Dias_No_Laborables>(Cmd, TGenerate_Dias_No_Laborales_FromReader<Dias_No_Laborables>, ref ListBeanEqm);
+                this.TExecuteReaderCmd<Dias_No_Laborables>(Cmd, TGenerate_Dias_No_Laborales_FromReader<Dias_No_Laborables>, ref lista);
 
-                return ListBeanEqm;
+                return lista;
             }
             catch (Exception ex)
             {
@@ -292,11 +292,11 @@ namespace Lanmefen.Data.DataAccessLayer
 
                 SetCommandType(Cmd, CommandType.StoredProcedure, PWR_Consultar_Archivos_Reloj);
 
-                List<Archivo_Reloj> ListBeanEqm = new List<Archivo_Reloj>();
+                List<Archivo_Reloj> lista = new List<Archivo_Reloj>();
 
-                this.TExecuteReaderCmd<Archivo_Reloj>(Cmd, TGenerate_Archivos_Reloj_FromReader<Archivo_Reloj>, ref ListBeanEqm);
+                this.TExecuteReaderCmd<Archivo_Reloj>(Cmd, TGenerate_Archivos_Reloj_FromReader<Archivo_Reloj>, ref lista);
 
-                return ListBeanEqm;
+                return lista;
             }
             catch (Exception ex)
             {
@@ -440,23 +440,23 @@ namespace Lanmefen.Data.DataAccessLayer
             return ReturnValue;
         }
 
-        public override List<AFPNet> Generar_AFP_NET(string s_Empresa,string Tabla)
+        public override List<AFPNet> Generar_AFP_NET(string s_Empleados,string Tabla)
         {
             try
             {
                 SqlCommand Cmd = new SqlCommand();
 
                 AddParamToSQLCmd(Cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, this.EmpresaId);
-                AddParamToSQLCmd(Cmd, "@Empleado", SqlDbType.VarChar, 120, ParameterDirection.Input, s_Empresa);
+                AddParamToSQLCmd(Cmd, "@Empleado", SqlDbType.VarChar, 120, ParameterDirection.Input, s_Empleados);
                 AddParamToSQLCmd(Cmd, "@Table", SqlDbType.VarChar, 80, ParameterDirection.Input, Tabla);
                 
                 SetCommandType(Cmd, CommandType.StoredProcedure, PWR_Genear_AFP_Net);
 
-                List<AFPNet> ListBeanEqm = new List<AFPNet>();
+                List<AFPNet> lista = new List<AFPNet>();
 
-                this.TExecuteReaderCmd<AFPNet>(Cmd, TGenerate_Generar_AFP_NET_FromReader<AFPNet>, ref ListBeanEqm);
+                this.TExecuteReaderCmd<AFPNet>(Cmd, TGenerate_Generar_AFP_NET_FromReader<AFPNet>, ref lista);
 
-                return ListBeanEqm;
+                return lista;
             }
             catch (Exception ex)
             {
@@ -510,21 +510,21 @@ namespace Lanmefen.Data.DataAccessLayer
         /// </summary>
         public override DataTable Consultar_Fecha_Hora_Sistema()
         {
-            DataTable ListBeanEqm = new DataTable();
+            DataTable dTable = new DataTable();
             try
             {
                 SqlCommand Cmd = new SqlCommand();               
 
                 SetCommandType(Cmd, CommandType.StoredProcedure, PWR_Fecha_Hora_Sistema);
 
-                ListBeanEqm = ExecuteDatatable(Cmd);                
+                dTable = ExecuteDatatable(Cmd);                
             }
             catch (Exception ex)
             {
                 this.Error = "Lanmefen.Data.SQLDataAccesLayer.Consultar_Fecha_Hora_Sistema:" + ex.Message;
             }
 
-            return ListBeanEqm;
+            return dTable;
         }
     }
 }

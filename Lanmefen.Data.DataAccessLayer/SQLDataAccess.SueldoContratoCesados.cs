@@ -71,7 +71,7 @@ namespace Lanmefen.Data.DataAccessLayer
         {
             // Holds the contract id returned by the procedure. It stays 0 on any failure,
             // including a null Fecha_Cese: Trim then throws and the catch records the error.
-            Int32 nIdSueldo = 0;
+            Int32 nIdContrato = 0;
 
             try
             {
@@ -123,13 +123,13 @@ namespace Lanmefen.Data.DataAccessLayer
                 SetCommandType(cmdSql, CommandType.StoredProcedure, PWR_ContratoPersonal_Mat);
                 ExecuteNonQuery(cmdSql);
 
-                nIdSueldo = DataAccess.ToNullInt32(cmdSql.Parameters["@ReturnValue"].Value);
+                nIdContrato = DataAccess.ToNullInt32(cmdSql.Parameters["@ReturnValue"].Value);
             }
             catch (Exception ex)
             {
                 Error = "Lanmefen.Data.SQLDataAccesLayer.Insertar_ContratoEmpleado:" + ex.Message;
             }
-            return nIdSueldo;
+            return nIdContrato;
         }
         #endregion
         #region Empleado
@@ -315,7 +315,7 @@ namespace Lanmefen.Data.DataAccessLayer
         #region Cesados
         public override int Cesar_Empleado(Cesados oCesados)
         {
-            int Empleado = 0;
+            int nIdCesado = 0;
 
             try
             {
@@ -332,13 +332,13 @@ namespace Lanmefen.Data.DataAccessLayer
                 SetCommandType(cmdSql, CommandType.StoredProcedure, PRW_MatCesados);
                 ExecuteNonQuery(cmdSql);
 
-                Empleado = DataAccess.ToNullInt32(cmdSql.Parameters["@ReturnValue"].Value);
+                nIdCesado = DataAccess.ToNullInt32(cmdSql.Parameters["@ReturnValue"].Value);
             }
             catch (Exception ex)
             {
                 Error = "Lanmefen.Data.SQLDataAccesLayer.Cesar_Empleado:" + ex.Message;
             }
-            return Empleado;
+            return nIdCesado;
         }
         #endregion
 
@@ -451,19 +451,19 @@ namespace Lanmefen.Data.DataAccessLayer
         #region Eliminar Cesado
         public override int Eliminar_Cesado(int Id_Empleado)
         {
-            int Cesados = 0;
+            int nRows = 0;
             try
             {
                 SqlCommand cmdSql = new SqlCommand();
                 AddParamToSQLCmd(cmdSql, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, Id_Empleado);
                 SetCommandType(cmdSql, CommandType.StoredProcedure, PWR_Eliminar_Cesado);
-                Cesados = ExecuteNonQuery(cmdSql);
+                nRows = ExecuteNonQuery(cmdSql);
             }
             catch (Exception ex)
             {
                 Error = "Lanmefen.Data.SQLDataAccesLayer.Eliminar_Cesado:" + ex.Message;
             }
-            return Cesados;
+            return nRows;
         }
         #endregion
 

@@ -527,9 +527,9 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, EmpresaId);
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_TipoHorario);
 
-                List<TipoHorario> Relojes = new List<TipoHorario>();
-                TExecuteReaderCmd<TipoHorario>(cmd, TGenerate_TipoHorario_FromReader<TipoHorario>, ref Relojes);
-                return Relojes;
+                List<TipoHorario> TiposHorario = new List<TipoHorario>();
+                TExecuteReaderCmd<TipoHorario>(cmd, TGenerate_TipoHorario_FromReader<TipoHorario>, ref TiposHorario);
+                return TiposHorario;
             }
             catch (Exception ex)
             {
