@@ -44,7 +44,6 @@ namespace Lanmefen.Data.DataAccessLayer
                     mMarca.Dias_Trabajador = ToNullDecimal(returnData["Info_diasTra"]);
                     mMarca.Dias_Falta = ToNullDecimal(returnData["Info_DiasFalta"]);
                     mMarca.Horas_Permiso = int.Parse(returnData["Info_Hors_Per"].ToString());
-                    mMarca.Horas_Permiso = int.Parse(returnData["Info_Hors_Per"].ToString());
                     mMarca.Minutos_Tardanza = int.Parse(returnData["Info_MinuTar"].ToString());
                     // The hourly amount and the worked hours are parsed with the current culture,
                     // so the server's decimal text and the thread culture have to agree on the
@@ -457,7 +456,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(cmdSQL, "@FAl", SqlDbType.Int, 0, ParameterDirection.Input, ReverseFecha(f_Fin));
                 AddParamToSQLCmd(cmdSQL, "@TipoCalculo", SqlDbType.Int, 0, ParameterDirection.Input, i_TipoCalculo);
                 AddParamToSQLCmd(cmdSQL, "@Id_Empleado", SqlDbType.Int, 0, ParameterDirection.Input, Id_Empleado);
-                AddParamToSQLCmd(cmdSQL, "@Id_TipoTrabajador", SqlDbType.Int, 0, ParameterDirection.Input, (int)Id_TipoTrabajador);
+                AddParamToSQLCmd(cmdSQL, "@Id_TipoTrabajador", SqlDbType.Int, 0, ParameterDirection.Input, Id_TipoTrabajador);
                 
                 // The machine name ties the calculated rows to this client for
                 // Consultar_Proceso_Planilla.

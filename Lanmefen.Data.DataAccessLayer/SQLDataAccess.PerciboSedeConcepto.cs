@@ -229,7 +229,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 item.TipoRegimen.Nombre = System.Convert.ToString(returnData["TipAfp_Des"]);
                 // Only a stored state of exactly 1 counts as active. Any other number, including 0
                 // or a NULL converted by ToNullInt32, is read as inactive.
-                item.Estado = DataAccess.ToNullInt32(returnData["Reg_Estado"]) == 1 ? true : false;
+                item.Estado = DataAccess.ToNullInt32(returnData["Reg_Estado"]) == 1;
                 vClass.Add(item);
             }
             item = null;

@@ -115,10 +115,8 @@ namespace Lanmefen.Data.DataAccessLayer
                 // Output parameters are only populated after ExecuteNonQuery completes, so these
                 // reads must stay after the call.
                 s_Mensaje = Convert.ToString(cmd.Parameters["@Mensaje"].Value);
-                // The cast to int throws if the procedure leaves @Error as NULL; that exception is
-                // caught below, so Id_Error keeps its incoming value and the method returns an
-                // empty message.
-                Id_Error = (int)ToNullInt32(cmd.Parameters["@Error"].Value);
+                // ToNullInt32 reads a NULL @Error as 0.
+                Id_Error = ToNullInt32(cmd.Parameters["@Error"].Value);
             }
             catch (Exception ex)
             {
@@ -154,9 +152,8 @@ namespace Lanmefen.Data.DataAccessLayer
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_Recalcula_Planilla);
                 ExecuteNonQuery(cmd);
                 s_Mensaje = Convert.ToString(cmd.Parameters["@Mensaje"].Value);
-                // Same rule as in Envia_Planilla_Historico: a NULL @Error makes the cast throw and
-                // the message is lost to the catch block.
-                Id_Error = (int)ToNullInt32(cmd.Parameters["@Error"].Value);
+                // Same rule as in Envia_Planilla_Historico: a NULL @Error reads as 0.
+                Id_Error = ToNullInt32(cmd.Parameters["@Error"].Value);
             }
             catch (Exception ex)
             {
@@ -507,8 +504,8 @@ namespace Lanmefen.Data.DataAccessLayer
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_Actualizar_Retenciones);
                 ExecuteNonQuery(cmd);
                 // @ReturnValue is an output parameter here, not the procedure's RETURN value; if
-                // the procedure leaves it NULL, the cast throws and 0 is returned.
-                i_Codigo = (int)ToNullInt32(cmd.Parameters["@ReturnValue"].Value);
+                // the procedure leaves it NULL, ToNullInt32 gives 0.
+                i_Codigo = ToNullInt32(cmd.Parameters["@ReturnValue"].Value);
             }
             catch (Exception ex)
             {

@@ -187,7 +187,6 @@ namespace Lanmefen.Data.DataAccessLayer
                 oPrestamo.Saldo_Importe = Convert.ToDecimal(returnData["Pres_SaldoImporte"]);
                 oPrestamo.Moneda.ID = ToNullInt32(returnData["Id_Moneda"]);
                 oPrestamo.Forma_Entrega.Codigo = ToNullInt32(returnData["Id_TipoPago"]);
-                oPrestamo.Saldo_Importe = Convert.ToDecimal(returnData["Pres_SaldoImporte"]);
                 // RevokeReverse receives the column as text, so a DBNull date becomes an empty
                 // string before conversion.
                 oPrestamo.Fecha_Entrega = RevokeReverse(Convert.ToString(returnData["Pres_FecEntrega"]));
@@ -239,7 +238,6 @@ namespace Lanmefen.Data.DataAccessLayer
             {
                 oDetallePrestamo = new DetallePrestamo();
 
-                // ID is read again further down. Both reads assign the same column.
                 oDetallePrestamo.ID = ToNullInt32(returnData["ID"]);
                 oDetallePrestamo.Anio = Convert.ToString(returnData["Det_Año"]);
 
@@ -254,7 +252,6 @@ namespace Lanmefen.Data.DataAccessLayer
                 // the whole list is lost.
                 oDetallePrestamo.Monto = Convert.ToDecimal(returnData["Det_MontoCuota"]);
                 oDetallePrestamo.Estado = Convert.ToString(returnData["Det_Estado"]);
-                oDetallePrestamo.ID = ToNullInt32(returnData["ID"]);
                 oDetallePrestamo.namePeriodo = Convert.ToString(returnData["Perio_Descrip"]);
 
                 vClass.Add(oDetallePrestamo);
@@ -274,8 +271,6 @@ namespace Lanmefen.Data.DataAccessLayer
                 this.AddParamToSQLCmd(cmd, "@Id_Prestamo", System.Data.SqlDbType.Int, 0, ParameterDirection.Input, Id_Prestamo);
 
                 this.SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_Reporte_Prestamo);
-
-                DataTable dtInfoPrestamoPago = new DataTable();
 
                 return this.ExecuteDatatable(cmd);
             }

@@ -44,7 +44,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 // day and a separator fill the first three characters, so a dd/MM/yyyy string
                 // yields its month digits. A string shorter than five characters throws and ends
                 // in a 0 return.
-                AddParamToSQLCmd(cmdSql, "@Id_Periodo", SqlDbType.Int, 4, ParameterDirection.Input, (oSueldoEmpleado.Fecha_Aumento.Substring(3, 2)));
+                AddParamToSQLCmd(cmdSql, "@Id_Periodo", SqlDbType.Int, 4, ParameterDirection.Input, oSueldoEmpleado.Fecha_Aumento.Substring(3, 2));
                 AddParamToSQLCmd(cmdSql, "@Suel_NroSemana", SqlDbType.Int, 4, ParameterDirection.Input, oSueldoEmpleado.Suel_NroSemana);
                 AddParamToSQLCmd(cmdSql, "@ReturnValue", SqlDbType.Int, 4, ParameterDirection.Output, 0);
 

@@ -178,7 +178,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 e.Observaciones = Convert.ToString(returnData["Vaca_Observaciones"]);
                 // Any nonzero Var_Estado counts as active; only 0 maps to false, matching the 1/0
                 // written by the maintenance calls.
-                e.Estado = DataAccess.ToNullInt32(returnData["Var_Estado"]) == 0 ? false : true;
+                e.Estado = DataAccess.ToNullInt32(returnData["Var_Estado"]) != 0;
                 e.Periodo.Codigo = DataAccess.ToNullInt32(returnData["Id_Periodo"]);
                 e.Periodo.Nombre = Convert.ToString(returnData["Perio_Descrip"]);
                 e.Trabajador.ID = DataAccess.ToNullInt32(returnData["Id_Empleado"]);
