@@ -6,7 +6,7 @@ namespace Lanmefen.Business
     /// <summary>
     /// Has no members; only the class exists here.
     /// </summary>
-    class Feriaados
+    class Feriados
     {
     }
 }
