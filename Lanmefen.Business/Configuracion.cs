@@ -12,9 +12,9 @@ namespace Lanmefen.Business
         /// <summary>
         /// Returns the data-access result unchanged.
         /// </summary>
-        public static int Actualizar(Lanmefen.Entities.Sistema.Configuracion oConcfiguracion)
+        public static int Actualizar(Lanmefen.Entities.Sistema.Configuracion oConfiguracion)
         {
-            return DataAccessHelper.GetDataAccess().Actualizar_Configuracion(oConcfiguracion);
+            return DataAccessHelper.GetDataAccess().Actualizar_Configuracion(oConfiguracion);
         }
 
         public static List<Lanmefen.Entities.Sistema.Configuracion> Consultar()

@@ -48,25 +48,25 @@ namespace Lanmefen.Business
         /// </summary>
         public static int Actualizar(Lanmefen.Entities.Configuracion.Derechohabiente oDerechohabiente)
         {
-            using (var scope2 = new TransactionScope())
+            using (var scope = new TransactionScope())
             {
-                int iDirection = DataAccessHelper.GetDataAccess().Actualizar_Derechohabiente(oDerechohabiente);
-                if (iDirection > 0)
+                int id = DataAccessHelper.GetDataAccess().Actualizar_Derechohabiente(oDerechohabiente);
+                if (id > 0)
                 {
                     List<DireccionDerechohabiente> lista = oDerechohabiente.Direccion;
                     if (lista != null)
                     {
                         foreach (DireccionDerechohabiente direccion in lista)
                         {
-                            direccion.IdDerechohabiente = iDirection;
+                            direccion.IdDerechohabiente = id;
                             DataAccessHelper.GetDataAccess().Insertar_DireccionDerechohabiente(direccion);
                         }
                     }
                     // The scope is left uncompleted when the update returns 0 or less, so the
                     // address writes roll back.
-                    scope2.Complete();
+                    scope.Complete();
                 }
-                return iDirection;
+                return id;
             }
         }
         public static List<Lanmefen.Entities.Configuracion.Derechohabiente> Consultar(int IdEmpleado)
@@ -88,12 +88,12 @@ namespace Lanmefen.Business
         /// </summary>
         public static List<Lanmefen.Entities.Configuracion.Derechohabiente> Consultar_Derechohabiente(int Id_DerechoHabiente)
         {
-            List<Lanmefen.Entities.Configuracion.Derechohabiente> Derechos_hambientes = DataAccessHelper.GetDataAccess().ConsultarDerechohabiente(Id_DerechoHabiente);
-            if (Derechos_hambientes.Count > 0)
+            List<Lanmefen.Entities.Configuracion.Derechohabiente> lstDerechohabiente = DataAccessHelper.GetDataAccess().ConsultarDerechohabiente(Id_DerechoHabiente);
+            if (lstDerechohabiente.Count > 0)
             {
-                Derechos_hambientes[0].Direccion = DataAccessHelper.GetDataAccess().Consultar_DireccionDerechohabiente(Id_DerechoHabiente);
+                lstDerechohabiente[0].Direccion = DataAccessHelper.GetDataAccess().Consultar_DireccionDerechohabiente(Id_DerechoHabiente);
             }
-            return Derechos_hambientes;
+            return lstDerechohabiente;
         }
 
     }

@@ -11,17 +11,17 @@ namespace Lanmefen.Business
     /// </summary>
     public class DiasNoLaborables
     {
-        public static int Insertar(Dias_No_Laborables oReloj)
+        public static int Insertar(Dias_No_Laborables oDiaNoLaborable)
         {
-            return DataAccessHelper.GetDataAccess().Insertar_Dia(oReloj);
+            return DataAccessHelper.GetDataAccess().Insertar_Dia(oDiaNoLaborable);
         }
-        public static int Actualizar(Dias_No_Laborables oReloj)
+        public static int Actualizar(Dias_No_Laborables oDiaNoLaborable)
         {
-            return DataAccessHelper.GetDataAccess().Actualizar_Dia(oReloj);
+            return DataAccessHelper.GetDataAccess().Actualizar_Dia(oDiaNoLaborable);
         }
-        public static int Eliminar(Dias_No_Laborables oReloj)
+        public static int Eliminar(Dias_No_Laborables oDiaNoLaborable)
         {
-            return DataAccessHelper.GetDataAccess().Eliminar_Dia(oReloj);
+            return DataAccessHelper.GetDataAccess().Eliminar_Dia(oDiaNoLaborable);
         }
         /// <summary>
         /// Returns every stored non-working day. It takes no filter.

@@ -10,17 +10,17 @@ namespace Lanmefen.Business
     /// </summary>
     public class TipoHorario
     {
-        public static int Insertar(Lanmefen.Entities.Asistencia.TipoHorario oReloj)
+        public static int Insertar(Lanmefen.Entities.Asistencia.TipoHorario oTipoHorario)
         {
-            return DataAccessHelper.GetDataAccess().Insertar_TipoHorario(oReloj);
+            return DataAccessHelper.GetDataAccess().Insertar_TipoHorario(oTipoHorario);
         }
-        public static int Actualizar(Lanmefen.Entities.Asistencia.TipoHorario oReloj)
+        public static int Actualizar(Lanmefen.Entities.Asistencia.TipoHorario oTipoHorario)
         {
-            return DataAccessHelper.GetDataAccess().Actualizar_TipoHorario(oReloj);
+            return DataAccessHelper.GetDataAccess().Actualizar_TipoHorario(oTipoHorario);
         }
-        public static int Eliminar(Lanmefen.Entities.Asistencia.TipoHorario oReloj)
+        public static int Eliminar(Lanmefen.Entities.Asistencia.TipoHorario oTipoHorario)
         {
-            return DataAccessHelper.GetDataAccess().Eliminar_TipoHorario(oReloj);
+            return DataAccessHelper.GetDataAccess().Eliminar_TipoHorario(oTipoHorario);
         }
         public static List<Lanmefen.Entities.Asistencia.TipoHorario> Consultar()
         {
@@ -37,9 +37,9 @@ namespace Lanmefen.Business
         /// <summary>
         /// Adds one working-hours row. The row must carry the schedule type it belongs to.
         /// </summary>
-        public static int Insertar_Horarios(Horarios_Laborales oReloj)
+        public static int Insertar_Horarios(Horarios_Laborales oHorario)
         {
-            return DataAccessHelper.GetDataAccess().Insertar_Horarios(oReloj);
+            return DataAccessHelper.GetDataAccess().Insertar_Horarios(oHorario);
         }
     }
 }
