@@ -15,8 +15,6 @@ namespace Lanmefen.Business
     {
         public static int Insertar(Lanmefen.Entities.Configuracion.Empleado oEmpleado, Attachments oAttachments)
         {
-            decimal Basico;
-            Basico = 0;
             int iResult = 0;
             using (TransactionScope oTransaction = new TransactionScope())
             {
@@ -52,7 +50,6 @@ namespace Lanmefen.Business
                         {
                             oSueldo.Trabajador.ID = iResult;
                             DataAccessHelper.GetDataAccess().Insertar_SueldoEmpleado(oSueldo);
-                            Basico += oSueldo.Monto;
                         }
                     }
                     // This runs after the salaries are inserted, so the basic pay is recomputed
@@ -76,8 +73,6 @@ namespace Lanmefen.Business
         public static int Actualizar(Lanmefen.Entities.Configuracion.Empleado oEmpleado, Attachments oAttachments)
         {
             int iResult = 0;
-            decimal decSetBasic;
-            decSetBasic = 0;
             using (TransactionScope oTransaction = new TransactionScope())
             {
 
@@ -115,7 +110,6 @@ namespace Lanmefen.Business
                         {
                             oSueldo.Trabajador.ID = iResult;
                             DataAccessHelper.GetDataAccess().Insertar_SueldoEmpleado(oSueldo);
-                            decSetBasic += oSueldo.Monto;
                         }
                     }
                     // Recomputes the basic pay from the salary rows now stored, whether those are

@@ -23,9 +23,7 @@ namespace Lanmefen.Business
         /// </summary>
         public static List<Item> Consultar_Provincia(string CodigoDepartamento)
         {
-            List<Lanmefen.Entities.General.Ubigeo> lstUbigeo = null;
-
-            lstUbigeo = DataAccessHelper.GetDataAccess().Consultar_Ubigeo();
+            List<Lanmefen.Entities.General.Ubigeo> lstUbigeo = DataAccessHelper.GetDataAccess().Consultar_Ubigeo();
             // If no row matches, Ubigeo is null and the Where below throws.
             Lanmefen.Entities.General.Ubigeo Ubigeo = lstUbigeo.Find(p => p.ID.ToString() == CodigoDepartamento);
 
@@ -35,9 +33,7 @@ namespace Lanmefen.Business
 
         public static List<Item> Consultar_Distrito(string CodigoProvincia)
         {
-            List<Lanmefen.Entities.General.Ubigeo> lstUbigeo = null;
-
-            lstUbigeo = DataAccessHelper.GetDataAccess().Consultar_Ubigeo();
+            List<Lanmefen.Entities.General.Ubigeo> lstUbigeo = DataAccessHelper.GetDataAccess().Consultar_Ubigeo();
             // Same lookup as above; a code with no match also ends in a null dereference.
             Lanmefen.Entities.General.Ubigeo Ubigeo = lstUbigeo.Find(p => p.ID.ToString() == CodigoProvincia);
 
