@@ -24,22 +24,22 @@ namespace Lanmefen.Business
         public static List<Item> Consultar_Provincia(string CodigoDepartamento)
         {
             List<Lanmefen.Entities.General.Ubigeo> lstUbigeo = DataAccessHelper.GetDataAccess().Consultar_Ubigeo();
-            // If no row matches, Ubigeo is null and the Where below throws.
-            Lanmefen.Entities.General.Ubigeo Ubigeo = lstUbigeo.Find(p => p.ID.ToString() == CodigoDepartamento);
+            // If no row matches, oDepartamento is null and the Where below throws.
+            Lanmefen.Entities.General.Ubigeo oDepartamento = lstUbigeo.Find(p => p.ID.ToString() == CodigoDepartamento);
 
             // Provinces: same department, province not "00", district "00".
-            return lstUbigeo.Where(m => m.DepartamentoID == Ubigeo.DepartamentoID && m.ProvinciaID != "00" && m.DistritoID == "00").Select(m => new Item { Codigo = m.ID, Nombre = m.Provincia }).ToList();
+            return lstUbigeo.Where(m => m.DepartamentoID == oDepartamento.DepartamentoID && m.ProvinciaID != "00" && m.DistritoID == "00").Select(m => new Item { Codigo = m.ID, Nombre = m.Provincia }).ToList();
         }
 
         public static List<Item> Consultar_Distrito(string CodigoProvincia)
         {
             List<Lanmefen.Entities.General.Ubigeo> lstUbigeo = DataAccessHelper.GetDataAccess().Consultar_Ubigeo();
             // Same lookup as above; a code with no match also ends in a null dereference.
-            Lanmefen.Entities.General.Ubigeo Ubigeo = lstUbigeo.Find(p => p.ID.ToString() == CodigoProvincia);
+            Lanmefen.Entities.General.Ubigeo oProvincia = lstUbigeo.Find(p => p.ID.ToString() == CodigoProvincia);
 
             // Districts are the rows with the same department and province and a district other
             // than "00".
-            return lstUbigeo.Where(m => m.DepartamentoID == Ubigeo.DepartamentoID && m.ProvinciaID == Ubigeo.ProvinciaID && m.DistritoID != "00").Select(m => new Item { Codigo = m.ID, Nombre = m.Distrito }).ToList();
+            return lstUbigeo.Where(m => m.DepartamentoID == oProvincia.DepartamentoID && m.ProvinciaID == oProvincia.ProvinciaID && m.DistritoID != "00").Select(m => new Item { Codigo = m.ID, Nombre = m.Distrito }).ToList();
         }
 
         public static Lanmefen.Entities.General.Ubigeo Consultar(string ID)
