@@ -1,7 +1,7 @@
 namespace Lanmefen.Constantes
 {
     /// <summary>
-    /// @Opcion of Planilla.PWR_Empleado_Mat (1 inserts and 3 activates, as SQLDataAccess.9 sends them).
+    /// @Opcion of Planilla.PWR_Empleado_Mat (1 inserts and 3 activates, as SQLDataAccess.EmpleadoInsertarActivar.cs sends them).
     /// </summary>
     public enum MantenimientoType
     {
