@@ -3,7 +3,7 @@ using System;
 
 namespace Lanmefen.Data.DataAccessLayer
 {
-    public static class Extensions1
+    public static class ExtensionesFecha
     {
         /// <summary>
         /// Null or shorter than eight characters throws inside the try and yields empty text.
