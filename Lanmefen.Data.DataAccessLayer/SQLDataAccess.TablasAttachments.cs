@@ -188,7 +188,7 @@ namespace Lanmefen.Data.DataAccessLayer
                ParameterDirection.Output, 0);
 
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, PR_DIASEMANA_CONSULTAR);
+            SetCommandType(oParameterCollection, CommandType.StoredProcedure, PR_DIASEMANA_CREAR);
           
             ExecuteNonQuery(oParameterCollection);
 

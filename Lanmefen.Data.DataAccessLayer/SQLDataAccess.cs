@@ -375,9 +375,9 @@ namespace Lanmefen.Data.DataAccessLayer
         private const string PW_SISTEMA_ROL_MODIFICAR = "[SISTEMAS].[PW_SISTEMA_ROL_MODIFICAR]";
         private const string PW_SISTEMA_ROL_ELIMINAR = "[SISTEMAS].[PW_SISTEMA_ROL_ELIMINAR]";
         /// <summary>
-        /// Despite its name, this constant runs the role query procedure. Consultar_Rol() uses it.
+        /// Runs the role query procedure. Consultar_Rol() uses it.
         /// </summary>
-        private const string PR_ALMACEN_LISTAR = "[SISTEMAS].[PW_SISTEMA_ROL_CONSULTAR]";
+        private const string PW_SISTEMA_ROL_CONSULTAR = "[SISTEMAS].[PW_SISTEMA_ROL_CONSULTAR]";
         private const string PR_SISTEMA_ROL_ID = "[SISTEMAS].[PR_SISTEMA_ROL_ID]";
 
 
@@ -479,7 +479,7 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand sqlCmd = new SqlCommand();
                 // A size of 0 lets SqlClient infer the size for the Int parameter.
                 AddParamToSQLCmd(sqlCmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, EmpresaId);
-                SetCommandType(sqlCmd, CommandType.StoredProcedure, PR_ALMACEN_LISTAR);
+                SetCommandType(sqlCmd, CommandType.StoredProcedure, PW_SISTEMA_ROL_CONSULTAR);
                 List<Rol> tList = new List<Rol>();
                 TExecuteReaderCmd(sqlCmd, TGenerate_Consultar_Rol_FromReader<Rol>, ref tList);
                 return tList;
@@ -594,7 +594,7 @@ namespace Lanmefen.Data.DataAccessLayer
         private const string PRW_Mat_Configuracion = "Empresa.PRW_Mat_Configuracion";
         private const string PRW_Consultar_Configuracion = "Planilla.PRW_Consultar_Configuracion";
         private const string Consultar_Semanas = "Empresa.Consultar_Semanas";
-        private const string PR_DIASEMANA_CONSULTAR = "Planilla.PL_Semanas";
+        private const string PR_DIASEMANA_CREAR = "Planilla.PL_Semanas";
         private const string PWR_Consultar_Moneda = "Empresa.PWR_Consultar_Moneda";
         private const string PWR_Consultar_Attachment = "Almacen.PWR_Consultar_Attachment";
         private const string PWR_Consultar_AttachmentTypes = "Almacen.PWR_Consultar_AttachmentTypes";
