@@ -19,11 +19,9 @@ namespace Lanmefen.Data.DataAccessLayer
     {
       try
       {
-        string sp_Consultar_Ubigeo = PWR_Consultar_Ubigeo;
-        
         SqlCommand cmd = new SqlCommand();
         
-        SetCommandType(cmd, CommandType.StoredProcedure, sp_Consultar_Ubigeo);
+        SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_Ubigeo);
         AddParamToSQLCmd(cmd, "@Concatenado", SqlDbType.VarChar, 10, ParameterDirection.Input, ID);
         
         List<Ubigeo> UbigeoArray = new List<Ubigeo>();
@@ -301,12 +299,10 @@ namespace Lanmefen.Data.DataAccessLayer
     {
       try
       {
-        string sp_Buscar = pwr_Consultar_Banco;
-
         SqlCommand cmd = new SqlCommand();
 
         AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, 0);
-        SetCommandType(cmd, CommandType.StoredProcedure, sp_Buscar);
+        SetCommandType(cmd, CommandType.StoredProcedure, pwr_Consultar_Banco);
 
         List<Banco> vClass = new List<Banco>();
         TExecuteReaderCmd<Banco>(cmd, TGenerate_Consultar_Banco_FromReader<Banco>, ref vClass);
