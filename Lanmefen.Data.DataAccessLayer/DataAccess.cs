@@ -508,7 +508,7 @@ namespace Lanmefen.Data.DataAccessLayer
 
         public abstract int Eliminar_Departamento(Departamento oDepartamento);
 
-        public abstract List<Cargo> Consultar_Cargo(Cargo oDepartamento);
+        public abstract List<Cargo> Consultar_Cargo(Cargo oCargo);
 
         public abstract List<Item> Consultar_Cargo(string Campo, string valor, int tipo);
 
@@ -526,11 +526,11 @@ namespace Lanmefen.Data.DataAccessLayer
 
         public abstract List<Percibo> Consultar_PerciboComision(int Tipo);
 
-        public abstract int Insertar_Percibo(Percibo oCargo);
+        public abstract int Insertar_Percibo(Percibo oPercibo);
 
-        public abstract int Actualizar_Percibo(Percibo oCargo);
+        public abstract int Actualizar_Percibo(Percibo oPercibo);
 
-        public abstract int Eliminar_Percibo(Percibo oCargo);
+        public abstract int Eliminar_Percibo(Percibo oPercibo);
 
         public abstract int Activar_Percibo(int id);
 
@@ -594,9 +594,9 @@ namespace Lanmefen.Data.DataAccessLayer
 
         public abstract List<Concepto> Consultar_Concepto_Periodo(int Id_Empleado, int Id_Periodo);
 
-        public abstract int Insertar_Concepto(Concepto oPercibo);
+        public abstract int Insertar_Concepto(Concepto oConcepto);
 
-        public abstract int Eliminar_Concepto(Concepto oPercibo);
+        public abstract int Eliminar_Concepto(Concepto oConcepto);
 
         public abstract List<Concepto> Consultar_Concepto(int IdSede, int IdPercibo);
 
@@ -806,11 +806,11 @@ namespace Lanmefen.Data.DataAccessLayer
 
         public abstract int Insertar_Horarios(Horarios_Laborales oHorarios_Laborales);
 
-        public abstract int Insertar_Dia(Dias_No_Laborables oReloj);
+        public abstract int Insertar_Dia(Dias_No_Laborables oDia);
 
-        public abstract int Actualizar_Dia(Dias_No_Laborables oReloj);
+        public abstract int Actualizar_Dia(Dias_No_Laborables oDia);
 
-        public abstract int Eliminar_Dia(Dias_No_Laborables oReloj);
+        public abstract int Eliminar_Dia(Dias_No_Laborables oDia);
 
         public abstract List<Dias_No_Laborables> Consultar_Dias_No_Labirables();
 

@@ -56,9 +56,9 @@ namespace Lanmefen.Data.DataAccessLayer
                 SqlCommand cmd = new SqlCommand();
                 AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oComision.ID);
                 SetCommandType(cmd, CommandType.StoredProcedure, PR_Consultar_Comision);
-                List<Entities.Configuracion.Comision> vCargo = new List<Entities.Configuracion.Comision>();
-                TExecuteReaderCmd(cmd, TGenerate_Consultar_Comision_FromReader<Entities.Configuracion.Comision>, ref vCargo);
-                return vCargo;
+                List<Entities.Configuracion.Comision> vComision = new List<Entities.Configuracion.Comision>();
+                TExecuteReaderCmd(cmd, TGenerate_Consultar_Comision_FromReader<Entities.Configuracion.Comision>, ref vComision);
+                return vComision;
             }
             catch (Exception ex)
             {

@@ -561,11 +561,11 @@ namespace Lanmefen.Data.DataAccessLayer
 
                 // The list starts empty and the reader fills it through the ref argument, so a
                 // company with no stored settings gets an empty list and not null.
-                var lContainers = new List<Configuracion>();
+                var lConfiguracion = new List<Configuracion>();
                 // Each row is turned into a Configuracion by the generator method passed here, so
                 // adding columns to the procedure output also needs that mapper to change.
-                TExecuteReaderCmd<Configuracion>(cmd, TGenerate_Consultar_Configuracion_FromReader<Configuracion>, ref lContainers);
-                return (lContainers);
+                TExecuteReaderCmd<Configuracion>(cmd, TGenerate_Consultar_Configuracion_FromReader<Configuracion>, ref lConfiguracion);
+                return lConfiguracion;
             }
             catch (Exception ex)
             {

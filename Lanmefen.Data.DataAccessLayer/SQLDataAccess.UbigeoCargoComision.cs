@@ -336,16 +336,16 @@ namespace Lanmefen.Data.DataAccessLayer
     /// other filters come from the passed Cargo: description up to 150 characters, ID, and code up
     /// to 5 characters.
     /// </summary>
-    public override List<Cargo> Consultar_Cargo(Cargo oDepartamento)
+    public override List<Cargo> Consultar_Cargo(Cargo oCargo)
     {
       try
       {
         SqlCommand cmd = new SqlCommand();
         
         AddParamToSQLCmd(cmd, "@IdEmpresa", SqlDbType.Int, 0, ParameterDirection.Input, EmpresaId);
-        AddParamToSQLCmd(cmd, "@Dep_des", SqlDbType.VarChar, 150, ParameterDirection.Input, oDepartamento.Descripcion);
-        AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oDepartamento.ID);
-        AddParamToSQLCmd(cmd, "@Car_Cod", SqlDbType.VarChar, 5, ParameterDirection.Input, oDepartamento.Codigo);
+        AddParamToSQLCmd(cmd, "@Dep_des", SqlDbType.VarChar, 150, ParameterDirection.Input, oCargo.Descripcion);
+        AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0, ParameterDirection.Input, oCargo.ID);
+        AddParamToSQLCmd(cmd, "@Car_Cod", SqlDbType.VarChar, 5, ParameterDirection.Input, oCargo.Codigo);
 
         SetCommandType(cmd, CommandType.StoredProcedure, PR_Consultar_Cargo);
         
@@ -487,19 +487,19 @@ namespace Lanmefen.Data.DataAccessLayer
     /// </summary>
     private void TGenerate_Consultar_Cargo_FromReader<T>(SqlDataReader returnData, ref List<Cargo> vClass)
     {
-      Cargo oDepartamento = null;
+      Cargo oCargo = null;
 
       while (returnData.Read())
       {
-        oDepartamento = vClass.Find(p => p.ID == ToNullInt32(returnData["ID"]));
+        oCargo = vClass.Find(p => p.ID == ToNullInt32(returnData["ID"]));
 
-        if (oDepartamento == null)
+        if (oCargo == null)
         {
-          oDepartamento = new Cargo();
-          oDepartamento.ID = ToNullInt32(returnData["ID"]);
-          oDepartamento.Descripcion = Convert.ToString(returnData["Car_Descrip"]);
-          oDepartamento.Codigo = Convert.ToString(returnData["Car_Cod"]);
-          vClass.Add(oDepartamento);
+          oCargo = new Cargo();
+          oCargo.ID = ToNullInt32(returnData["ID"]);
+          oCargo.Descripcion = Convert.ToString(returnData["Car_Descrip"]);
+          oCargo.Codigo = Convert.ToString(returnData["Car_Cod"]);
+          vClass.Add(oCargo);
         }
       }
     }

@@ -41,9 +41,9 @@ namespace Lanmefen.Data.DataAccessLayer
                 AddParamToSQLCmd(cmd, "@Id_Formulario", SqlDbType.Int, 0, ParameterDirection.Input, Id_Formulario);
                 AddParamToSQLCmd(cmd, "@Id_Usuario", SqlDbType.Int, 0, ParameterDirection.Input, Id_Usuario);
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_Permiso_Usuario);
-                List<Permiso> vListMenu = new List<Permiso>();
-                TExecuteReaderCmd<Permiso>(cmd, TGenerate_Consultar_Permiso_Usuario_FromReader<Permiso>, ref vListMenu);
-                return vListMenu;
+                List<Permiso> vListPermiso = new List<Permiso>();
+                TExecuteReaderCmd<Permiso>(cmd, TGenerate_Consultar_Permiso_Usuario_FromReader<Permiso>, ref vListPermiso);
+                return vListPermiso;
             }
             catch (Exception oError)
             {
@@ -298,13 +298,13 @@ namespace Lanmefen.Data.DataAccessLayer
         {
             try
             {
-                List<Usuario> vListMenu = new List<Usuario>();
+                List<Usuario> vListUsuario = new List<Usuario>();
                 SqlCommand cmd = new SqlCommand();
                 AddParamToSQLCmd(cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, EmpresaId);
                 AddParamToSQLCmd(cmd, "@Id_Perfil", SqlDbType.Int, 0, ParameterDirection.Input, iPerfilId);
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_Usuario);
-                TExecuteReaderCmd<Usuario>(cmd, TGenerate_Consultar_UsuarioAcceso_FromReader<Usuario>, ref vListMenu);
-                return vListMenu;
+                TExecuteReaderCmd<Usuario>(cmd, TGenerate_Consultar_UsuarioAcceso_FromReader<Usuario>, ref vListUsuario);
+                return vListUsuario;
             }
             catch (Exception oError)
             {
@@ -318,13 +318,13 @@ namespace Lanmefen.Data.DataAccessLayer
         {
             try
             {
-                List<Usuario> vListMenu = new List<Usuario>();
+                List<Usuario> vListUsuario = new List<Usuario>();
                 SqlCommand cmd = new SqlCommand();
                 AddParamToSQLCmd(cmd, "@Id_Empresa", SqlDbType.Int, 0, ParameterDirection.Input, EmpresaId);
                 AddParamToSQLCmd(cmd, "@Id_Perfil", SqlDbType.Int, 0, ParameterDirection.Input, 0);
                 SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_Usuario);
-                TExecuteReaderCmd<Usuario>(cmd, TGenerate_Consultar_UsuarioAcceso_FromReader<Usuario>, ref vListMenu);
-                return vListMenu;
+                TExecuteReaderCmd<Usuario>(cmd, TGenerate_Consultar_UsuarioAcceso_FromReader<Usuario>, ref vListUsuario);
+                return vListUsuario;
             }
             catch (Exception oError)
             {
