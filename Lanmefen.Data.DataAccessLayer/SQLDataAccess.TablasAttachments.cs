@@ -125,20 +125,20 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
 
-            AddParamToSQLCmd(oParameterCollection, "@Id_Periodo", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@Id_Periodo", SqlDbType.Int, 4,
                 ParameterDirection.Input, id_Periodo);
 
-            AddParamToSQLCmd(oParameterCollection, "@Anio", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@Anio", SqlDbType.Int, 4,
                 ParameterDirection.Input, Anio);
 
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, Consultar_Semanas);
+            SetCommandType(cmd, CommandType.StoredProcedure, Consultar_Semanas);
             List<Semana> olisSemana = new List<Semana>();
             // The reader callback fills olisSemana through the ref parameter. If no rows come
             // back, the empty list is returned, not null.
-            TExecuteReaderCmd<Semana>(oParameterCollection, TGenerate_Consultar_Semana_FromReader<Semana>, ref olisSemana);
+            TExecuteReaderCmd<Semana>(cmd, TGenerate_Consultar_Semana_FromReader<Semana>, ref olisSemana);
             return olisSemana;
         }
         catch (Exception ex)
@@ -174,27 +174,27 @@ namespace Lanmefen.Data.DataAccessLayer
         int iResultado = 0;
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
      
 
             // The parameter name here is lower-case @anio, while Consultar_DiaSemana uses @Anio
             // for a different procedure. It must match the name the procedure declares.
-            AddParamToSQLCmd(oParameterCollection, "@anio", SqlDbType.Int, 0,
+            AddParamToSQLCmd(cmd, "@anio", SqlDbType.Int, 0,
                 ParameterDirection.Input, Anio);
 
             // This is declared as an Output parameter, so the value 0 passed in is not sent to the
             // procedure.
-            AddParamToSQLCmd(oParameterCollection, "@ReturnValue", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@ReturnValue", SqlDbType.Int, 4,
                ParameterDirection.Output, 0);
 
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, PR_DIASEMANA_CREAR);
+            SetCommandType(cmd, CommandType.StoredProcedure, PR_DIASEMANA_CREAR);
           
-            ExecuteNonQuery(oParameterCollection);
+            ExecuteNonQuery(cmd);
 
             // Read the output only after ExecuteNonQuery has returned, because before that the
             // parameter still holds nothing from the server.
-            iResultado = ToNullInt32(oParameterCollection.Parameters["@ReturnValue"].Value);
+            iResultado = ToNullInt32(cmd.Parameters["@ReturnValue"].Value);
           
           
         }
@@ -257,16 +257,16 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-        SqlCommand oParameterCollection = new SqlCommand();
+        SqlCommand cmd = new SqlCommand();
     
         // Select * is bound by column name in the reader, so only the Id and ScriptName columns
         // have to exist. Their order does not matter.
-        SetCommandType(oParameterCollection, CommandType.Text, "Select * from Sistemas.Upgrade");
+        SetCommandType(cmd, CommandType.Text, "Select * from Sistemas.Upgrade");
    
-                List<Upgrate> oEntity = new List<Upgrate>();
-            TExecuteReaderCmd<Upgrate>(oParameterCollection,
-                TGenerate_Consultar_Upgrate_FromReader<Upgrate>, ref oEntity);
-            return oEntity;
+                List<Upgrate> lUpgrate = new List<Upgrate>();
+            TExecuteReaderCmd<Upgrate>(cmd,
+                TGenerate_Consultar_Upgrate_FromReader<Upgrate>, ref lUpgrate);
+            return lUpgrate;
         }
         catch (Exception ex)
         {
@@ -297,16 +297,16 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
        
             // The code must match the branch inside the procedure that returns the marital-status
             // list.
-            AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                 ParameterDirection.Input, 4);
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+            SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
             List<Item> oListItem = new List<Item>();
-            TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+            TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
             return oListItem;
         }
         catch (Exception ex)
@@ -327,11 +327,11 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
          
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, PWR_Consultar_Moneda);
+            SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_Moneda);
             List<Item> oListItem = new List<Item>();
-            TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_Moneda_FromReader<Item>, ref oListItem);
+            TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_Moneda_FromReader<Item>, ref oListItem);
 
             return oListItem;
         }
@@ -368,14 +368,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
             try
             {
-                SqlCommand oParameterCollection = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
               
-                AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+                AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                     ParameterDirection.Input, 45);
 
-                SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+                SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
                 List<Item> oListItem = new List<Item>();
-                TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+                TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
 
                 return oListItem;
             }
@@ -392,14 +392,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
             try
             {
-                SqlCommand oParameterCollection = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
         
-                AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+                AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                     ParameterDirection.Input, 6);
 
-                SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+                SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
                 List<Item> oListItem = new List<Item>();
-                TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+                TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
 
                 return oListItem;
             }
@@ -416,15 +416,15 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
         
-            AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                 ParameterDirection.Input, 5);
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+            SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
 
             List<Item> oListItem = new List<Item>();
-            TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+            TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
             return oListItem;
         }
         catch (Exception ex)
@@ -439,14 +439,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
            
-            AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                 ParameterDirection.Input, 3);
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+            SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
             List<Item> oListItem = new List<Item>();
-            TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+            TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
 
             return oListItem;
         }
@@ -467,14 +467,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
 
-            AddParamToSQLCmd(oParameterCollection, "@ID", SqlDbType.Int, 0,
+            AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0,
                 ParameterDirection.Input, iAttachmentId);
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, PWR_Consultar_Attachment);
+            SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_Attachment);
             List<Attachments> oListAttachments = new List<Attachments>();
-            TExecuteReaderCmd<Attachments>(oParameterCollection, TGenerate_Consultar_Attachments_FromReader<Attachments>, ref oListAttachments);
+            TExecuteReaderCmd<Attachments>(cmd, TGenerate_Consultar_Attachments_FromReader<Attachments>, ref oListAttachments);
 
             return oListAttachments;
         }
@@ -492,14 +492,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
 
-            AddParamToSQLCmd(oParameterCollection, "@ID", SqlDbType.Int, 0,
+            AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0,
                 ParameterDirection.Input, iAttachmentTypeId);
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, PWR_Consultar_AttachmentTypes);
+            SetCommandType(cmd, CommandType.StoredProcedure, PWR_Consultar_AttachmentTypes);
             List<AttachmentTypes> oListAttachmentTypes = new List<AttachmentTypes>();
-            TExecuteReaderCmd<AttachmentTypes>(oParameterCollection, TGenerate_Consultar_AttachmentTypes_FromReader<AttachmentTypes>, ref oListAttachmentTypes);
+            TExecuteReaderCmd<AttachmentTypes>(cmd, TGenerate_Consultar_AttachmentTypes_FromReader<AttachmentTypes>, ref oListAttachmentTypes);
 
             return oListAttachmentTypes;
         }
@@ -562,21 +562,21 @@ namespace Lanmefen.Data.DataAccessLayer
             int iRetorno = 0;
             try
             {
-                SqlCommand oParameterCollection = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
 
-                AddParamToSQLCmd(oParameterCollection, "@Opcion", SqlDbType.Int, 0,
+                AddParamToSQLCmd(cmd, "@Opcion", SqlDbType.Int, 0,
                     ParameterDirection.Input, iOption);
 
-                AddParamToSQLCmd(oParameterCollection, "@ID", SqlDbType.Int, 0,
+                AddParamToSQLCmd(cmd, "@ID", SqlDbType.Int, 0,
                     ParameterDirection.Input, oAttachments.ID);
 
                 // The size is 80 characters. Longer file names are cut or rejected by the
                 // parameter size before they reach the procedure.
-                AddParamToSQLCmd(oParameterCollection, "@FileName", SqlDbType.VarChar, 80,
+                AddParamToSQLCmd(cmd, "@FileName", SqlDbType.VarChar, 80,
                     ParameterDirection.Input, oAttachments.FileName);
 
                 // The extension is limited to 5 characters.
-                AddParamToSQLCmd(oParameterCollection, "@Extention", SqlDbType.VarChar, 5,
+                AddParamToSQLCmd(cmd, "@Extention", SqlDbType.VarChar, 5,
                    ParameterDirection.Input, oAttachments.Extention);
 
                 // Condicional en caso de null en FilePath
@@ -584,33 +584,33 @@ namespace Lanmefen.Data.DataAccessLayer
                 {
                     // A size of 0 lets the byte array length decide the parameter size, so the
                     // file is sent whole.
-                    AddParamToSQLCmd(oParameterCollection, "@FilePath", SqlDbType.VarBinary, 0,
+                    AddParamToSQLCmd(cmd, "@FilePath", SqlDbType.VarBinary, 0,
                        ParameterDirection.Input, oAttachments.FilePath);
                 }
                 else
                 {
                     // A null C# array is sent as DBNull.Value, so the column gets SQL NULL.
-                    AddParamToSQLCmd(oParameterCollection, "@FilePath", SqlDbType.VarBinary, 0,
+                    AddParamToSQLCmd(cmd, "@FilePath", SqlDbType.VarBinary, 0,
                        ParameterDirection.Input, DBNull.Value);
                 }
-                AddParamToSQLCmd(oParameterCollection, "@ContentType", SqlDbType.VarChar, 50,
+                AddParamToSQLCmd(cmd, "@ContentType", SqlDbType.VarChar, 50,
                    ParameterDirection.Input, oAttachments.ContentType);
 
-                AddParamToSQLCmd(oParameterCollection, "@ItemOrder", SqlDbType.Int, 0,
+                AddParamToSQLCmd(cmd, "@ItemOrder", SqlDbType.Int, 0,
                   ParameterDirection.Input, oAttachments.ItemOrder);
 
-                AddParamToSQLCmd(oParameterCollection, "@AttachmentTypeId", SqlDbType.Int, 0,
+                AddParamToSQLCmd(cmd, "@AttachmentTypeId", SqlDbType.Int, 0,
                   ParameterDirection.Input, oAttachments.AttachmentTypeId);
 
                 // This is InputOutput, unlike the Output used in Crear_DiaSemana, so the 0 is sent
                 // in and the procedure may leave it unchanged.
-                AddParamToSQLCmd(oParameterCollection, "@ReturnValue", SqlDbType.Int, 4,
+                AddParamToSQLCmd(cmd, "@ReturnValue", SqlDbType.Int, 4,
                     ParameterDirection.InputOutput, 0);
 
-                SetCommandType(oParameterCollection, CommandType.StoredProcedure, PWR_Manteniminto_Attachment);
-                ExecuteNonQuery(oParameterCollection);
+                SetCommandType(cmd, CommandType.StoredProcedure, PWR_Manteniminto_Attachment);
+                ExecuteNonQuery(cmd);
 
-                iRetorno = ToNullInt32(oParameterCollection.Parameters["@ReturnValue"].Value);
+                iRetorno = ToNullInt32(cmd.Parameters["@ReturnValue"].Value);
             }
             catch (Exception ex)
             {
@@ -626,14 +626,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
             try
             {
-                SqlCommand oParameterCollection = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
                
-                AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+                AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                     ParameterDirection.Input, 15);
 
-                SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+                SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
                 List<Item> oListItem = new List<Item>();
-                TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+                TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
 
                 return oListItem;
             }
@@ -649,14 +649,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
           
-            AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                 ParameterDirection.Input, 24);
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+            SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
             List<Item> oListItem = new List<Item>();
-            TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+            TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
             return oListItem;
         }
         catch (Exception ex)
@@ -671,14 +671,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
             try
             {
-                SqlCommand oParameterCollection = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
           
-                AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+                AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                     ParameterDirection.Input, 46);
 
-                SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+                SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
                 List<Item> oListItem = new List<Item>();
-                TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+                TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
 
                 return oListItem;
             }
@@ -695,14 +695,14 @@ namespace Lanmefen.Data.DataAccessLayer
         {
         try
         {
-            SqlCommand oParameterCollection = new SqlCommand();
+            SqlCommand cmd = new SqlCommand();
            
-            AddParamToSQLCmd(oParameterCollection, "@opcion", SqlDbType.Int, 4,
+            AddParamToSQLCmd(cmd, "@opcion", SqlDbType.Int, 4,
                 ParameterDirection.Input, 10);
 
-            SetCommandType(oParameterCollection, CommandType.StoredProcedure, sp_ConsultarTablas);
+            SetCommandType(cmd, CommandType.StoredProcedure, sp_ConsultarTablas);
             List<Item> oListItem = new List<Item>();
-            TExecuteReaderCmd<Item>(oParameterCollection, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
+            TExecuteReaderCmd<Item>(cmd, TGenerate_Consultar_Item_FromReader<Item>, ref oListItem);
 
             return oListItem;
         }
