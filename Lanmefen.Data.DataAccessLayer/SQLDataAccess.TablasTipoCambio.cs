@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using System.Data;
-using System.Data.Odbc;
-using System.Data.OleDb;
 using System.Data.SqlClient;
 using Lanmefen.Constantes;
-using SysConfig= System.Configuration;
 
 using Lanmefen.Entities;
 using Lanmefen.Entities.Configuracion;
