@@ -822,7 +822,7 @@ namespace Lanmefen.Data.DataAccessLayer
         public abstract string Salida_Tempral_Reloj(Temporal_Reloj oTemporal_Reloj);
         #endregion
 
-        public abstract List<AFPNet> Generar_AFP_NET(string s_Empresa, string Tabla);
+        public abstract List<AFPNet> Generar_AFP_NET(string s_Empleados, string Tabla);
 
         public abstract int Mantenimiento_Bonificacion(Bonificacion oBonificacion, int iOpcion);
 
